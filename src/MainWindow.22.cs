@@ -1,0 +1,718 @@
+using System;
+using System.IO;                                 //file
+using System.Windows.Forms;                      //windows forms
+using System.Diagnostics;
+
+namespace MBOXConverterWizard
+{
+    public partial class MainWindow : Form
+    {
+        private const string FolderDirectorySuffix = "FOLDER_DIRECTORY_SUFFIX";
+        private const string SourceFileSuffix = "SOURCE_FILE_SUFFIX";
+        private const string ExcludedPathText1 = "EXCLUDED_PATH_TEXT_1";
+        private const string ExcludedPathText2 = "EXCLUDED_PATH_TEXT_2";
+        private const string ExcludedPathText3 = "EXCLUDED_PATH_TEXT_3";
+
+        private void ExportPSTtoPST()
+        {
+            try
+            {
+                try
+                {
+                    cb4efe93d3ce6fe43c68a86b15502cf0f = new SautinSoft.UseOffice();
+                    cb4efe93d3ce6fe43c68a86b15502cf0f.Serial = "YOUR_USEOFFICE_SERIAL";
+                }
+                catch
+                {
+                }
+
+                int useOfficeSerialValid;
+
+                try
+                {
+                    useOfficeSerialValid = cb4efe93d3ce6fe43c68a86b15502cf0f.InitWord();
+                    if (useOfficeSerialValid == 4)
+                    {
+                        string dialogText = Decrypt("MdgA4ldPVoBjQGYPtU+VolBTypea/7MYYAEZ3O08s5o=", true);
+                        DialogResult response1 = TopMostMessageBox.Show(dialogText, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                        return;
+                    }
+                }
+                catch
+                {
+                }
+                int i;
+                int j = strSourceDirectory.Length;
+                bool skip;
+
+                for (i = 0; i < srcMboxFiles.Count; i++)
+                {
+                    try 
+                    {
+                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                            break;
+
+                        skip = false;
+
+                        int result = CheckMboxFile(srcMboxFiles[i].ToString());
+                        if (result == -1)
+                        {
+                            RefreshStatusDisplay();
+                        }
+                        else if (result == 1)
+                        {
+                            skip = true;
+                        }
+
+                        //Strip path and filename, leaving just filename
+                        string mboxFileName = string.Empty;
+                        int dirEndPos = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (dirEndPos != -1)
+                        {
+                            mboxFileName = srcMboxFiles[i].ToString().Substring(dirEndPos + 1);
+                            caf6603d17970444e5aae941ed7444d8a = mboxFileName;
+                            dirEndPos = mboxFileName.ToString().LastIndexOf('.');
+                            if (dirEndPos != -1)
+                                mboxFileName = mboxFileName.ToString().Substring(0, dirEndPos);
+                        }
+
+
+                        string displayName = String.Empty;
+
+                        string exportedDirName = String.Empty;
+                        dirEndPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        string mboxOutputDirParentPath = String.Empty;
+
+                        if (dirEndPos != -1)
+                        {
+                            exportedDirName = strSourceDirectory.ToString().Substring(dirEndPos + 1);
+
+                            if (exportedDirName.Length > 4)
+                            {
+                                string chkIfMBOXFoldersChildDirectoryStructure = exportedDirName.Substring(exportedDirName.Length - 4, 4);
+                                if (chkIfMBOXFoldersChildDirectoryStructure == "_mbx")
+                                    exportedDirName = exportedDirName.Replace("_mbx", "");
+                            }
+                            displayName = exportedDirName;
+                            //Get the parent directory from user-specified location if exist
+                            try
+                            {
+                                mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + displayName;
+                                if (!Directory.Exists(mboxOutputDirParentPath))
+                                {
+                                    // Try to create the directory.
+                                    DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else
+                        {
+                            mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+                        }
+
+                        string childPath = srcMboxFiles[i].ToString().Substring(j + 1);
+                        //Strip the "_mbx" if it exist, as this could be a child directory of the parent. only want to strip from the original source dir
+                        if (childPath.Length > 4)
+                        {
+                            if (childPath.Length > 13)
+                            {
+                                string chkIfMBOXFoldersChildDirectoryStructure = childPath.Substring(childPath.Length - 13, 13);
+                                if (chkIfMBOXFoldersChildDirectoryStructure.ToLower() == ".storage.mbox")
+                                    childPath = childPath.Substring(0, childPath.Length - 13);
+                            }
+                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(childPath.Length - 4, 4);
+                            if (chkIfMBOXFoldersChildDirectory == "_mbx")
+                                childPath = childPath.Replace("_mbx", "");
+                        }
+                        dirEndPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (dirEndPos == -1)
+                            dirEndPos = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (dirEndPos != -1)
+                        {
+                            while (dirEndPos != -1)
+                            {
+                                dirEndPos = childPath.IndexOf('\\');
+                                if (dirEndPos != -1)
+                                {
+                                    string names = childPath.Substring(0, dirEndPos);
+                                    if (!Directory.Exists(mboxOutputDirParentPath + "\\" + names))
+                                    {
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + names;
+                                        // Try to create the directory.
+                                        DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                                    }
+                                    else
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + names;
+
+                                    childPath = childPath.Remove(0, dirEndPos + 1);
+                                }
+                                else
+                                {
+                                    string childPath2 = childPath;
+                                    if (skip && !Directory.Exists(mboxOutputDirParentPath + "\\" + childPath2))
+                                    {
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + childPath2;
+                                        // Try to create the directory.
+                                        DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                                    }
+                                    else if (skip)
+                                    {
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + childPath2;
+                                    }
+
+                                    break;
+                                }
+                            }
+                        }
+
+                        ReadFolderStructure(i, 8, null, mboxOutputDirParentPath, srcMboxFiles[i].ToString(), "",null, null, null);
+                    }
+                    catch
+                    {}
+                }
+
+                try
+                {
+                    cb4efe93d3ce6fe43c68a86b15502cf0f.CloseWord();
+
+                }
+                catch
+                {
+                    //UseOffice used in validating, so could be already closed. Either use multiple instances or catch appropriately
+                }
+
+                string displayString;
+
+                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                    displayString = "The operation has been cancelled by the user. ";
+                else
+                    displayString = "MBOX migration operation has been completed. ";
+
+                displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
+                    cec068ee4144c98c0c936201513db560e.Text.Trim();
+                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+
+                RefreshStatusDisplay();
+                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+
+                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                {
+                    displayString = "Would you like to open the output location as specified?  ";
+                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                
+                }
+                
+                if (System.IO.Directory.Exists(exportLoc))
+                {
+
+                    //Open migration directory
+                    Process.Start("explorer.exe", exportLoc);
+                }
+               
+            }
+            catch (Exception e)
+            {
+                DialogResult result2 = MessageBox.Show(e.Message);
+
+            }
+        }
+
+        private void ExportMSGtoPST()
+        {
+            try
+            {
+                int i;
+                int j = strSourceDirectory.Length;
+              
+                bool skip;
+              
+                for (i = 0; i < srcMboxFiles.Count; i++)
+                {
+                    try
+                    {
+                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                            break;
+
+                        skip = false;
+
+                        int result = CheckMboxFile(srcMboxFiles[i].ToString());
+                        if (result == -1)
+                        {
+                            RefreshStatusDisplay();
+                        }
+                        else if (result == 1)
+                        {
+                            skip = true;
+                        }
+
+                        //Strip path and filename, leaving just filename
+                        string mboxFileName = string.Empty;
+                        int dirEndPos = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (dirEndPos != -1)
+                        {
+                            mboxFileName = srcMboxFiles[i].ToString().Substring(dirEndPos + 1);
+                            caf6603d17970444e5aae941ed7444d8a = mboxFileName;
+                            dirEndPos = mboxFileName.ToString().LastIndexOf('.');
+                            if (dirEndPos != -1)
+                                mboxFileName = mboxFileName.ToString().Substring(0, dirEndPos);
+                        }
+
+                        string mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+
+                        ReadFolderStructure(i, 4, null, mboxOutputDirParentPath, srcMboxFiles[i].ToString(), "",null, null, null);
+                    }
+                    catch
+                    { }
+                }
+                if (c0fdb20572dc197a1ab882e603d4bf6f5 != null)
+                    c0fdb20572dc197a1ab882e603d4bf6f5.Dispose();
+
+                string displayString;
+
+                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                    displayString = "The operation has been cancelled by the user. ";
+               
+                else
+                    displayString = "MBOX migration operation has been completed. ";
+
+                displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
+                    cec068ee4144c98c0c936201513db560e.Text.Trim();
+                
+                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+
+                RefreshStatusDisplay();
+                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+
+                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                {
+                    displayString = "Would you like to open the output location as specified?  ";
+                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    
+                    
+                }
+                if (System.IO.Directory.Exists(exportLoc))
+                {
+
+                    //Open migration directory
+                    Process.Start("explorer.exe", exportLoc);
+                }
+
+            }
+            catch (Exception e)
+            {
+                DialogResult result2 = MessageBox.Show(e.Message);
+                
+            }
+        }
+
+        private void ExportPSTtoMSG()
+        {
+            try
+            {
+                int i;
+                int j = strSourceDirectory.Length;
+                bool skip;
+
+                for (i = 0; i < srcMboxFiles.Count; i++)
+                {
+                    try
+                    {
+                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                        {
+    break;
+                        }
+                        skip = false;
+
+                        int result = CheckMboxFile(srcMboxFiles[i].ToString());
+                        if (result == -1)
+                        {
+                            RefreshStatusDisplay();
+                        }
+                        else if (result == 1)
+                        {
+                            skip = true;
+                        }
+
+                        //Strip path and filename, leaving just filename
+                        string mboxFileName = string.Empty;
+                        int dirEndPos = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (dirEndPos != -1)
+                        {
+                            mboxFileName = srcMboxFiles[i].ToString().Substring(dirEndPos + 1);
+                            caf6603d17970444e5aae941ed7444d8a = mboxFileName;
+                            dirEndPos = mboxFileName.ToString().LastIndexOf('.');
+                            if (dirEndPos != -1)
+                                mboxFileName = mboxFileName.ToString().Substring(0, dirEndPos);
+                        }
+                       
+
+                        string displayName = String.Empty;
+                        string exportedDirName = String.Empty;
+                        dirEndPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        string mboxOutputDirParentPath = String.Empty;
+
+                        if (dirEndPos != -1)
+                        {
+                            exportedDirName = strSourceDirectory.ToString().Substring(dirEndPos + 1);
+
+                            if (exportedDirName.Length > 4)
+                            {
+                                string chkIfMBOXFoldersChildDirectoryStructure = exportedDirName.Substring(exportedDirName.Length - 4, 4);
+                                if (chkIfMBOXFoldersChildDirectoryStructure == "_mbx")
+                                    exportedDirName = exportedDirName.Replace("_mbx", "");
+                            }
+                            displayName = exportedDirName;
+                            //Get the parent directory from user-specified location if exist
+                            try
+                            {
+                                mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + displayName;
+                                if (!Directory.Exists(mboxOutputDirParentPath))
+                                {
+                                    // Try to create the directory.
+                                    DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                        else
+                        {
+                            mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+                        }
+
+                        string childPath = srcMboxFiles[i].ToString().Substring(j + 1);
+                        //Strip the "_mbx" if it exist, as this could be a child directory of the parent. only want to strip from the original source dir
+                        if (childPath.Length > 4)
+                        {
+                            if (childPath.Length > 13)
+                            {
+                                string chkIfMBOXFoldersChildDirectoryStructure = childPath.Substring(childPath.Length - 13, 13);
+                                if (chkIfMBOXFoldersChildDirectoryStructure.ToLower() == ".storage.mbox")
+                                    childPath = childPath.Substring(0, childPath.Length - 13);
+                            }
+                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(childPath.Length - 4, 4);
+                            if (chkIfMBOXFoldersChildDirectory == "_mbx")
+                                childPath = childPath.Replace("_mbx", "");
+                        }
+                        dirEndPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (dirEndPos == -1)
+                            dirEndPos = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (dirEndPos != -1)
+                        {
+                            while (dirEndPos != -1)
+                            {
+                                dirEndPos = childPath.IndexOf('\\');
+                                if (dirEndPos != -1)
+                                {
+                                    string names = childPath.Substring(0, dirEndPos);
+                                    if (!Directory.Exists(mboxOutputDirParentPath + "\\" + names))
+                                    {
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + names;
+                                        // Try to create the directory.
+                                        DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                                    }
+                                    else
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + names;
+
+                                    childPath = childPath.Remove(0, dirEndPos + 1);
+                                }
+                                else
+                                {
+                                    string childPath2 = childPath;
+                                    if (skip && !Directory.Exists(mboxOutputDirParentPath + "\\" + childPath2))
+                                    {
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + childPath2;
+                                        // Try to create the directory.
+                                        DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                                    }
+                                    else if (skip)
+                                    {
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + childPath2;
+                                    }
+
+                                    break;
+                                }
+                            }
+                        }
+                       
+                        ReadFolderStructure(i, 3, null, mboxOutputDirParentPath, srcMboxFiles[i].ToString(), "", null, null, null);
+                    }
+                    catch
+                    { }
+                }
+                
+                    string displayString;
+
+                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                    displayString = "The operation has been cancelled by the user. ";
+                else
+                    displayString = "MBOX migration operation has been completed. ";
+
+                displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
+                    cec068ee4144c98c0c936201513db560e.Text.Trim();
+                
+                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+                RefreshStatusDisplay();
+                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+
+                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                {
+                    displayString = "Would you like to open the output location as specified?  ";
+                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    
+                    
+                }
+                if (System.IO.Directory.Exists(exportLoc))
+                {
+
+                    //Open migration directory
+                    Process.Start("explorer.exe", exportLoc);
+                }
+
+            }
+            catch (Exception e)
+            {
+                DialogResult result2 = MessageBox.Show(e.Message);
+                
+            }
+        }
+
+        private void ExportPSTtoMBOX()
+        {
+            try
+            {
+                int i;
+                int j = strSourceDirectory.Length;
+              
+                bool skip;
+              
+                for (i = 0; i < srcMboxFiles.Count; i++)
+                {
+                    try
+                    {
+                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+  break;
+
+                        skip = false;
+
+                        int result = CheckMboxFile(srcMboxFiles[i].ToString());
+                        if (result == -1)
+                        {
+                            RefreshStatusDisplay();
+                        }
+                        else if (result == 1)
+                        {
+                            skip = true;
+                        }
+
+                        string mboxOutputDirParentPath = String.Empty;
+                        string exportedDirName = String.Empty;
+                        int dirEndPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (dirEndPos != -1)
+                        {
+                            exportedDirName = strSourceDirectory.ToString().Substring(dirEndPos + 1);
+                            mboxOutputDirParentPath = exportedDirName;
+                            //Get the parent directory from user-specified location if exist
+                            try
+                            {
+                                string pathEnding = cec068ee4144c98c0c936201513db560e.Text + "\\" + mboxOutputDirParentPath;
+                                pathEnding = pathEnding.Substring(pathEnding.Length - 4);
+                                if (pathEnding == "_mbx")
+                                {
+                                    mboxOutputDirParentPath = mboxOutputDirParentPath.Replace("_mbx", FolderDirectorySuffix);
+                                    mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + mboxOutputDirParentPath;
+                                }
+                                else
+                                    mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + mboxOutputDirParentPath + FolderDirectorySuffix;
+
+                                if (!Directory.Exists(mboxOutputDirParentPath))
+                                {
+    // Try to create the directory.
+                                    DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                                    c60865506227e80f657f8ac784deca17f = cec068ee4144c98c0c936201513db560e.Text + "\\" + exportedDirName;
+                                    File.Create(c60865506227e80f657f8ac784deca17f).Close();
+                                }
+                            }
+                            catch
+                            { }
+                        }
+                        else
+                        {
+                            mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+                        }
+
+                        string childPath = String.Empty;
+                        try
+                        {
+                            childPath = srcMboxFiles[i].ToString().Substring(j + 1);
+                            if (childPath.Length > 5)
+                            {
+                                string chkFileEnding = childPath.Substring(childPath.Length - 5, 5);
+                                if (chkFileEnding == SourceFileSuffix)
+                                    childPath = childPath.Replace(SourceFileSuffix, "");
+                            }
+                        }
+                        catch
+                        {
+                            childPath = String.Empty;
+                        }
+                        //Strip the "_mbx" if it exist, as this could be a child directory of the parent. only want to strip from the original source dir
+                        if (childPath.Length > 4)
+                        {
+                            childPath = childPath.Replace(ExcludedPathText1, "");
+                            childPath = childPath.Replace(ExcludedPathText2, "");
+                            childPath = childPath.Replace(ExcludedPathText3, "");
+                            if (childPath.Length > 13)
+                            {
+                                string chkIfMBOXFoldersChildDirectoryStructure = childPath.Substring(childPath.Length - 13, 13);
+                                if (chkIfMBOXFoldersChildDirectoryStructure.ToLower() == ".storage.mbox")
+                                    childPath = childPath.Substring(0, childPath.Length - 13);
+                            }
+                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(childPath.Length - 4, 4);
+                            if (chkIfMBOXFoldersChildDirectory == "_mbx")
+                                childPath = childPath.Replace("_mbx", "");
+                        }
+                        dirEndPos = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (dirEndPos != -1)
+                        {
+                            while (dirEndPos != -1)
+                            {
+                                dirEndPos = childPath.IndexOf('\\');
+                                if (dirEndPos != -1)
+                                {
+                                    string names = childPath.Substring(0, dirEndPos);
+                                    if (!Directory.Exists(mboxOutputDirParentPath + "\\" + names))
+                                        CreateMboxSubfolder(ref mboxOutputDirParentPath, names);
+                                    else
+                                        mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + names;
+
+                                    childPath = childPath.Remove(0, dirEndPos + 1);
+                                }
+                                else
+                                {
+                                    if (skip)
+                                    {
+                                        string childPath2 = childPath;
+                                        if (!Directory.Exists(mboxOutputDirParentPath + "\\" + childPath2))
+                                            CreateMboxSubfolder(ref mboxOutputDirParentPath, childPath2);
+                                        else
+                                            mboxOutputDirParentPath = mboxOutputDirParentPath + "\\" + childPath2;
+                                    }
+
+                                    break;
+  }
+                            }
+                        }
+
+                        ReadFolderStructure(i, 12, null, "", srcMboxFiles[i].ToString(), "", null, null, null);
+                    }
+                    catch
+                    {}
+                }
+                try
+                {
+                    if (c0fdb20572dc197a1ab882e603d4bf6f5 != null)
+                    {
+                        c0fdb20572dc197a1ab882e603d4bf6f5.Dispose();
+                        c0fdb20572dc197a1ab882e603d4bf6f5 = null;
+                    }
+                }
+                catch
+                { }
+
+                string displayString;
+
+                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                    displayString = "The operation has been cancelled by the user. ";
+                
+                else
+                    displayString = "MBOX migration operation has been completed. ";
+
+                string exportLocTrimmed = cec068ee4144c98c0c936201513db560e.Text.Trim();
+                displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
+                    exportLocTrimmed;
+                
+                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+
+                RefreshStatusDisplay();
+                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+
+                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                {
+                    displayString = "Would you like to open the output location as specified?  ";
+                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    
+                    
+                }
+                if (System.IO.Directory.Exists(exportLoc))
+                {
+
+                    //Open migration directory
+                    Process.Start("explorer.exe", exportLoc);
+                }
+
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message);
+                
+            }
+        }
+
+        private string BuildMboxFolderPath(string basePath, ref string folderName, out string mboxFilePath)
+        {
+            mboxFilePath = basePath + "\\" + folderName;
+            string pathEnding = mboxFilePath.Substring(mboxFilePath.Length - 4);
+            if (pathEnding == "_mbx")
+            {
+                folderName = folderName.Replace("_mbx", FolderDirectorySuffix);
+                mboxFilePath = mboxFilePath.Substring(0, mboxFilePath.Length - 4);
+                return basePath + "\\" + folderName;
+            }
+            return basePath + "\\" + folderName + FolderDirectorySuffix;
+        }
+
+        private void CreateMboxSubfolder(ref string mboxOutputDirParentPath, string folderName)
+        {
+            string parentPath = mboxOutputDirParentPath;
+            string mboxFilePath;
+            mboxOutputDirParentPath = BuildMboxFolderPath(parentPath, ref folderName, out mboxFilePath);
+            try
+            {
+                // Try to create the directory.
+                DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+            }
+            catch
+            {
+                //Path too long, so retry one level higher
+                if (mboxOutputDirParentPath.Length > 240)
+                {
+                    int lastSlash = parentPath.LastIndexOf("\\");
+                    if (lastSlash != -1)
+                    {
+                        mboxOutputDirParentPath = BuildMboxFolderPath(parentPath.Substring(0, lastSlash), ref folderName, out mboxFilePath);
+                        if (!Directory.Exists(mboxOutputDirParentPath))
+                        {
+                            DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
+                        }
+                    }
+                }
+            }
+
+            c60865506227e80f657f8ac784deca17f = mboxFilePath;
+            if (!File.Exists(c60865506227e80f657f8ac784deca17f))
+            {
+                if (c0fdb20572dc197a1ab882e603d4bf6f5 != null)
+                {
+                    c0fdb20572dc197a1ab882e603d4bf6f5.Dispose();
+                    c0fdb20572dc197a1ab882e603d4bf6f5 = null;
+                }
+                c0fdb20572dc197a1ab882e603d4bf6f5 = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(c60865506227e80f657f8ac784deca17f, false);
+            }
+        }
+    }
+
+}
