@@ -6,7 +6,7 @@ namespace MBOXConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private void MainWindow_Load(object sender, EventArgs e)
+        private void cbfbaef5267eaabdb9ab5b4f36b4a2876_SelectedIndexChanged(object sender, EventArgs e)
         {
             c1df3a25d29050e765e7224535faa22ae.Text = Property.GetString(2048);
             cf5ade30dc74044e730d8657c4df557ae.Visible = false;

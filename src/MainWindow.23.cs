@@ -66,11 +66,6 @@ namespace MBOXConverterWizard
 
         }
 
-        private void MainWindow_Load(object sender, EventArgs e)
-        {
-
-        }
-
         private void MainWindow_Activated(object sender, EventArgs e)
         {
 

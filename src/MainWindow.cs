@@ -292,6 +292,10 @@ namespace MBOXConverterWizard
 
             move_controls_position_filter(intFilterOption);
 
+            PrivacyY();
+            SetLicense();
+            Load += (sender, e) => InitializeScenarios();
+
 
             // The three history columns are added in order, so the serial number, date and path
             // button appear left to right in dgvHistory.
