@@ -139,7 +139,7 @@ namespace MBOXConverterWizard
 					}
 				}
 				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
-					msg = "Conversion(s) completed successfully";
+					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 
@@ -297,7 +297,7 @@ namespace MBOXConverterWizard
 					}
 				}
 				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
-					msg = "Conversion(s) completed successfully";
+					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 
@@ -488,7 +488,7 @@ namespace MBOXConverterWizard
 				catch { }
 
 				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
-					msg = "Conversion(s) completed successfully";
+					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 
@@ -679,7 +679,7 @@ namespace MBOXConverterWizard
 				catch { }
 
 				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
-					msg = "Conversion(s) completed successfully";
+					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 

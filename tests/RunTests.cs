@@ -75,6 +75,20 @@ namespace MBOXConverterWizard.Tests
         }
 
         [Fact]
+        public void Pst_destination_creates_the_storage_at_the_chosen_path()
+        {
+            string pst = Path.Combine(Sources.NewFolder(), "out.pst");
+            using (Window w = new Window())
+            {
+                w.CheckSources(Sources.MailFolder(), "a.mbox", "b.mbox");
+                w.Get<ComboBox>(Destinations).SelectedIndex = 0;
+                w.Get<TextBox>(Destination).Text = pst;
+                w.Get<Button>(StartStop).PerformClick();
+                Assert.True(w.WaitFor(() => Directory.Exists(pst) && w.JobThread != null));
+            }
+        }
+
+        [Fact]
         public void Start_with_no_source_checked_gives_the_message_and_starts_nothing()
         {
             using (Window w = new Window())
