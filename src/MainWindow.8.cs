@@ -382,7 +382,6 @@ namespace MBOXConverterWizard
                         Generate_Final_Report(string.Concat(new string[] { "<br><H2 align=\"center\">Source File Name :</H3></br>" }));
                 }
                 catch { }
-                EndConversion();
                 if (c3b6210d1de3a788c00d83268bb3fdb38)
                     strF = "Conversion Stopped";
                 else
@@ -391,6 +390,7 @@ namespace MBOXConverterWizard
                 if (caf60e01a09949e6ebd68a563c0acdbe3.Checked) strTmp = string.Empty;
 
                 strF = strF + "\nFiles are successfully created at the destination, " + strTmp;
+                EndConversion();
 
                 DialogResult result = TopMostMessageBox.Show(strF, c2c3487df09b0b9aea3e2a263b8ecc23c);
                 if (c2a07c2b2e18b9c0355b5fae8c30dc728)
