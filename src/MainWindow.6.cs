@@ -18,6 +18,7 @@ namespace MBOXConverterWizard
                     nIsDataTransferStarted(-1);
                     n_session = new NotesSessionClass();
                     n_session.Initialize("");
+                    cbUpdateControlForLotusNotesNotFound(false);
                     string ver = n_session.NotesVersion;
                     ver = ver.Replace("Release ", "");
                     s_domino = ver.Substring(0, 3);
@@ -29,6 +30,7 @@ namespace MBOXConverterWizard
                 }
                 catch
                 {
+                    cbUpdateControlForLotusNotesNotFound(true);
                     string strExceptionString = Properties.Resources.STR_IBM_LOTUS_NOTES;
                     DialogResult result1 = TopMostMessageBox.Show(strExceptionString, strTitle, MessageBoxButtons.OK);
                     buttonEnable();
