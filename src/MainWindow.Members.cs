@@ -324,7 +324,10 @@ namespace MBOXConverterWizard
                 case 16: job = ReadSourceFilesAsPST; break;
                 case 17: job = ExportMboxToNsf; break;
                 case 18: job = DoMigration; break;
-                case 19: case 21: job = InitiateConversion; break;
+                case 19: case 21:
+                    job = InitiateConversion;
+                    olmArchivePath = cec068ee4144c98c0c936201513db560e.Text.TrimEnd('\\', '/') + ".tgz";
+                    break;
                 case 20: job = ExportPSTtoMBOX; break;
                 default:
                     c3b6210d1de3a788c00d83268bb3fdb38 = false;
@@ -334,7 +337,6 @@ namespace MBOXConverterWizard
             c3b6210d1de3a788c00d83268bb3fdb38 = false;
             myitems = 0;
             Directory.CreateDirectory(strTempFolder);
-            olmArchivePath = cec068ee4144c98c0c936201513db560e.Text.TrimEnd('\\', '/') + ".tgz";
             cd149fdda0fbfd8c0baee679e350b2366 = new Thread(job);
             c1df3a25d29050e765e7224535faa22ae.Text = Strings.GetString(2209);
             cbfbaef5267eaabdb9ab5b4f36b4a2876.Enabled = false;
