@@ -307,6 +307,9 @@ namespace MBOXConverterWizard
                 Invoke(new Action<int>(RunMigration), runId);
                 return;
             }
+            c3b6210d1de3a788c00d83268bb3fdb38 = false;
+            myitems = 0;
+            Directory.CreateDirectory(strTempFolder);
             ThreadStart job;
             switch (c192ef7615cade44c63f94acff421d49f)
             {
@@ -330,13 +333,9 @@ namespace MBOXConverterWizard
                     break;
                 case 20: job = ExportPSTtoMBOX; break;
                 default:
-                    c3b6210d1de3a788c00d83268bb3fdb38 = false;
                     backgroundWorker3.RunWorkerAsync();
                     return;
             }
-            c3b6210d1de3a788c00d83268bb3fdb38 = false;
-            myitems = 0;
-            Directory.CreateDirectory(strTempFolder);
             cd149fdda0fbfd8c0baee679e350b2366 = new Thread(job);
             c1df3a25d29050e765e7224535faa22ae.Text = Strings.GetString(2209);
             cbfbaef5267eaabdb9ab5b4f36b4a2876.Enabled = false;
