@@ -45,6 +45,7 @@ namespace MBOXConverterWizard
 						if (attchedStatus == -1)	{
 							// file is not accessible
 							HideMessageBox();
+							return;
 
 						}else if (attchedStatus == 1)	{
 							// file is attached to a parent mbox file, this message may be base64 encoded or inline
@@ -69,11 +70,11 @@ namespace MBOXConverterWizard
 							try
 							{
 								objMailFolder = c8e011da5227a46b79618eacc409df208.CreatePredefinedFolder(strFilePath,
-									StandardIpmFolder.Appointments);
+									StandardIpmFolder.Inbox);
 							}
 							catch
 							{
-								objMailFolder = c8e011da5227a46b79618eacc409df208.GetPredefinedFolder(StandardIpmFolder.Appointments);
+								objMailFolder = c8e011da5227a46b79618eacc409df208.GetPredefinedFolder(StandardIpmFolder.Inbox);
 							}
 						}
 						else
@@ -81,11 +82,11 @@ namespace MBOXConverterWizard
 							try
 							{
 								objMailFolder = c8e011da5227a46b79618eacc409df208.CreatePredefinedFolder("Mails from MBOX File",
-									StandardIpmFolder.Appointments);
+									StandardIpmFolder.Inbox);
 							}
 							catch
 							{
-								objMailFolder = c8e011da5227a46b79618eacc409df208.GetPredefinedFolder(StandardIpmFolder.Appointments);
+								objMailFolder = c8e011da5227a46b79618eacc409df208.GetPredefinedFolder(StandardIpmFolder.Inbox);
 							}
 						}
 
@@ -94,12 +95,12 @@ namespace MBOXConverterWizard
 						{
 							strMBOXFilePath = strMBOXFilePath.Replace(".zip","");
 							strMBOXFilePath = strMBOXFilePath.Replace(".mbox","");
-							strMBOXFilePath = strMBOXFilePath.Replace(".tar","");
-							if (strMBOXFilePath.Length>13)
+							if (strMBOXFilePath.Length>7)
 							{
-								string strSubExtension = strMBOXFilePath.Substring(strMBOXFilePath.Length-13,13);
-								if (strSubExtension.ToLower() == ".tar.gz") strMBOXFilePath = strMBOXFilePath.Substring(0,strMBOXFilePath.Length-13);
+								string strSubExtension = strMBOXFilePath.Substring(strMBOXFilePath.Length-7,7);
+								if (strSubExtension.ToLower() == ".tar.gz") strMBOXFilePath = strMBOXFilePath.Substring(0,strMBOXFilePath.Length-7);
 							}
+							strMBOXFilePath = strMBOXFilePath.Replace(".tar","");
 							if (strMBOXFilePath.Length>=4)
 							{
 								string strMboxExtension = strMBOXFilePath.Substring(strMBOXFilePath.Length-4,4);
@@ -179,7 +180,13 @@ namespace MBOXConverterWizard
 								{
                                     //this is a file, Add messages to a subfolder
                                     if (bEnableThreading)
-                                        objMailFolder = objMailFolder.AddSubFolder(strMBOXFilePath);
+                                    {
+                                        Aspose.Email.Storage.Pst.FolderInfo objSubFolder = objMailFolder.GetSubFolder(strMBOXFilePath);
+                                        if (objSubFolder == null)
+                                            objMailFolder = objMailFolder.AddSubFolder(strMBOXFilePath);
+                                        else
+                                            objMailFolder = objSubFolder;
+                                    }
                                     else if (bAttachedFolder)
                                     {
                                         Aspose.Email.Storage.Pst.FolderInfo objSubFolder = objMailFolder.GetSubFolder(strMBOXFilePath);
@@ -207,8 +214,9 @@ namespace MBOXConverterWizard
 
 
 					}
-					catch
+					catch (Exception ex)
 					{
+						MessageBox.Show(ex.Message);
 					}
 				}
 				if (c8e011da5227a46b79618eacc409df208 != null) c8e011da5227a46b79618eacc409df208.Dispose();
@@ -274,7 +282,7 @@ namespace MBOXConverterWizard
 				// retrieve subject
 				try
 				{
-					strMessageInfo += chrQuotes + objCurrMessage.Subject + chrQuotes + chrDelimiter;				
+					strMessageInfo += chrQuotes + objCurrMessage.Subject.Replace( "\"","-" ) + chrQuotes + chrDelimiter;				
 				}
 				catch
 				{
@@ -286,6 +294,7 @@ namespace MBOXConverterWizard
 				{
 					String strBody = objCurrMessage.Body;
 					strBody = strBody.Replace("\x0010","");
+					strBody = strBody.Replace( "\"","-" );
 					if (strBody.Length>32500)
 					{
 						strBody = strBody.Remove(32500);
@@ -347,6 +356,7 @@ namespace MBOXConverterWizard
 		
 		private void CreateZipMapiMessages(string folderName, string zipFilepath)
 		{
+			FileStream s = null;
 			try
 			{
 
@@ -354,7 +364,7 @@ namespace MBOXConverterWizard
 				//Compute crc when generate zip file with local header data next.
 				var names = Directory.GetFileSystemEntries(folderName, "*", SearchOption.AllDirectories);
 
-				FileStream s = File.Create( zipFilepath);
+				s = File.Create( zipFilepath);
 
 				byte[] utilityCreateZip = new byte[] { 0x50,0x4B,0x03, 0x04, 0x2D,0x00,0x00,
                                                            0x08,0x00,0x00 
@@ -373,7 +383,7 @@ namespace MBOXConverterWizard
 						entryName = entryName.Replace("\\", ":_dotGigBlob2_:");
 
 						//If it's a Directory end with "\" not allow by ZipArchive.CreateEntry()
-						if (fi.Attributes == FileAttributes.Directory) entryName += ":_dotGigBlob2_:";
+						if ((fi.Attributes & FileAttributes.Directory) == FileAttributes.Directory) entryName += ":_dotGigBlob2_:";
 
 						entryCount++;
 						long curpos = s.Position;
@@ -402,7 +412,7 @@ namespace MBOXConverterWizard
 						int entryLength = 0;
 						try
 						{
-							if (fi.Attributes != FileAttributes.Directory)
+							if ((fi.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
 							{
 								String filename = name;
 
@@ -425,7 +435,10 @@ namespace MBOXConverterWizard
 								s.Write(emptyBytes, 0, 4);
 							}
 						}
-						catch { }
+						catch
+						{
+							s.Write(new byte[4], 0, 4);
+						}
 
 						byte[] compressedSizeHdr = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff };
 						s.Write(compressedSizeHdr, 0, 8);
@@ -474,7 +487,7 @@ namespace MBOXConverterWizard
 						s.Write(creationCountetms, 0, 4);
 
 						//write file content
-						if (fi.Attributes != FileAttributes.Directory)
+						if ((fi.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
 						{
 							String filename = name;
 							byte[] fileContent = File.ReadAllBytes(filename);
@@ -482,7 +495,10 @@ namespace MBOXConverterWizard
 						}
 
 					}
-					catch { }
+					catch (Exception ex)
+					{
+						MessageBox.Show(ex.Message);
+					}
 				}
 
 				//After the last central directory record we have the ZIP64 end of central directory record,
@@ -505,7 +521,7 @@ namespace MBOXConverterWizard
 						entryName = entryName.Replace("\\", ":_dotGigBlob2_:");
 
 						//If it's a Directory  end with "/"  not allow by ZipArchive.CreateEntry()
-						if (fi.Attributes == FileAttributes.Directory) entryName += ":_dotGigBlob2_:";
+						if ((fi.Attributes & FileAttributes.Directory) == FileAttributes.Directory) entryName += ":_dotGigBlob2_:";
 
 						cenDirCnt++;
 						s.Write(cenDirSignatureHdr, 0, 12);
@@ -531,7 +547,7 @@ namespace MBOXConverterWizard
 
 						try
 						{
-							if (fi.Attributes != FileAttributes.Directory)
+							if ((fi.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
 							{
 								String filename = name;
 								byte[] bytes = File.ReadAllBytes(filename);
@@ -553,7 +569,10 @@ namespace MBOXConverterWizard
 								s.Write(emptyBytes, 0, 4);
 							}
 						}
-						catch { }
+						catch
+						{
+							s.Write(new byte[4], 0, 4);
+						}
 
 						byte[] compressedSizeHdr = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff };
 						s.Write(compressedSizeHdr, 0, 8);
@@ -744,8 +763,10 @@ namespace MBOXConverterWizard
 				s.Close();
 
 			}
-			catch
+			catch (Exception ex)
 			{
+				if (s != null) s.Close();
+				MessageBox.Show(ex.Message);
 			}
 		}
 	}

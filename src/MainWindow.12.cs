@@ -31,7 +31,7 @@ namespace MBOXConverterWizard
 			try
 			{
 				// The template must sit directly in the installation folder; a missing file makes
-				// File.Copy throw, and the outer catch then leaves the target untouched.
+				// File.Copy throw, and the outer catch then hands the error to the caller.
 				string emlTemplatePath = strInstallationPath + @"\" + @"eml.template";
 				// The overwrite flag is true, so an earlier output at emlFilePath is replaced by a
 				// fresh template before any field is filled.
@@ -76,8 +76,9 @@ namespace MBOXConverterWizard
 
 							// Only MAPI attachments whose display name appears somewhere in the
 							// HTML body are saved here, so inline images are kept while other MAPI
-							// attachments are skipped.
-							if (msg.BodyHtml.Contains(attachment.DisplayName))
+							// attachments (and all of them for a message without an HTML body)
+							// are skipped.
+							if (msg.BodyHtml != null && attachment.DisplayName != null && msg.BodyHtml.Contains(attachment.DisplayName))
 							{
 								try
 								{
@@ -228,12 +229,12 @@ namespace MBOXConverterWizard
 
 
 					// The closing wrapper tag is added under the same condition that opened it.
-					// The whole block is then inserted at the first occurrence of MD_BODYTEXT; if
-					// that text is absent, Insert throws and the attachment block is dropped.
+					// The whole block is then inserted just before the first <MD_BODYTEXT tag; if
+					// that tag is absent, Insert throws and the attachment block is dropped.
 					if (simpleMessage.Attachments.Count > 0 || msg.Attachments.Count > 0)
 					{
 						strImagesAppend += @"</MD_EMAILTEMP>";
-						string base64EMLFileName = @"MD_BODYTEXT";
+						string base64EMLFileName = @"<MD_BODYTEXT";
 						int startIdx = s.IndexOf(base64EMLFileName, 0);
 						s = s.Insert(startIdx, strImagesAppend);
 					}
@@ -255,7 +256,7 @@ namespace MBOXConverterWizard
 					{ 
 						// These markers carry no angle brackets. The span removed therefore starts
 						// after the template's "<" and ends before its closing ">", and those
-						// characters stay around the rebuilt "MD_BODYHTML>…/MD_BODYHTML" text,
+						// characters stay around the rebuilt "MD_BODYHTML>…</MD_BODYHTML" text,
 						// giving a complete element again.
 						base64BodyStartTag = "MD_BODYHTML";
 						base64BodyEndTag = "/MD_BODYHTML";
@@ -283,7 +284,7 @@ namespace MBOXConverterWizard
 					// spaces before the body is embedded.
 					strBody = strBody.Replace("&nbsp;", " ");
 					strBody = strBody.Replace("&#8203;", " ");
-					strBodyAppend = base64BodyStartTag + @">" + strBody + base64BodyEndTag;
+					strBodyAppend = base64BodyStartTag + @">" + strBody + @"<" + base64BodyEndTag;
 					s = s.Insert(startIdx, strBodyAppend);
 				}
 				catch
@@ -312,11 +313,11 @@ namespace MBOXConverterWizard
 						strCCAppend += @"<MD_ADDRESS>";
 						strCCAppend += @"<MD_EMAILNODE>" + @"<MD_EMAILNODEVALUE>" + strCCEMailPart + @"</MD_EMAILNODEVALUE>" + @"</MD_EMAILNODE>";
 						strCCAppend += @"<MD_NAMENODE>" + @"<MD_NAMENODEVALUE>" + strCCUserPart + @"</MD_NAMENODEVALUE>" + @"</MD_NAMENODE>";
-						strCCAppend += @"<MD_ADDITIONALFIELDS>";
+						strCCAppend += @"<MD_ADDITIONALFIELDS>" + @"</MD_ADDITIONALFIELDS>" + @"</MD_ADDRESS>";
 					}
 
 					if (simpleMessage.CC.Count > 0)
-						strCCAppend += @"</MD_ADDITIONALFIELDS>" + @"</MD_EMAILCC>";
+						strCCAppend += @"</MD_EMAILCC>";
 
 					// No CC element is removed from the template; the new block is inserted
 					// immediately ahead of the first To start tag.
@@ -357,7 +358,7 @@ namespace MBOXConverterWizard
 						strFromAppend += @"<MD_ADDRESS>";
 						strFromAppend += @"<MD_EMAILNODE>" + @"<MD_EMAILNODEVALUE>" + strFromEMailPart + @"</MD_EMAILNODEVALUE>" + @"</MD_EMAILNODE>";
 						strFromAppend += @"<MD_NAMENODE>" + @"<MD_NAMENODEVALUE>" + strFromUserPart + @"</MD_NAMENODEVALUE>" + @"</MD_NAMENODE>";
-						strFromAppend += @"<MD_ADDITIONALFIELDS>";
+						strFromAppend += @"<MD_ADDITIONALFIELDS>" + @"</MD_ADDITIONALFIELDS>" + @"</MD_ADDRESS>";
 
 					}
 
@@ -394,7 +395,7 @@ namespace MBOXConverterWizard
 						strToAppend += @"<MD_ADDRESS>";
 						strToAppend += @"<MD_EMAILNODE>" + @"<MD_EMAILNODEVALUE>" + strToEMailPart + @"</MD_EMAILNODEVALUE>" + @"</MD_EMAILNODE>";
 						strToAppend += @"<MD_NAMENODE>" + @"<MD_NAMENODEVALUE>" + strToUserPart + @"</MD_NAMENODEVALUE>" + @"</MD_NAMENODE>";
-						strToAppend += @"<MD_ADDITIONALFIELDS>";
+						strToAppend += @"<MD_ADDITIONALFIELDS>" + @"</MD_ADDITIONALFIELDS>" + @"</MD_ADDRESS>";
 
 					}
 
@@ -418,7 +419,7 @@ namespace MBOXConverterWizard
 					s = s.Remove(startFromIdx, endFromIdx - startFromIdx);
 
 					string strSubjectAppend = string.Empty;
-					strSubjectAppend = (base64SubjectTag + @">" + msg.Subject + base64EMLSubjectTag);
+					strSubjectAppend = (base64SubjectTag + msg.Subject + base64EMLSubjectTag);
 					s = s.Insert(startFromIdx, strSubjectAppend);
 				}
 				catch
@@ -439,7 +440,7 @@ namespace MBOXConverterWizard
 					string strDateAppend = msg.DeliveryTime.Year.ToString() + "-" + msg.DeliveryTime.Month.ToString() + "-" + msg.DeliveryTime.Day.ToString() 
 						+ " " + msg.DeliveryTime.Hour.ToString() + ":" + msg.DeliveryTime.Minute.ToString() + ":" + msg.DeliveryTime.Second.ToString();
 					string strSubjectAppend = string.Empty;
-					strSubjectAppend = (base64MailDateTag + @">" + strDateAppend + base64EMLMailDateTag);
+					strSubjectAppend = (base64MailDateTag + strDateAppend + base64EMLMailDateTag);
 					s = s.Insert(startDateFromIdx, strSubjectAppend);
 				}
 				catch
@@ -460,7 +461,7 @@ namespace MBOXConverterWizard
 					string strDateAppend = msg.DeliveryTime.Year.ToString() + "-" + msg.DeliveryTime.Month.ToString() + "-" + msg.DeliveryTime.Day.ToString() 
 						+ " " + msg.DeliveryTime.Hour.ToString() + ":" + msg.DeliveryTime.Minute.ToString() + ":" + msg.DeliveryTime.Second.ToString();
 					string strSubjectAppend = string.Empty;
-					strSubjectAppend = (base64DateTag + @">" + strDateAppend + base64EMLDateTag);
+					strSubjectAppend = (base64DateTag + strDateAppend + base64EMLDateTag);
 					s = s.Insert(startDateFromIdx, strSubjectAppend);
 				}
 				catch
@@ -481,7 +482,7 @@ namespace MBOXConverterWizard
 					string strDateAppend = msg.DeliveryTime.Year.ToString() + "-" + msg.DeliveryTime.Month.ToString() + "-" + msg.DeliveryTime.Day.ToString() 
 						+ " " + msg.DeliveryTime.Hour.ToString() + ":" + msg.DeliveryTime.Minute.ToString() + ":" + msg.DeliveryTime.Second.ToString();
 					string strSubjectAppend = string.Empty;
-					strSubjectAppend = (base64DateTag + @">" + strDateAppend + base64EMLDateTag);
+					strSubjectAppend = (base64DateTag + strDateAppend + base64EMLDateTag);
 					s = s.Insert(startDateFromIdx, strSubjectAppend);
 				}
 				catch
@@ -516,6 +517,7 @@ namespace MBOXConverterWizard
 			}
 			catch
 			{
+				throw;
 			}
 		}
 	}

@@ -39,6 +39,7 @@ namespace MBOXConverterWizard
 						if (fileTypeRes == -1)
 						{
 							ErrorRoutine();
+							return;
 						}
 						else if (fileTypeRes == 1)
 						{
@@ -139,7 +140,10 @@ namespace MBOXConverterWizard
 					
 						ReadFolderStructure(jCount,22,null,strNewDir,srcMboxFiles[jCount].ToString(),"",null,null, null);
 					}
-					catch{}
+					catch (Exception ex)
+					{
+						MessageBox.Show(ex.Message);
+					}
 
 					if (jCount ==	srcMboxFiles.Count - 1)
 					{
@@ -330,7 +334,10 @@ namespace MBOXConverterWizard
 						int fileTypeRes = this.CheckMboxFile(srcMboxFiles[jCount].ToString());
 						if (fileTypeRes == -1)
 						{
+							if (imap != null) imap.Disconnect();
+							if (Exchang != null) ((EmailClient)Exchang).Dispose();
 							ErrorRoutine();
+							return;
 						}
 						else if (fileTypeRes == 1)
 						{
@@ -392,7 +399,7 @@ namespace MBOXConverterWizard
 								}
 							}
 						
-							if (newDir2.Substring(newDir2.Length - 1) == @"/")
+							if (newDir2.EndsWith(@"/"))
 							{
 								newDir2 = newDir2.Remove(newDir2.Length - 1);
 							}					
@@ -479,7 +486,7 @@ namespace MBOXConverterWizard
 								}
 							}
 						
-							if (newDir2.Substring(newDir2.Length - 1) == @"/")
+							if (newDir2.EndsWith(@"/"))
 							{
 								newDir2 = newDir2.Remove(newDir2.Length - 1);
 							}					
@@ -492,6 +499,8 @@ namespace MBOXConverterWizard
 					catch (System.Exception ex)
 					{
 						DialogResult result = MessageBox.Show(ex.Message);
+						if (imap != null) imap.Disconnect();
+						if (Exchang != null) ((EmailClient)Exchang).Dispose();
 						ErrorRoutine();
 						return;
 					}
@@ -605,13 +614,18 @@ namespace MBOXConverterWizard
 						if (streamR	!= null)
 						{
 							// first line only
-							string line	= streamR.ReadLine();
+							string line	= streamR.ReadLine() ?? "";
 							if ((line.IndexOf("From -")	== 0) || (line.IndexOf("From	")	== 0))
 							{
 								retValue = 1;
 							}
 							streamR.Close();	
 						}
+					}
+					else
+					{
+						reader.Dispose();
+						fStream.Close();
 					}
 				}
 			}
@@ -686,7 +700,7 @@ namespace MBOXConverterWizard
 											iTemp =	iTemp	+	1;
 										}
 						
-										if (i < iParameterCount)
+										if (lstOutput.Count < iParameterCount)
 										{
 											lstOutput.Add(builder.ToString());
 										}
@@ -696,7 +710,7 @@ namespace MBOXConverterWizard
 							}
 							else
 							{
-								if (i < iParameterCount)
+								if (lstOutput.Count < iParameterCount)
 								{
 									lstOutput.Add(strout[i]);
 								}
@@ -704,7 +718,7 @@ namespace MBOXConverterWizard
 						}
 						else
 						{
-							if (i < iParameterCount) lstOutput.Add(strout[i]);
+							if (lstOutput.Count < iParameterCount) lstOutput.Add(strout[i]);
 						}
 					}
 					catch{}

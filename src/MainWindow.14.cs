@@ -47,7 +47,7 @@ namespace MBOXConverterWizard
                                     while (col < values.Length)
                                     {
                                         if (col == 0)
-                                            contentsAtRowIndex[contentsAtRowIndex.Length - 1] = contentsAtRowIndex[contentsAtRowIndex.Length - 1] + values[0];
+                                            contentsAtRowIndex[contentsAtRowIndex.Length - 1] = contentsAtRowIndex[contentsAtRowIndex.Length - 1] + Environment.NewLine + values[0];
                                         else
                                         {
                                             Array.Resize(ref contentsAtRowIndex, contentsAtRowIndex.Length + 1);
@@ -147,7 +147,7 @@ namespace MBOXConverterWizard
         {
             string str1 = src_value_str.ToLower();
             if (str1.StartsWith("smtp:"))
-                str1 = str1.Substring(8).Trim();
+                str1 = str1.Substring(5).Trim();
             for (int index = 0; index < ColumnMapping.GetLength(0); ++index)
             {
                 if (ColumnMapping[index, 1] != "\\N")

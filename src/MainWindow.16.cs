@@ -120,6 +120,7 @@ namespace MBOXConverterWizard
 			}
 			catch
 			{
+				return false;
 			}
 
 			try
@@ -336,7 +337,8 @@ namespace MBOXConverterWizard
                 int tempInt = -1;
                 try
                 {
-                    string tempStr = Encoding.UTF8.GetString(data1);
+                    Encoding latin1 = Encoding.GetEncoding(28591); // one char per byte, so the bytes come back unchanged
+                    string tempStr = latin1.GetString(data1);
 
                     try
                     {
@@ -349,7 +351,7 @@ namespace MBOXConverterWizard
                                 endIndex = endIndex + 1;
                                 tempStr = tempStr.Remove(startIndex, endIndex - startIndex);
                                 tempStr = tempStr.Insert(startIndex, Constant.ATTACHMENTPATH);
-                                data1 = Encoding.UTF8.GetBytes(tempStr);
+                                data1 = latin1.GetBytes(tempStr);
                             }
                         }
                     }
@@ -377,6 +379,7 @@ namespace MBOXConverterWizard
                             if (startIndex != -1 && endIndex != -1)
                             {
                                 strFoundMatch = strChk.Substring(foundPos + 16, endIndex - (foundPos + 16));
+                                strFoundMatch = Encoding.UTF8.GetString(latin1.GetBytes(strFoundMatch));
                                 string strfilename = strFoundMatch;
                                 int idx = strfilename.LastIndexOf('\\');
                                 strMatch = strFoundMatch;
@@ -435,7 +438,7 @@ namespace MBOXConverterWizard
                             }
                         }
                         tempStr = strChk;
-                        data1 = Encoding.UTF8.GetBytes(tempStr);
+                        data1 = latin1.GetBytes(tempStr);
                     }
 
                 }
@@ -447,6 +450,7 @@ namespace MBOXConverterWizard
             }
             catch (Exception)
             {
+                return false;
             }
             return true;
         }
@@ -454,6 +458,11 @@ namespace MBOXConverterWizard
         {
             try
             {
+                string[] SCOPES = { "https://outlook.office365.com/EWS.AccessAsUser.All" };
+                IEnumerable<IAccount> accounts = m_PublicClientApp.GetAccountsAsync().Result;
+                AuthenticationResult result = m_PublicClientApp.AcquireTokenSilent(SCOPES, accounts.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync().Result;
+                string accessToken = result.AccessToken;
+
                 try
                 {
                     Client.Dispose();
@@ -461,11 +470,6 @@ namespace MBOXConverterWizard
                 catch
                 {
                 }
-
-                string[] SCOPES = { "https://outlook.office365.com/EWS.AccessAsUser.All" };
-                IEnumerable<IAccount> accounts = m_PublicClientApp.GetAccountsAsync().Result;
-                AuthenticationResult result = m_PublicClientApp.AcquireTokenSilent(SCOPES, accounts.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync().Result;
-                string accessToken = result.AccessToken;
 
                 /*************************************
                  *   Use of Modern Authentication    *  

@@ -1,7 +1,7 @@
 /*
  * Picks or creates the Exchange folder that a source archive folder maps to, and writes the
- * attachments of a MAPI message to local disk. CreateFolder disposes the shared Client, gets a
- * fresh token silently, builds a new EWS client and mailbox info, then resolves the target folder.
+ * attachments of a MAPI message to local disk. CreateFolder gets a fresh token silently, disposes
+ * the shared Client, builds a new EWS client and mailbox info, then resolves the target folder.
  * The result goes into the caller's ref parameter. UploadAttachment works only on the local file
  * system and shares just the c8a1ed06264c83d13d12eae7bb8575b0a base path and the
  * c7b7bd28f123967982c5888c64cca8539 flag with the rest of the form. Every failure in both methods
@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Aspose.Email.Clients.Exchange.WebService;
@@ -30,15 +31,6 @@ namespace MBOXConverterWizard
 			try
 			{
 
-                try
-                {
-					// Every call rebuilds Client, so the previous instance is released first; if
-					// Client is still null the NullReferenceException is ignored.
-					Client.Dispose();
-                }
-                catch
-                {
-                }
                 string[] m_scopes = new string[] { "https://outlook.office365.com/EWS.AccessAsUser.All" };
                 IEnumerable<IAccount> accounts = cb74eb444514805b35cc7f649598c82e7.GetAccountsAsync().Result;
                 // Forces a refresh through the first cached account so a long run does not
@@ -48,6 +40,17 @@ namespace MBOXConverterWizard
                 .WithForceRefresh(true)
                 .ExecuteAsync().Result;
                 string AccessToken = result.AccessToken;
+
+                try
+                {
+					// Every call rebuilds Client, so the previous instance is released once a
+					// new token is in hand; if Client is still null the NullReferenceException
+					// is ignored.
+					Client.Dispose();
+                }
+                catch
+                {
+                }
 
                 // The client below is always built on this OAuth credential, with the text-field
                 // credentials as the other branch.
@@ -83,15 +86,16 @@ namespace MBOXConverterWizard
 								}
 								catch (Exception)
 								{
+									return;
 								}
-								// If impersonation failed but this lookup succeeds, the other
-								// mailbox's URIs are still used; if the lookup fails, the
-								// signed-in mailbox info stays in place.
+								// If impersonation or this lookup fails, no folder is resolved
+								// and efiFolder keeps the caller's value.
 								ExchangeMailboxInfo exchangeMailboxInfo = Client.GetMailboxInfo(strMailbox);
 								c03584331082c3d99cff5b6b4892385bd = exchangeMailboxInfo;
 							}
 							catch
 							{
+								return;
 							}
 						}
 					}
@@ -123,7 +127,7 @@ namespace MBOXConverterWizard
 							// JournalUri folder, not to a subfolder of Inbox.
 							if (folderPath.ToLower().EndsWith("calendarfolder"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.NotesUri);
+								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.CalendarUri);
 							}
 							else if (folderPath.ToLower().EndsWith("to do"))
 							{
@@ -157,10 +161,10 @@ namespace MBOXConverterWizard
 							{
 								strFolderName = strFolderName.Replace("CalendarPath!!", "");
 								string calendarPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.NotesUri, calendarPath, out efiFolder);
+								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.CalendarUri, calendarPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.NotesUri, calendarPath);
+									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.CalendarUri, calendarPath);
 								}
 							}
 							else if (strFolderName.IndexOf("ToDo!", StringComparison.OrdinalIgnoreCase) != -1)
@@ -180,7 +184,7 @@ namespace MBOXConverterWizard
 								// created under InboxUri.
 								if (strFolderName.IndexOf(inboxName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = strFolderName.Replace(inboxName + "\\", "");
+									strFolderName = Regex.Replace(strFolderName, Regex.Escape(inboxName + "\\"), "", RegexOptions.IgnoreCase);
 								}
 								strFolderName = strFolderName.Replace("INBOX!", "");
 								string inboxPath = strFolderName.Replace("\\", "/");
@@ -197,7 +201,7 @@ namespace MBOXConverterWizard
 								// steps as the Inbox branch.
 								if (strFolderName.IndexOf(archiveName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = strFolderName.Replace(archiveName + "\\", "");
+									strFolderName = Regex.Replace(strFolderName, Regex.Escape(archiveName + "\\"), "", RegexOptions.IgnoreCase);
 								}
 								strFolderName = strFolderName.Replace("ARCHIVE!", "");
 								string archivePath = strFolderName.Replace("\\", "/");
@@ -211,7 +215,7 @@ namespace MBOXConverterWizard
 							{
 								if (strFolderName.IndexOf(draftsName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = strFolderName.Replace(draftsName + "\\", "");
+									strFolderName = Regex.Replace(strFolderName, Regex.Escape(draftsName + "\\"), "", RegexOptions.IgnoreCase);
 								}
 								strFolderName = strFolderName.Replace("DRAFTS!", "");
 								string draftsPath = strFolderName.Replace("\\", "/");
@@ -225,9 +229,9 @@ namespace MBOXConverterWizard
 							{
 								if (strFolderName.IndexOf(sentName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = strFolderName.Replace(sentName + "\\", "");
+									strFolderName = Regex.Replace(strFolderName, Regex.Escape(sentName + "\\"), "", RegexOptions.IgnoreCase);
 								}
-								strFolderName = strFolderName.Replace("SENT!", "");
+								strFolderName = strFolderName.Replace("SENT!", "").Replace("SENT-ITEMS!", "");
 								string sentPath = strFolderName.Replace("\\", "/");
 								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.SentItemsUri, sentPath, out efiFolder);
 								if (efiFolder == null)
@@ -413,7 +417,7 @@ namespace MBOXConverterWizard
 					{
 						string attachmentName = string.Empty;
 						// The name comes from LongFileName first, then DisplayName, then FileName;
-						// if all are null the name stays empty.
+						// if all are null a fixed name is used.
 						if (mapiAttachment.LongFileName != null)
 						{
 
@@ -426,6 +430,10 @@ namespace MBOXConverterWizard
 						else if (mapiAttachment.FileName != null)
 						{
 							attachmentName = mapiAttachment.FileName;
+						}
+						else
+						{
+							attachmentName = "UnnamedAttachment";
 						}
 						string folderPath = c8a1ed06264c83d13d12eae7bb8575b0a + "/" + requiredFolderId + "/" + requiredFolder;
 						try

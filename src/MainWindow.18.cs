@@ -88,33 +88,30 @@ namespace MBOXConverterWizard
                             {
                                 myc++;
 
-                                msg = mreader.ReadNextMessage();
-                                if (msg != null)
-                                {
+                                if (mreader.ReadNextMessage() != null)
                                     myc++;
 
-                                    if (myc >= 1)
+                                if (myc >= 1)
+                                {
+                                    try
                                     {
-                                        try
+                                        if (mreader != null)
                                         {
-                                            if (mreader != null)
-                                            {
-                                                mreader.Dispose();
-                                                fStream.Close();
-                                            }
+                                            mreader.Dispose();
+                                            fStream.Close();
                                         }
-                                        catch { }
+                                    }
+                                    catch { }
 
-                                        try
-                                        {
-                                            fStream = new FileStream(strTreePath, FileMode.Open, FileAccess.Read);
-                                            mreader = new MboxrdStorageReader(fStream, new MboxLoadOptions());
+                                    try
+                                    {
+                                        fStream = new FileStream(strTreePath, FileMode.Open, FileAccess.Read);
+                                        mreader = new MboxrdStorageReader(fStream, new MboxLoadOptions());
 
-                                            msg = mreader.ReadNextMessage();
-                                        }
-                                        catch (Exception)
-                                        {
-                                        }
+                                        msg = mreader.ReadNextMessage();
+                                    }
+                                    catch (Exception)
+                                    {
                                     }
                                 }
                             }
@@ -124,7 +121,7 @@ namespace MBOXConverterWizard
                     }
                     #endregion
 
-                    if (myc <= 1 || msg == null)
+                    if (myc < 1 || msg == null)
                     {
                         #region
                         try
@@ -151,7 +148,7 @@ namespace MBOXConverterWizard
                             found2 = false;
                             while (position < fs_length)
                             {
-                                char[] cc = new char[4096];
+                                byte[] cc = new byte[4096];
                                 int cc_length = 4096;
                                 try
                                 {
@@ -193,7 +190,7 @@ namespace MBOXConverterWizard
                                     List<string> myAttachments_Filenames = new List<string>();
 
                                     bool write_success = CopytoFile(gs, binaryReader, start_Pos, end_Pos, tempPath, strTreePath, ref myAttachments, ref myAttachments_Filenames, ref myuseroption);
-                                    if (System.IO.File.Exists(tempPath))
+                                    if (write_success && System.IO.File.Exists(tempPath))
                                     {
                                         fs = new FileStream(tempPath, FileMode.Open, FileAccess.Read);
                                         mreader = new MboxrdStorageReader(fs, new MboxLoadOptions());
@@ -1640,6 +1637,7 @@ namespace MBOXConverterWizard
                                 loadopt.PageInfo.IsLandscape = false;
                                 Aspose.Pdf.Document pdf = new Aspose.Pdf.Document(stream, loadopt);
                                 pdf.Save(attachPath);
+                                stream.Close();
                                 #endregion
 
                                 #region Embed attachments
@@ -2404,7 +2402,7 @@ namespace MBOXConverterWizard
                                 catch { }
                                 while (true)
                                 {
-                                    bool telnum2 = true;
+                                    bool telnum2 = chilkat_result;
                                     try
                                     {
                                         if (chilkat_result)
@@ -2575,7 +2573,7 @@ namespace MBOXConverterWizard
                             long seek = gs.Seek(position, SeekOrigin.Begin);
                             while (position < fs_length)
                             {
-                                char[] cc = new char[4096];
+                                byte[] cc = new byte[4096];
                                 int cc_length = 4096;
                                 try
                                 {
@@ -2619,7 +2617,7 @@ namespace MBOXConverterWizard
                                     List<string> myAttachments_Filenames = new List<string>();
                                     bool write_success = CopytoFile(gs, binaryReader, start_Pos, end_Pos, tempPath, strTreePath, ref myAttachments, ref myAttachments_Filenames, ref myuseroption);
 
-                                    if (System.IO.File.Exists(tempPath))
+                                    if (write_success && System.IO.File.Exists(tempPath))
                                     {
                                         fs = new FileStream(tempPath, FileMode.Open, FileAccess.Read);
                                         mreader = new MboxrdStorageReader(fs, new MboxLoadOptions());
@@ -2702,7 +2700,7 @@ namespace MBOXConverterWizard
                 catch { }
                 #endregion
             }
-            catch (Exception) { }
+            catch (Exception ex) { MainWindow.TopMostMessageBox.Show(ex.Message, g_strTitle); }
         }
         #endregion
 

@@ -418,9 +418,9 @@ namespace MBOXConverterWizard
                     str = str + c1;
                     try
                     {
-                        // Notes are the last column. The whole text goes between the quote marks
-                        // as it is.
-                        str = str + c + contactobj.PersonalInfo.Notes + c + c1;
+                        // Notes are the last column. The text goes between the quote marks with
+                        // each quote mark doubled; null notes throw and give a blank column.
+                        str = str + c + contactobj.PersonalInfo.Notes.Replace("\"", "\"\"") + c + c1;
                     }
                     catch
                     {
@@ -574,7 +574,7 @@ namespace MBOXConverterWizard
                     try
                     {
                         // Column 33 is notes.
-                        str = str + c + contactobj.PersonalInfo.Notes + c + c1;
+                        str = str + c + contactobj.PersonalInfo.Notes.Replace("\"", "\"\"") + c + c1;
                     }
                     catch
                     {
@@ -784,7 +784,7 @@ namespace MBOXConverterWizard
                     try
                     {
                         // Column 78, the last, is notes.
-                        str = str + c + contactobj.PersonalInfo.Notes + c + c1;
+                        str = str + c + contactobj.PersonalInfo.Notes.Replace("\"", "\"\"") + c + c1;
                     }
                     catch
                     {

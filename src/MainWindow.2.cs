@@ -50,7 +50,7 @@ namespace MBOXConverterWizard
                     if (!(n == -1))
                     {
                         zimbraEmail = srcMboxFiles[0].ToString().Substring(n + 1);
-                        zimbraEmail = zimbraEmail.Substring(0, zimbraEmail.Length - 4);
+                        zimbraEmail = Path.GetFileNameWithoutExtension(zimbraEmail);
                         suggestedPSTPath = datestr + Property.GetString(3001) + zimbraEmail;
                         c48fd4536a8a5ee08a1dc5c4379f10f9e.FileName = suggestedPSTPath;
                         cec068ee4144c98c0c936201513db560e.Text = cec068ee4144c98c0c936201513db560e.Text + Property.GetString(2353) + suggestedPSTPath + Property.GetString(13998);

@@ -28,6 +28,7 @@ namespace MBOXConverterWizard
                         if (nOutlookPST == -1)
                         {
                             HideProgress();
+                            return;
                         }
                         else if (nOutlookPST == 1)
                         {
@@ -137,9 +138,9 @@ namespace MBOXConverterWizard
                         ReadFolderStructure(i, 16, null, strOutputDirectory, srcMboxFiles[i].ToString(), String.Empty, null, null, null);
 
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -190,6 +191,7 @@ namespace MBOXConverterWizard
                         if (nOutlookPST == -1)
                         {
                             HideProgress();
+                            return;
                         }
                         else if (nOutlookPST == 1)
                         {
@@ -299,9 +301,9 @@ namespace MBOXConverterWizard
                         ReadFolderStructure(i, 19, null, strOutputDirectory, srcMboxFiles[i].ToString(), String.Empty, null, null, null);
 
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -353,6 +355,7 @@ namespace MBOXConverterWizard
                         if (nOutlookPST == -1)
                         {
                             HideProgress();
+                            return;
                         }
                         else if (nOutlookPST == 1)
                         {
@@ -462,9 +465,9 @@ namespace MBOXConverterWizard
                         ReadFolderStructure(i, 2, null, strOutputDirectory, srcMboxFiles[i].ToString(), String.Empty, null, null, null);
 
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -516,6 +519,7 @@ namespace MBOXConverterWizard
                         if (nOutlookPST == -1)
                         {
                             HideProgress();
+                            return;
                         }
                         else if (nOutlookPST == 1)
                         {
@@ -644,9 +648,9 @@ namespace MBOXConverterWizard
                         ReadFolderStructure(i, 1, null, strOutputDirectory, srcMboxFiles[i].ToString(), String.Empty, null, null, null);
 
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
 

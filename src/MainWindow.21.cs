@@ -31,6 +31,7 @@ namespace MBOXConverterWizard
 						if (mboxFileCheck == -1)
 						{
 							ReleaseUnmanagedResources();
+							return;
 						}
 						else if (mboxFileCheck == 1)
 						{
@@ -133,9 +134,9 @@ namespace MBOXConverterWizard
 						}
 						ReadFolderStructure(i, 5, null, txtDestinationDirectoryText, srcMboxFiles[i].ToString(), "", null, null, null);
 					}
-					catch
+					catch (Exception ex)
 					{
-
+						MessageBox.Show(ex.Message);
 					}
 				}
 				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
@@ -189,6 +190,7 @@ namespace MBOXConverterWizard
 						if (mboxFileCheck == -1)
 						{
 							ReleaseUnmanagedResources();
+							return;
 						}
 						else if (mboxFileCheck == 1)
 						{
@@ -291,9 +293,9 @@ namespace MBOXConverterWizard
 						}
 						ReadFolderStructure(i, 6, null, txtDestinationDirectoryText, srcMboxFiles[i].ToString(), "", null, null, null);
 					}
-					catch
+					catch (Exception ex)
 					{
-
+						MessageBox.Show(ex.Message);
 					}
 				}
 				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
@@ -374,6 +376,7 @@ namespace MBOXConverterWizard
 						if (mboxFileCheck == -1)
 						{
 							ReleaseUnmanagedResources();
+							return;
 						}
 						else if (mboxFileCheck == 1)
 						{
@@ -476,8 +479,9 @@ namespace MBOXConverterWizard
 						}
 						ReadFolderStructure(i, 7, null, txtDestinationDirectoryText, srcMboxFiles[i].ToString(), "", null, null, null);
 					}
-					catch
+					catch (Exception ex)
 					{
+						MessageBox.Show(ex.Message);
 					}
 				}
 
@@ -565,6 +569,7 @@ namespace MBOXConverterWizard
 						if (mboxFileCheck == -1)
 						{
 							ReleaseUnmanagedResources();
+							return;
 						}
 						else if (mboxFileCheck == 1)
 						{
@@ -667,8 +672,9 @@ namespace MBOXConverterWizard
 						}
 						ReadFolderStructure(i, 20, null, txtDestinationDirectoryText, srcMboxFiles[i].ToString(), "", null, null, null);
 					}
-					catch
+					catch (Exception ex)
 					{
+						MessageBox.Show(ex.Message);
 					}
 				}
 

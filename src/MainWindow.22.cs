@@ -58,6 +58,7 @@ namespace MBOXConverterWizard
                         if (result == -1)
                         {
                             RefreshStatusDisplay();
+                            return;
                         }
                         else if (result == 1)
                         {
@@ -123,7 +124,7 @@ namespace MBOXConverterWizard
                                 if (chkIfMBOXFoldersChildDirectoryStructure.ToLower() == ".storage.mbox")
                                     childPath = childPath.Substring(0, childPath.Length - 13);
                             }
-                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(childPath.Length - 4, 4);
+                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(Math.Max(childPath.Length - 4, 0));
                             if (chkIfMBOXFoldersChildDirectory == "_mbx")
                                 childPath = childPath.Replace("_mbx", "");
                         }
@@ -170,8 +171,8 @@ namespace MBOXConverterWizard
 
                         ReadFolderStructure(i, 8, null, mboxOutputDirParentPath, srcMboxFiles[i].ToString(), "",null, null, null);
                     }
-                    catch
-                    {}
+                    catch (Exception ex)
+                    { MessageBox.Show(ex.Message); }
                 }
 
                 try
@@ -198,14 +199,15 @@ namespace MBOXConverterWizard
                 RefreshStatusDisplay();
                 DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
 
+                DialogResult response2 = DialogResult.Yes;
                 if (c2a07c2b2e18b9c0355b5fae8c30dc728)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
                 
                 }
                 
-                if (System.IO.Directory.Exists(exportLoc))
+                if (System.IO.Directory.Exists(exportLoc) && response2 == DialogResult.Yes)
                 {
 
                     //Open migration directory
@@ -242,6 +244,7 @@ namespace MBOXConverterWizard
                         if (result == -1)
                         {
                             RefreshStatusDisplay();
+                            return;
                         }
                         else if (result == 1)
                         {
@@ -264,11 +267,14 @@ namespace MBOXConverterWizard
 
                         ReadFolderStructure(i, 4, null, mboxOutputDirParentPath, srcMboxFiles[i].ToString(), "",null, null, null);
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    { MessageBox.Show(ex.Message); }
                 }
                 if (c0fdb20572dc197a1ab882e603d4bf6f5 != null)
+                {
                     c0fdb20572dc197a1ab882e603d4bf6f5.Dispose();
+                    c0fdb20572dc197a1ab882e603d4bf6f5 = null;
+                }
 
                 string displayString;
 
@@ -286,14 +292,15 @@ namespace MBOXConverterWizard
                 RefreshStatusDisplay();
                 DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
 
+                DialogResult response2 = DialogResult.Yes;
                 if (c2a07c2b2e18b9c0355b5fae8c30dc728)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
                     
                     
                 }
-                if (System.IO.Directory.Exists(exportLoc))
+                if (System.IO.Directory.Exists(exportLoc) && response2 == DialogResult.Yes)
                 {
 
                     //Open migration directory
@@ -330,6 +337,7 @@ namespace MBOXConverterWizard
                         if (result == -1)
                         {
                             RefreshStatusDisplay();
+                            return;
                         }
                         else if (result == 1)
                         {
@@ -393,7 +401,7 @@ namespace MBOXConverterWizard
                                 if (chkIfMBOXFoldersChildDirectoryStructure.ToLower() == ".storage.mbox")
                                     childPath = childPath.Substring(0, childPath.Length - 13);
                             }
-                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(childPath.Length - 4, 4);
+                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(Math.Max(childPath.Length - 4, 0));
                             if (chkIfMBOXFoldersChildDirectory == "_mbx")
                                 childPath = childPath.Replace("_mbx", "");
                         }
@@ -440,8 +448,8 @@ namespace MBOXConverterWizard
                        
                         ReadFolderStructure(i, 3, null, mboxOutputDirParentPath, srcMboxFiles[i].ToString(), "", null, null, null);
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    { MessageBox.Show(ex.Message); }
                 }
                 
                     string displayString;
@@ -458,14 +466,15 @@ namespace MBOXConverterWizard
                 RefreshStatusDisplay();
                 DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
 
+                DialogResult response2 = DialogResult.Yes;
                 if (c2a07c2b2e18b9c0355b5fae8c30dc728)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
                     
                     
                 }
-                if (System.IO.Directory.Exists(exportLoc))
+                if (System.IO.Directory.Exists(exportLoc) && response2 == DialogResult.Yes)
                 {
 
                     //Open migration directory
@@ -502,6 +511,7 @@ namespace MBOXConverterWizard
                         if (result == -1)
                         {
                             RefreshStatusDisplay();
+                            return;
                         }
                         else if (result == 1)
                         {
@@ -571,7 +581,7 @@ namespace MBOXConverterWizard
                                 if (chkIfMBOXFoldersChildDirectoryStructure.ToLower() == ".storage.mbox")
                                     childPath = childPath.Substring(0, childPath.Length - 13);
                             }
-                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(childPath.Length - 4, 4);
+                            string chkIfMBOXFoldersChildDirectory = childPath.Substring(Math.Max(childPath.Length - 4, 0));
                             if (chkIfMBOXFoldersChildDirectory == "_mbx")
                                 childPath = childPath.Replace("_mbx", "");
                         }
@@ -609,8 +619,8 @@ namespace MBOXConverterWizard
 
                         ReadFolderStructure(i, 12, null, "", srcMboxFiles[i].ToString(), "", null, null, null);
                     }
-                    catch
-                    {}
+                    catch (Exception ex)
+                    { MessageBox.Show(ex.Message); }
                 }
                 try
                 {
@@ -640,14 +650,15 @@ namespace MBOXConverterWizard
                 RefreshStatusDisplay();
                 DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
 
+                DialogResult response2 = DialogResult.Yes;
                 if (c2a07c2b2e18b9c0355b5fae8c30dc728)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    DialogResult response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
                     
                     
                 }
-                if (System.IO.Directory.Exists(exportLoc))
+                if (System.IO.Directory.Exists(exportLoc) && response2 == DialogResult.Yes)
                 {
 
                     //Open migration directory

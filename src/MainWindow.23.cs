@@ -246,7 +246,7 @@ namespace MBOXConverterWizard
 
                                         if (string.Compare(subString, StringTable.Get(2912), true) == 0)
                                         {
-                                            sFileName1 = sFileName1.Replace(StringTable.Get(2912), "");
+                                            sFileName1 = System.Text.RegularExpressions.Regex.Replace(sFileName1, System.Text.RegularExpressions.Regex.Escape(StringTable.Get(2912)), "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                                         }
                                     }
                                     
@@ -289,7 +289,14 @@ namespace MBOXConverterWizard
                         {
                             //check if need to add root folder to treeview or not
                             string sfilesinsubtree = string.Empty;
-                            string[] filesinsubtree = Directory.GetFiles(sFileName, StringTable.Get(2965), SearchOption.AllDirectories);
+                            string[] filesinsubtree = new string[0];
+                            try
+                            {
+                                filesinsubtree = Directory.GetFiles(sFileName, StringTable.Get(2965), SearchOption.AllDirectories);
+                            }
+                            catch
+                            {
+                            }
                             if ((filesinsubtree.Length) > 0)
                             {
                                 bool FileFound = false;
@@ -325,7 +332,14 @@ namespace MBOXConverterWizard
                             }
                             else
                             {
-                                string[] filesinsubtree = Directory.GetFiles(sFileName, StringTable.Get(2965), SearchOption.AllDirectories);
+                                string[] filesinsubtree = new string[0];
+                                try
+                                {
+                                    filesinsubtree = Directory.GetFiles(sFileName, StringTable.Get(2965), SearchOption.AllDirectories);
+                                }
+                                catch
+                                {
+                                }
                                 if ((filesinsubtree.Length) > 0)
                                 {
                                     bool FileFound = false;
@@ -374,7 +388,7 @@ namespace MBOXConverterWizard
 
                                                 if (string.Compare(subString, StringTable.Get(2912), true) == 0)
                                                 {
-                                                    strFileName = strFileName.Replace(StringTable.Get(2912), "");
+                                                    strFileName = System.Text.RegularExpressions.Regex.Replace(strFileName, System.Text.RegularExpressions.Regex.Escape(StringTable.Get(2912)), "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                                                 }
                                             }
 

@@ -78,7 +78,7 @@ namespace MBOXConverterWizard
                     if (idx != -1)
                     {
                         temp_name = srcMboxFiles[0].ToString().Substring(idx + 1);
-                        temp_name = temp_name.Substring(0, temp_name.Length - 4);
+                        temp_name = Path.GetFileNameWithoutExtension(temp_name);
                         string filename = time_mark + ExchangeOutlook.Error_FormatCustomText(3001) + temp_name;
 
                         saveFileDialogMBOX.FileName = filename;
@@ -326,7 +326,7 @@ namespace MBOXConverterWizard
                         {
                             try
                             {
-                                if (folderName.IndexOf(objListUsers[k], 0, folderName.Length, StringComparison.OrdinalIgnoreCase) == 0)
+                                if (string.Equals(folderName, objListUsers[k], StringComparison.OrdinalIgnoreCase))
                                 {
                                     listed = true;
                                     break;
@@ -347,8 +347,9 @@ namespace MBOXConverterWizard
                 thd_counter++;
                 RunMigration(thd_counter);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, msgbox_title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 

@@ -164,12 +164,12 @@ namespace MBOXConverterWizard
                                                     i18 = sFrom.IndexOf('.');
                                                 if (i18 != -1)
                                                 {
-                                                    sFrom = sFrom.Substring(0, i18);
-                                                    if (sAccount.Contains(sFrom))
+                                                    string sUser = sFrom.Substring(0, i18);
+                                                    if (sAccount.Contains(sUser))
                                                     {
                                                         cc708434559cfe8a55088fb6c59fde81d.Rows[iCnt].Cells[1].Value = sAccount;
                                                     }
-                                                    else if (sAccount.IndexOf(sFrom, 0, StringComparison.OrdinalIgnoreCase) != -1)
+                                                    else if (sAccount.IndexOf(sUser, 0, StringComparison.OrdinalIgnoreCase) != -1)
                                                     {
                                                         cc708434559cfe8a55088fb6c59fde81d.Rows[iCnt].Cells[1].Value = sAccount;
                                                     }

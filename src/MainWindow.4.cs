@@ -102,16 +102,13 @@ namespace MBOXConverterWizard
                 }
                 catch (Exception)
                 {
-                    if (Client == null)
-                    {
-                        string strMsg = Strings.GetString(18812);
-                        MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                        DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                    string strMsg = Strings.GetString(18812);
+                    MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
+                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
 
 
-                        this.changetoConnect();
-                        return;
-                    }
+                    this.changetoConnect();
+                    return;
                 }
 
                 this.checktoConnect(); return;

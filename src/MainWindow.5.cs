@@ -291,6 +291,7 @@ namespace MBOXConverterWizard
                         if (isEmlx == -1)
                         {
                             FlushMessage();
+                            return;
                         }
                         else if (isEmlx == 1)
                         {
@@ -392,7 +393,7 @@ namespace MBOXConverterWizard
 
                         ReadFolderStructure(dirCnt, 9, null, destinationDir, srcMboxFiles[dirCnt].ToString(), "", null, null, null);
                     }
-                    catch { }
+                    catch (Exception ex) { MessageBox.Show(ex.Message); }
                 }
 
                 try
@@ -416,7 +417,7 @@ namespace MBOXConverterWizard
                         }
                     }
                 }
-                catch { }
+                catch (Exception ex) { MessageBox.Show(ex.Message); }
                 string strMessage;
                 if (isStopConversion == true)
                     strMessage = _Scheme.GetValue(21248);

@@ -72,6 +72,7 @@ namespace MBOXConverterWizard
                         if (result == -1)
                         {
                             buttonEnable();
+                            return;
                         }
                         else if (result == 1)
                         { blMboxFile = true; }
@@ -156,11 +157,13 @@ namespace MBOXConverterWizard
                         {
                             string strExceptionString = Properties.Resources.STR_UNABLE_CREATE_NSF_FILE;
                             DialogResult result1 = TopMostMessageBox.Show(strExceptionString, strTitle, MessageBoxButtons.OK);
-                            break;
+                            buttonEnable();
+                            return;
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 try

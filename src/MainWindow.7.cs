@@ -34,6 +34,7 @@ namespace MBOXConverterWizard
                         if (ret == -1)
                         {
                             cancelConversion();
+                            return;
                         }
 
                         if (ret == 1)
@@ -76,7 +77,7 @@ namespace MBOXConverterWizard
                             srcFileName = srcFileName.Replace("\\", "/");
                             while (index != -1)
                             {
-                                index = srcFileName.IndexOf('\\');
+                                index = srcFileName.IndexOf('/');
                                 if (index != -1)
                                 {
                                     string subFolder = srcFileName.Substring(0, index);
@@ -299,12 +300,14 @@ namespace MBOXConverterWizard
                                             }
                                             catch
                                             {
+                                                throw;
                                             }
                                         }
                                     }
                                 }
                                 catch
                                 {
+                                    throw;
                                 }
                             }
                             else
@@ -319,7 +322,7 @@ namespace MBOXConverterWizard
                                     string concatMappedFolderName = string.Empty;
                                     while (index != -1)
                                     {
-                                        index = sanitisedFolderName.IndexOf('\\');
+                                        index = sanitisedFolderName.IndexOf('/');
                                         if (index != -1)
                                         {
                                             string subFolder = sanitisedFolderName.Substring(0, index);
@@ -387,11 +390,14 @@ namespace MBOXConverterWizard
                                 string destPath = sanitisedFolderName.Replace("/", "\\");
                                 string rootFolderPathNew = exch2010MailboxFolderName + "\\" + destPath;
                             
-                                folder = Client.CreateFolder(destMailboxInfo.RootUri, rootFolderPathNew);
+                                Client.FolderExists(destMailboxInfo.RootUri, rootFolderPathNew, out folder);
+                                if (folder == null)
+                                    folder = Client.CreateFolder(destMailboxInfo.RootUri, rootFolderPathNew);
                             }
                         }
                         catch
                         {
+                            throw;
                         }
                         #endregion
 

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Exchange.WebService;
@@ -29,6 +30,7 @@ namespace MBOXConverterWizard
                         if (valins == -1)
                         {
                             EndConversion();
+                            return;
                         }
                         else if (valins == 1)
                             val = true;
@@ -37,11 +39,11 @@ namespace MBOXConverterWizard
                         if (tst.Length > 4)
                         {
                             string L13, tt;
-                            if (tst.Length > 13)
+                            if (tst.Length > 15)
                             {
-                                L13 = tst.Substring(tst.Length - 13, 13);
+                                L13 = tst.Substring(tst.Length - 15, 15);
                                 if (L13.ToLower() == ".sbd/inbox0.sbd")
-                                    tst = tst.Substring(0, tst.Length - 13);
+                                    tst = tst.Substring(0, tst.Length - 15);
                             }
                             tt = tst.Substring(tst.Length - 4, 4);
                             if (tt == ".sbd")
@@ -123,7 +125,7 @@ namespace MBOXConverterWizard
                                         {
                                             Client.ImpersonateUser(ItemChoice.SmtpAddress, name);
                                         }
-                                        catch (Exception ex) { }
+                                        catch (Exception ex) { continue; }
                                         EMI = Client.GetMailboxInfo(name);
                                         c03584331082c3d99cff5b6b4892385bd = EMI;
                                     }
@@ -163,21 +165,21 @@ namespace MBOXConverterWizard
                                         efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.TasksUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("inbox0.sbd"))
                                         efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.InboxUri);
-                                    else if (strExchangeFolderPath.ToLower().EndsWith("iNotes/Trash.sbd"))
+                                    else if (strExchangeFolderPath.ToLower().EndsWith("inotes/trash.sbd"))
                                         efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri);
-                                    else if (strExchangeFolderPath.ToLower().EndsWith("iNotes/Drafts.sbd"))
+                                    else if (strExchangeFolderPath.ToLower().EndsWith("inotes/drafts.sbd"))
                                         efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.DraftsUri);
-                                    else if (strExchangeFolderPath.ToLower().EndsWith("iNotes/Sent.sbd") || strExchangeFolderPath.ToLower().EndsWith("iNotes/Archive.sbd"))
+                                    else if (strExchangeFolderPath.ToLower().EndsWith("inotes/sent.sbd") || strExchangeFolderPath.ToLower().EndsWith("inotes/archive.sbd"))
                                         efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.SentItemsUri);
-                                    else if (strExchangeFolderPath.ToLower().EndsWith("iNotes/Outbox.sbd"))
+                                    else if (strExchangeFolderPath.ToLower().EndsWith("inotes/outbox.sbd"))
                                         efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.OutboxUri);
-                                    else if (strExchangeFolderPath.ToLower().EndsWith("Journal"))
+                                    else if (strExchangeFolderPath.ToLower().EndsWith("journal"))
                                         efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.JournalUri);
                                     else
                                     {
                                         if (strexchangeflder.IndexOf("notes.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = strexchangeflder.Replace("notes.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("notes.sbd"), "", RegexOptions.IgnoreCase);
                                             string notesstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.NotesUri, notesstr, out efi_exitstingfolder);
@@ -186,7 +188,7 @@ namespace MBOXConverterWizard
                                         }
                                         else if (strexchangeflder.IndexOf("tasks.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = strexchangeflder.Replace("tasks.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("tasks.sbd"), "", RegexOptions.IgnoreCase);
                                             string taskstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnT = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.TasksUri, taskstr, out efi_exitstingfolder);
@@ -198,9 +200,9 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(inboxName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = strexchangeflder.Replace(inboxName + "\\", "");
+                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(inboxName + "\\"), "", RegexOptions.IgnoreCase);
                                             }
-                                            strexchangeflder = strexchangeflder.Replace("inbox0.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("inbox0.sbd"), "", RegexOptions.IgnoreCase);
                                             string inboxstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.InboxUri, inboxstr, out efi_exitstingfolder);
@@ -211,9 +213,9 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(delName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = strexchangeflder.Replace(delName + "\\", "");
+                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(delName + "\\"), "", RegexOptions.IgnoreCase);
                                             }
-                                            strexchangeflder = strexchangeflder.Replace("Trash.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("Trash.sbd"), "", RegexOptions.IgnoreCase);
                                             string delstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnDT = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri, delstr, out efi_exitstingfolder);
@@ -224,9 +226,9 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(draftsName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = strexchangeflder.Replace(draftsName + "\\", "");
+                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(draftsName + "\\"), "", RegexOptions.IgnoreCase);
                                             }
-                                            strexchangeflder = strexchangeflder.Replace("drafts.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("drafts.sbd"), "", RegexOptions.IgnoreCase);
                                             string drftstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnDrt = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DraftsUri, drftstr, out efi_exitstingfolder);
@@ -240,9 +242,10 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(sentName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = strexchangeflder.Replace(sentName + "\\", "");
+                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(sentName + "\\"), "", RegexOptions.IgnoreCase);
                                             }
-                                            strexchangeflder = strexchangeflder.Replace("sent.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("sent.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("Archive2.sbd"), "", RegexOptions.IgnoreCase);
                                             string sentstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnS = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.SentItemsUri, sentstr, out efi_exitstingfolder);
@@ -251,7 +254,7 @@ namespace MBOXConverterWizard
                                         }
                                         else if (strexchangeflder.IndexOf("outbox.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = strexchangeflder.Replace("outbox.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("outbox.sbd"), "", RegexOptions.IgnoreCase);
                                             string outboxstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnObx = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.OutboxUri, outboxstr, out efi_exitstingfolder);
@@ -260,7 +263,7 @@ namespace MBOXConverterWizard
                                         }
                                         else if (strexchangeflder.IndexOf("journal.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = strexchangeflder.Replace("journal.sbd", "");
+                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("journal.sbd"), "", RegexOptions.IgnoreCase);
                                             string jrnlstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnJ = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.JournalUri, jrnlstr, out efi_exitstingfolder);
@@ -278,11 +281,12 @@ namespace MBOXConverterWizard
                                             }
                                             catch
                                             {
+                                                throw;
                                             }
                                         }
                                     }
                                 }
-                                catch { }
+                                catch { throw; }
                             }
                             else
                             {
@@ -299,9 +303,9 @@ namespace MBOXConverterWizard
                                             if (sflag != (-1))
                                             {
                                                 string tstr = tst_path.Substring(0, sflag);
-                                                if (tstr.Length > 5)
+                                                if (tstr.Length > 4)
                                                 {
-                                                    string sst = tstr.Substring(tstr.Length - 5, 5);
+                                                    string sst = tstr.Substring(tstr.Length - 4, 4);
                                                     if (sst == ".sbd")
                                                         tstr = tstr.Replace(".sbd", "");
                                                 }
@@ -354,11 +358,13 @@ namespace MBOXConverterWizard
                                 }
                                 string tlf1 = strexchangeflder.Replace("\\", "");
                                 string tlf = c85926d780fadd95ca311c6b3d1d7f926 + "\\" + tlf1;
-                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.RootUri, tlf);
+                                Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.RootUri, tlf, out efi_exitstingfolder);
+                                if (efi_exitstingfolder == null)
+                                    efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.RootUri, tlf);
                             }
 
                         }
-                        catch { }
+                        catch { throw; }
                         c628c7c3a14835c2fc83c3e604c0cc44a = srcMboxFiles[i].ToString();
                         ReadFolderStructure(i, 24, null, "", srcMboxFiles[i].ToString(), "", null, null, efi_exitstingfolder);
                     }

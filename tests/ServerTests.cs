@@ -55,6 +55,25 @@ namespace MBOXConverterWizard.Tests
         }
 
         [Fact]
+        public void Imap_migration_takes_a_message_file_that_sits_directly_in_the_source_folder()
+        {
+            string folder = Sources.MailFolder();
+            File.WriteAllText(Path.Combine(folder, "x.msg"), "not read before the folder is chosen");
+            using (Window w = new Window())
+            {
+                w.CheckSources(folder, "x.msg");
+                w.Get<ComboBox>(Destinations).SelectedIndex = 13;
+                w.Get<TextBox>(User).Text = "mbw";
+                w.Get<TextBox>(Password).Text = "secret";
+                w.Get<Button>(StartStop).PerformClick();
+                Assert.True(w.WaitFor(() => w.JobThread != null));
+                w.Pump(3000);
+                Assert.Equal(0, w.MessageBoxCount);
+                Assert.NotNull(w.JobThread);
+            }
+        }
+
+        [Fact]
         public void Imap_destination_with_an_empty_password_gives_the_message_and_stays_idle()
         {
             using (Window w = Start(13, "mbw", ""))
@@ -117,6 +136,19 @@ namespace MBOXConverterWizard.Tests
                 other.PerformClick();
                 Assert.Equal(other.Text, grid.Rows[1].Cells[1].Value);
                 Assert.Null(w.JobThread);
+            }
+        }
+
+        // A token refresh that fails (no signed-in account here) keeps the Exchange client usable.
+        [Fact]
+        public void A_failed_token_refresh_keeps_the_exchange_client_usable()
+        {
+            Environment.SetEnvironmentVariable("MBOX_EWS_STORE", Sources.NewFolder());
+            using (Window w = new Window())
+            {
+                w.Form.Client = Aspose.Email.Clients.Exchange.WebService.EWSClient.GetEWSClient("https://exchange.example.com", "user@example.com", "secret");
+                typeof(MainWindow).GetMethod("abortConversion", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(w.Form, null);
+                Assert.NotNull(w.Form.Client.GetMailboxInfo("user@example.com").InboxUri);
             }
         }
 

@@ -1,5 +1,5 @@
-// Drives MainWindow as a user would: finds controls by Name, answers message boxes, waits for
-// the job thread.
+// Drives MainWindow as a user would: finds controls by Name, answers message boxes (keeping
+// their texts), waits for the job thread.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,7 +86,7 @@ namespace MBOXConverterWizard.Tests
                     DialogResult answer = DialogResult.OK;
                     if (box.GetType().Name == "MessageBoxForm")
                     {
-                        lock (MessageBoxes) MessageBoxes.Add(box.Text);
+                        lock (MessageBoxes) MessageBoxes.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
                         answer = Answer;
                     }
                     box.BeginInvoke((MethodInvoker)(() => box.DialogResult = answer));

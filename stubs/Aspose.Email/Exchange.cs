@@ -21,6 +21,7 @@ namespace Aspose.Email.Clients.Exchange
         public string OutboxUri { get; internal set; }
         public string JournalUri { get; internal set; }
         public string NotesUri { get; internal set; }
+        public string CalendarUri { get; internal set; }
         public string TasksUri { get; internal set; }
     }
 
@@ -72,7 +73,7 @@ namespace Aspose.Email.Clients.Exchange.WebService
 
     internal class FolderStoreClient : IEWSClient
     {
-        static readonly string[] StandardFolders = { "Inbox", "Deleted Items", "Drafts", "Sent Items", "Outbox", "Journal", "Notes", "Tasks" };
+        static readonly string[] StandardFolders = { "Inbox", "Deleted Items", "Drafts", "Sent Items", "Outbox", "Journal", "Notes", "Calendar", "Tasks" };
         readonly string store;
         string login, current;
         bool disposed;
@@ -113,6 +114,7 @@ namespace Aspose.Email.Clients.Exchange.WebService
                 OutboxUri = Path.Combine(dir, "Outbox"),
                 JournalUri = Path.Combine(dir, "Journal"),
                 NotesUri = Path.Combine(dir, "Notes"),
+                CalendarUri = Path.Combine(dir, "Calendar"),
                 TasksUri = Path.Combine(dir, "Tasks")
             };
         }

@@ -10,7 +10,7 @@ namespace Aspose.Email.Storage.Pst
 {
     public enum FileFormatVersion { Unicode }
 
-    public enum StandardIpmFolder { Appointments }
+    public enum StandardIpmFolder { Inbox }
 
     public class PersonalStorage : IDisposable
     {
