@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Aspose.Email.Clients.Exchange.WebService;
@@ -184,7 +183,7 @@ namespace MBOXConverterWizard
 								// created under InboxUri.
 								if (strFolderName.IndexOf(inboxName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = Regex.Replace(strFolderName, Regex.Escape(inboxName + "\\"), "", RegexOptions.IgnoreCase);
+									strFolderName = RemoveIgnoringCase(strFolderName, inboxName + "\\");
 								}
 								strFolderName = strFolderName.Replace("INBOX!", "");
 								string inboxPath = strFolderName.Replace("\\", "/");
@@ -201,7 +200,7 @@ namespace MBOXConverterWizard
 								// steps as the Inbox branch.
 								if (strFolderName.IndexOf(archiveName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = Regex.Replace(strFolderName, Regex.Escape(archiveName + "\\"), "", RegexOptions.IgnoreCase);
+									strFolderName = RemoveIgnoringCase(strFolderName, archiveName + "\\");
 								}
 								strFolderName = strFolderName.Replace("ARCHIVE!", "");
 								string archivePath = strFolderName.Replace("\\", "/");
@@ -215,7 +214,7 @@ namespace MBOXConverterWizard
 							{
 								if (strFolderName.IndexOf(draftsName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = Regex.Replace(strFolderName, Regex.Escape(draftsName + "\\"), "", RegexOptions.IgnoreCase);
+									strFolderName = RemoveIgnoringCase(strFolderName, draftsName + "\\");
 								}
 								strFolderName = strFolderName.Replace("DRAFTS!", "");
 								string draftsPath = strFolderName.Replace("\\", "/");
@@ -229,7 +228,7 @@ namespace MBOXConverterWizard
 							{
 								if (strFolderName.IndexOf(sentName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
 								{
-									strFolderName = Regex.Replace(strFolderName, Regex.Escape(sentName + "\\"), "", RegexOptions.IgnoreCase);
+									strFolderName = RemoveIgnoringCase(strFolderName, sentName + "\\");
 								}
 								strFolderName = strFolderName.Replace("SENT!", "").Replace("SENT-ITEMS!", "");
 								string sentPath = strFolderName.Replace("\\", "/");

@@ -246,7 +246,7 @@ namespace MBOXConverterWizard
 
                                         if (string.Compare(subString, StringTable.Get(2912), true) == 0)
                                         {
-                                            sFileName1 = System.Text.RegularExpressions.Regex.Replace(sFileName1, System.Text.RegularExpressions.Regex.Escape(StringTable.Get(2912)), "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                            sFileName1 = RemoveIgnoringCase(sFileName1, StringTable.Get(2912));
                                         }
                                     }
                                     
@@ -388,7 +388,7 @@ namespace MBOXConverterWizard
 
                                                 if (string.Compare(subString, StringTable.Get(2912), true) == 0)
                                                 {
-                                                    strFileName = System.Text.RegularExpressions.Regex.Replace(strFileName, System.Text.RegularExpressions.Regex.Escape(StringTable.Get(2912)), "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                                                    strFileName = RemoveIgnoringCase(strFileName, StringTable.Get(2912));
                                                 }
                                             }
 

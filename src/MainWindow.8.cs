@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Exchange.WebService;
@@ -179,7 +178,7 @@ namespace MBOXConverterWizard
                                     {
                                         if (strexchangeflder.IndexOf("notes.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("notes.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "notes.sbd");
                                             string notesstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.NotesUri, notesstr, out efi_exitstingfolder);
@@ -188,7 +187,7 @@ namespace MBOXConverterWizard
                                         }
                                         else if (strexchangeflder.IndexOf("tasks.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("tasks.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "tasks.sbd");
                                             string taskstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnT = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.TasksUri, taskstr, out efi_exitstingfolder);
@@ -200,9 +199,9 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(inboxName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(inboxName + "\\"), "", RegexOptions.IgnoreCase);
+                                                strexchangeflder = RemoveIgnoringCase(strexchangeflder, inboxName + "\\");
                                             }
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("inbox0.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "inbox0.sbd");
                                             string inboxstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.InboxUri, inboxstr, out efi_exitstingfolder);
@@ -213,9 +212,9 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(delName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(delName + "\\"), "", RegexOptions.IgnoreCase);
+                                                strexchangeflder = RemoveIgnoringCase(strexchangeflder, delName + "\\");
                                             }
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("Trash.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "Trash.sbd");
                                             string delstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnDT = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri, delstr, out efi_exitstingfolder);
@@ -226,9 +225,9 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(draftsName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(draftsName + "\\"), "", RegexOptions.IgnoreCase);
+                                                strexchangeflder = RemoveIgnoringCase(strexchangeflder, draftsName + "\\");
                                             }
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("drafts.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "drafts.sbd");
                                             string drftstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnDrt = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DraftsUri, drftstr, out efi_exitstingfolder);
@@ -242,10 +241,10 @@ namespace MBOXConverterWizard
                                         {
                                             if (strexchangeflder.IndexOf(sentName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape(sentName + "\\"), "", RegexOptions.IgnoreCase);
+                                                strexchangeflder = RemoveIgnoringCase(strexchangeflder, sentName + "\\");
                                             }
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("sent.sbd"), "", RegexOptions.IgnoreCase);
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("Archive2.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "sent.sbd");
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "Archive2.sbd");
                                             string sentstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnS = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.SentItemsUri, sentstr, out efi_exitstingfolder);
@@ -254,7 +253,7 @@ namespace MBOXConverterWizard
                                         }
                                         else if (strexchangeflder.IndexOf("outbox.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("outbox.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "outbox.sbd");
                                             string outboxstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnObx = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.OutboxUri, outboxstr, out efi_exitstingfolder);
@@ -263,7 +262,7 @@ namespace MBOXConverterWizard
                                         }
                                         else if (strexchangeflder.IndexOf("journal.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
-                                            strexchangeflder = Regex.Replace(strexchangeflder, Regex.Escape("journal.sbd"), "", RegexOptions.IgnoreCase);
+                                            strexchangeflder = RemoveIgnoringCase(strexchangeflder, "journal.sbd");
                                             string jrnlstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
                                             bool blnJ = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.JournalUri, jrnlstr, out efi_exitstingfolder);

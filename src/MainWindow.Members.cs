@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Aspose.Email;
@@ -270,6 +271,9 @@ namespace MBOXConverterWizard
     public partial class MainWindow
     {
         #region Starts and routines the pieces call
+        // Removes every occurrence of part from text, whatever its letter case.
+        private static string RemoveIgnoringCase(string text, string part) => Regex.Replace(text, Regex.Escape(part), string.Empty, RegexOptions.IgnoreCase);
+
         // Lays out the filter controls; option 1 shows the date range with the folder options
         // below it.
         private void move_controls_position_filter(int option)
