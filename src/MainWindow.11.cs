@@ -23,9 +23,9 @@ namespace MBOXConverterWizard
 				string MESSAGE_CLASS = string.Empty;
 				string strFolderName = string.Empty;
 				// first open the PST file
-				c8e011da5227a46b79618eacc409df208 = null;
-				c8e011da5227a46b79618eacc409df208 = PersonalStorage.Create(cec068ee4144c98c0c936201513db560e.Text.Trim(),FileFormatVersion.Unicode);
-				c8e011da5227a46b79618eacc409df208.Store.ChangeDisplayName(c48fd4536a8a5ee08a1dc5c4379f10f9e.FileName);
+				pstObject = null;
+				pstObject = PersonalStorage.Create(txtDestination.Text.Trim(),FileFormatVersion.Unicode);
+				pstObject.Store.ChangeDisplayName(sfdBrowse.FileName);
 
 				// we will now copy the messages from all mbox files one by one
 				int intStriplen = strSourceDirectory.Length;
@@ -35,7 +35,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						if  (c3b6210d1de3a788c00d83268bb3fdb38)
+						if  (m_bStop)
 						{
 							break;
 						}
@@ -69,24 +69,24 @@ namespace MBOXConverterWizard
 
 							try
 							{
-								objMailFolder = c8e011da5227a46b79618eacc409df208.CreatePredefinedFolder(strFilePath,
+								objMailFolder = pstObject.CreatePredefinedFolder(strFilePath,
 									StandardIpmFolder.Inbox);
 							}
 							catch
 							{
-								objMailFolder = c8e011da5227a46b79618eacc409df208.GetPredefinedFolder(StandardIpmFolder.Inbox);
+								objMailFolder = pstObject.GetPredefinedFolder(StandardIpmFolder.Inbox);
 							}
 						}
 						else
 						{
 							try
 							{
-								objMailFolder = c8e011da5227a46b79618eacc409df208.CreatePredefinedFolder("Mails from MBOX File",
+								objMailFolder = pstObject.CreatePredefinedFolder("Mails from MBOX File",
 									StandardIpmFolder.Inbox);
 							}
 							catch
 							{
-								objMailFolder = c8e011da5227a46b79618eacc409df208.GetPredefinedFolder(StandardIpmFolder.Inbox);
+								objMailFolder = pstObject.GetPredefinedFolder(StandardIpmFolder.Inbox);
 							}
 						}
 
@@ -154,7 +154,7 @@ namespace MBOXConverterWizard
 									strFolderDisplayName = "..." + strFolderDisplayName;
 								}
 								// update the display caption of right side PST top folder display
-								caf6603d17970444e5aae941ed7444d8a = strFolderDisplayName;
+								strCurrentSourceName = strFolderDisplayName;
 							}
 
 							strMBOXFilePath = strMBOXFilePath.Replace("_sbd","\\");
@@ -219,31 +219,31 @@ namespace MBOXConverterWizard
 						MessageBox.Show(ex.Message);
 					}
 				}
-				if (c8e011da5227a46b79618eacc409df208 != null) c8e011da5227a46b79618eacc409df208.Dispose();
+				if (pstObject != null) pstObject.Dispose();
 
 				string strMessage;
-				if  (c3b6210d1de3a788c00d83268bb3fdb38==true)
+				if  (m_bStop==true)
 					strMessage = "User has abourted the operation, in-complete PST file has been created.";
 				else
 					strMessage = "The operation has been successfully completed.";
 
-				strMessage += Environment.NewLine + " Destination File: " + cec068ee4144c98c0c936201513db560e.Text.Trim();
+				strMessage += Environment.NewLine + " Destination File: " + txtDestination.Text.Trim();
 				string strParentPath = string.Empty;
 
-				int intLastSlash =cec068ee4144c98c0c936201513db560e.Text.LastIndexOf('\\');
+				int intLastSlash =txtDestination.Text.LastIndexOf('\\');
 				if (intLastSlash != -1)
 				{
-					strParentPath = cec068ee4144c98c0c936201513db560e.Text.Substring(0);
+					strParentPath = txtDestination.Text.Substring(0);
 					strParentPath = strParentPath.Remove(intLastSlash + 1);
 				}
 
 				HideMessageBox();
-				DialogResult dr = TopMostMessageBox.Show(strMessage, c2c3487df09b0b9aea3e2a263b8ecc23c);
+				DialogResult dr = TopMostMessageBox.Show(strMessage, m_MesgBoxCaption);
 
-				if  (c2a07c2b2e18b9c0355b5fae8c30dc728)
+				if  (bShowFollowUpPrompt)
 				{
 					strMessage = "Do you wish to view log";
-					DialogResult dr2 = TopMostMessageBox.Show(strMessage, c2c3487df09b0b9aea3e2a263b8ecc23c);
+					DialogResult dr2 = TopMostMessageBox.Show(strMessage, m_MesgBoxCaption);
 				}
 
 				if (Directory.Exists(strParentPath))

@@ -157,11 +157,11 @@ namespace MBOXConverterWizard
 										string strControlPath = attachmentPath;
 
 										// This removes as many leading characters as the Text of
-										// cec068ee4144c98c0c936201513db560e has, plus one for the
+										// txtDestination has, plus one for the
 										// separator. For example, with a 10-character Text, the
 										// first 11 characters go, and the rest, with slashes
 										// flipped, becomes a link prefixed by "../".
-										strControlPathToRemove = strControlPath.Remove(0, cec068ee4144c98c0c936201513db560e.Text.ToString().Length + 1);
+										strControlPathToRemove = strControlPath.Remove(0, txtDestination.Text.ToString().Length + 1);
 										strControlPathToRemove = strControlPathToRemove.Replace(@"\", "/");
 										strAttachment += @"<MD_FILEURL>" + @"../" + strControlPathToRemove + @"</MD_FILEURL>";
 
@@ -212,7 +212,7 @@ namespace MBOXConverterWizard
 								string strControlPathToRemove = string.Empty;
 								string strControlPath = attachmentPath;
 
-								strControlPathToRemove = strControlPath.Remove(0, cec068ee4144c98c0c936201513db560e.Text.ToString().Length + 1);
+								strControlPathToRemove = strControlPath.Remove(0, txtDestination.Text.ToString().Length + 1);
 								strControlPathToRemove = strControlPathToRemove.Replace(@"\", "/");
 								strAttachment += @"<MD_FILEURL>" + @"../" + strControlPathToRemove + @"</MD_FILEURL>";
 

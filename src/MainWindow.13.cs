@@ -28,7 +28,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						if (this.blnStopMigrating)
+						if (this.m_bStop)
 						{
 							break;
 						}
@@ -51,7 +51,7 @@ namespace MBOXConverterWizard
 						if (intSlash != -1)	
 						{
 							strFileName = srcMboxFiles[jCount].ToString().Substring(intSlash + 1);
-							strSelectedMBox	= strFileName;
+							strCurrentSourceName	= strFileName;
 							intSlash = strFileName.ToString().LastIndexOf('.');
 							if (intSlash!= -1) strFileName = strFileName.ToString().Substring(0,intSlash);
 						}
@@ -72,7 +72,7 @@ namespace MBOXConverterWizard
 
 							try
 							{
-								strNewDir = TxtDestination.Text + "\\" + strNewDir;
+								strNewDir = txtDestination.Text + "\\" + strNewDir;
 								if (!Directory.Exists(strNewDir))
 								{
 									DirectoryInfo	diNewDir = Directory.CreateDirectory(strNewDir);
@@ -82,7 +82,7 @@ namespace MBOXConverterWizard
 						}
 						else
 						{
-							strNewDir = TxtDestination.Text;
+							strNewDir = txtDestination.Text;
 						}
 					
 						string strMid = srcMboxFiles[jCount].ToString().Substring(rootPathLen + 1);
@@ -149,7 +149,7 @@ namespace MBOXConverterWizard
 					{
 						try
 						{
-							string	strMbName = strSelectedMBox;
+							string	strMbName = strCurrentSourceName;
 							int	indexOf	= strMbName.LastIndexOf(".pst");
 							if (indexOf	!= -1)
 							{
@@ -157,15 +157,15 @@ namespace MBOXConverterWizard
 							}
 							string exceptDate = DateTime.Now.ToString("y-M-d");
 							string exceptDescription = "EXCEPTS			" + exceptDate + "			";
-							string exceptFile =	TxtDestination.Text.ToString() + "\\" +	exceptDescription;
-							GenerateErrLog("" +	TxtDestination.Text.ToString() + "",exceptFile);
+							string exceptFile =	txtDestination.Text.ToString() + "\\" +	exceptDescription;
+							GenerateErrLog("" +	txtDestination.Text.ToString() + "",exceptFile);
 						}
 						catch
 						{}
 
 						try
 						{
-							string purgePath = TxtDestination.Text.ToString() + "\\" + "EXCEPTS";
+							string purgePath = txtDestination.Text.ToString() + "\\" + "EXCEPTS";
 							
 							GenExceptWriter(-2);
 							
@@ -176,17 +176,17 @@ namespace MBOXConverterWizard
 				}
 
 				string	noMessage;
-				if (this.blnStopMigrating) noMessage = "Terminated by user.";
+				if (this.m_bStop) noMessage = "Terminated by user.";
 				else noMessage = "Process	completed \n";
-				noMessage = noMessage +	"Check item at " + TxtDestination.Text.Trim();
-				string fPath = TxtDestination.Text;
+				noMessage = noMessage +	"Check item at " + txtDestination.Text.Trim();
+				string fPath = txtDestination.Text;
 				
 				ErrorRoutine();
-				TopMostMessageBox.Show(noMessage, strChilkatAuth);
+				TopMostMessageBox.Show(noMessage, m_MesgBoxCaption);
 				if (this.blnAccessDenied)
 				{
 					msg = "The Domino Server may not have granting access permission to the Domino Administrator.\n\nDo you want to try to grant access permission to the Domino Server?";
-					DialogResult result	= TopMostMessageBox.Show(msg,	strChilkatAuth);
+					DialogResult result	= TopMostMessageBox.Show(msg,	m_MesgBoxCaption);
 				}
 				if (Directory.Exists(fPath))
 					System.Diagnostics.Process.Start("explorer.exe", @fPath);
@@ -204,7 +204,7 @@ namespace MBOXConverterWizard
                 Chilkat.Imap imap = null;
                 ImapClient Exchang = null;
                 bool success = true;
-                if (chkDoUnread.Checked)
+                if (chkUseChilkatImap.Checked)
                 {
                     try
                     {
@@ -215,36 +215,36 @@ namespace MBOXConverterWizard
                     catch
                     {
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
-                        MessageBox.Show("Chilkat library cannot be initiliazed.", strChilkatAuth, buttons, MessageBoxIcon.Error);
+                        MessageBox.Show("Chilkat library cannot be initiliazed.", m_MesgBoxCaption, buttons, MessageBoxIcon.Error);
                         return;
                     }
 
                     imap.Ssl = true;
 
-                    imap.Port = portNo;
-                    bool blnconnIMAP = imap.Connect(hostingServer);
+                    imap.Port = iTargetPort;
+                    bool blnconnIMAP = imap.Connect(sTargetHost);
                     if (blnconnIMAP)
                     {
-                        success = imap.Login(userName, password);
+                        success = imap.Login(sUsername, sPassword);
                     }
 
                     if ((!blnconnIMAP) || (!success))
                     {
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
-                        if (migrateSystem == 13 || migrateSystem == 24)
+                        if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
                         {
-                            DialogResult result = MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            DialogResult result = MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
-                        else if (migrateSystem == 14)
+                        else if (indexSaveToFormat == 14)
                         {
-                            DialogResult result = MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            DialogResult result = MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
 
                             string policyLink = "https://devsupport.aspose.com/email/how-to-enable-less-secure-apps-access-in-the-google-account-that-is-used-as-the-source-account";
                             System.Diagnostics.Process prc = System.Diagnostics.Process.Start(policyLink);
                         }
-                        else if (migrateSystem == 25)
+                        else if (indexSaveToFormat == 25)
                         {
-                            DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
                         ErrorRoutine();
                         return;
@@ -252,16 +252,16 @@ namespace MBOXConverterWizard
                     try
                     {
                         // Create folder as per the name entered
-                        string mailbox = TxtDestination.Text.ToString();
+                        string mailbox = txtDestination.Text.ToString();
                         success = imap.CreateMailbox(mailbox);
                         if (!success)
                         {
-                            mailbox = "INBOX/" + TxtDestination.Text.ToString();
+                            mailbox = "INBOX/" + txtDestination.Text.ToString();
                             success = imap.CreateMailbox(mailbox);
                             if (success)
                             {
                                 DeleteFolder(mailbox);
-                                this.blnPrupose = true;
+                                this.blnRootFolderPrefixed = true;
                             }
                         }
                     }
@@ -270,17 +270,17 @@ namespace MBOXConverterWizard
                     if (!success)
                     {
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
-                        if (migrateSystem == 13 || migrateSystem == 24)
-                            MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
-                        else if (migrateSystem == 14)
+                        if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
+                            MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
+                        else if (indexSaveToFormat == 14)
                         {
-                            MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                             string policyLink = "https://devsupport.aspose.com/email/how-to-enable-less-secure-apps-access-in-the-google-account-that-is-used-as-the-source-account";
                             System.Diagnostics.Process prc = System.Diagnostics.Process.Start(policyLink);
                         }
-                        else if (migrateSystem == 25)
+                        else if (indexSaveToFormat == 25)
                         {
-                            DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
                         ErrorRoutine();
                         return;
@@ -290,28 +290,28 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        Exchang = new ImapClient(hostingServer, portNo, userName, password);
+                        Exchang = new ImapClient(sTargetHost, iTargetPort, sUsername, sPassword);
                         ((EmailClient)Exchang).Timeout = 400000;
                     }
                     catch
                     {
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
-                        if (migrateSystem == 13 || migrateSystem == 24)
+                        if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
                         {
                             //Display the message box to user.
-                            DialogResult result = MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            DialogResult result = MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
-                        else if (migrateSystem == 14)
+                        else if (indexSaveToFormat == 14)
                         {
                             //Display the message box to user.
-                            DialogResult result = MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            DialogResult result = MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                             string policyLink = "https://devsupport.aspose.com/email/how-to-enable-less-secure-apps-access-in-the-google-account-that-is-used-as-the-source-account";
                             System.Diagnostics.Process prc = System.Diagnostics.Process.Start(policyLink);
                         }
-                        else if (migrateSystem == 25)
+                        else if (indexSaveToFormat == 25)
                         {
                             //Display the message box to user.
-                            DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+                            DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
                         ErrorRoutine();
                         return;
@@ -324,7 +324,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						if (this.blnStopMigrating)
+						if (this.m_bStop)
 						{
 							break;
 						}
@@ -344,7 +344,7 @@ namespace MBOXConverterWizard
 							blnDirectory = true;
 						}
 
-						if (chkDoUnread.Checked)
+						if (chkUseChilkatImap.Checked)
 						{
 							string newDir2 = string.Empty;;
 						
@@ -377,7 +377,7 @@ namespace MBOXConverterWizard
 										strName = "pt_" + strName;
 									}									
 
-									strSelectedMBox = strName;
+									strCurrentSourceName = strName;
 								}
 								
 								pathAfterSource = pathAfterSource.Replace("&DOT&","\\");
@@ -404,7 +404,7 @@ namespace MBOXConverterWizard
 								newDir2 = newDir2.Remove(newDir2.Length - 1);
 							}					
 
-							string newDirName =	TxtDestination.Text.ToString() + @"/" + newDir2;
+							string newDirName =	txtDestination.Text.ToString() + @"/" + newDir2;
 							if (success)
 							{
 								selectedMbox = srcMboxFiles[jCount].ToString();
@@ -413,19 +413,19 @@ namespace MBOXConverterWizard
 							else
 							{
 								MessageBoxButtons buttons = MessageBoxButtons.OK;
-								if (migrateSystem == 13 || migrateSystem == 24)
+								if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
 								{
-									DialogResult result = MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+									DialogResult result = MessageBox.Show("Not able to connect to the Domino server, \nMigration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
 								}
-								else if (migrateSystem == 14)
+								else if (indexSaveToFormat == 14)
 								{
-									DialogResult result = MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+									DialogResult result = MessageBox.Show("Not able to connect to the Google account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
 									string policyLink = "https://devsupport.aspose.com/email/how-to-enable-less-secure-apps-access-in-the-google-account-that-is-used-as-the-source-account";
 									System.Diagnostics.Process prc = System.Diagnostics.Process.Start(policyLink);
 								}
-								else if (migrateSystem == 25)
+								else if (indexSaveToFormat == 25)
 								{
-									DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", strChilkatAuth, buttons, MessageBoxIcon.Warning);
+									DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
 								}
 								ErrorRoutine();
 								return;
@@ -464,7 +464,7 @@ namespace MBOXConverterWizard
 										strName = "pt_" + strName;
 									}									
 
-									strSelectedMBox = strName;
+									strCurrentSourceName = strName;
 								}
 								
 								pathAfterSource = pathAfterSource.Replace("&DOT&","\\");
@@ -491,7 +491,7 @@ namespace MBOXConverterWizard
 								newDir2 = newDir2.Remove(newDir2.Length - 1);
 							}					
 
-							string newDirName =	TxtDestination.Text.ToString() + @"/" + newDir2;
+							string newDirName =	txtDestination.Text.ToString() + @"/" + newDir2;
 							selectedMbox = srcMboxFiles[jCount].ToString();
 							ReadFolderStructure(jCount,21,null,newDirName,srcMboxFiles[jCount].ToString(),"",Exchang,null, null);
 						}
@@ -506,7 +506,7 @@ namespace MBOXConverterWizard
 					}
 				}
 							
-				if (chkDoUnread.Checked)
+				if (chkUseChilkatImap.Checked)
 				{
 					try
 					{
@@ -524,16 +524,16 @@ namespace MBOXConverterWizard
 				}
 
 				string message;
-				if (blnStopMigrating) message = "Terminated by user.";
+				if (m_bStop) message = "Terminated by user.";
 				else message = "Process	completed \n";
-				string path = TxtDestination.Text.Trim();
+				string path = txtDestination.Text.Trim();
 				message = message +	"Check item at " + path;
 				ErrorRoutine();
-				TopMostMessageBox.Show(message, strChilkatAuth);
+				TopMostMessageBox.Show(message, m_MesgBoxCaption);
 				if (this.blnAccessDenied)
 				{
 					message = "The Domino Server may not have granting access permission to the Domino Administrator.\n\nDo you want to try to grant access permission to the Domino Server?";
-					DialogResult result = TopMostMessageBox.Show(message, strChilkatAuth);
+					DialogResult result = TopMostMessageBox.Show(message, m_MesgBoxCaption);
 				}
 			}
 			catch (System.Exception ex)
@@ -577,8 +577,8 @@ namespace MBOXConverterWizard
 					}
 					catch (System.Exception ex)
 					{
-						this.blnStopMigrating = true;
-						DialogResult result = TopMostMessageBox.Show(ex.Message, strChilkatAuth);
+						this.m_bStop = true;
+						DialogResult result = TopMostMessageBox.Show(ex.Message, m_MesgBoxCaption);
 						return -1;
 					}
 					

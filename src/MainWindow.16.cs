@@ -459,8 +459,8 @@ namespace MBOXConverterWizard
             try
             {
                 string[] SCOPES = { "https://outlook.office365.com/EWS.AccessAsUser.All" };
-                IEnumerable<IAccount> accounts = m_PublicClientApp.GetAccountsAsync().Result;
-                AuthenticationResult result = m_PublicClientApp.AcquireTokenSilent(SCOPES, accounts.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync().Result;
+                IEnumerable<IAccount> accounts = publicClientApp.GetAccountsAsync().Result;
+                AuthenticationResult result = publicClientApp.AcquireTokenSilent(SCOPES, accounts.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync().Result;
                 string accessToken = result.AccessToken;
 
                 try
@@ -475,15 +475,15 @@ namespace MBOXConverterWizard
                  *   Use of Modern Authentication    *  
                  *************************************/
 
-                credentials = new OAuthNetworkCredential(accessToken);
+                networkCredential = new OAuthNetworkCredential(accessToken);
 
-                if (credentials != null)
-                    Client = EWSClient.GetEWSClient(m_strExchAdminUri, this.credentials);
+                if (networkCredential != null)
+                    Client = EWSClient.GetEWSClient(strEwsServiceUri, this.networkCredential);
                 else
-                    Client = EWSClient.GetEWSClient(m_strExchAdminUri, this.tbExchUsername.Text, this.tbExchPassword.Text);
+                    Client = EWSClient.GetEWSClient(strEwsServiceUri, this.txtSettingOne.Text, this.txtSettingTwo.Text);
 
                 Client.UseSlashAsFolderSeparator = true;
-                g_EMI = Client.GetMailboxInfo(this.tbExchUsername.Text);
+                destMailboxInfo = Client.GetMailboxInfo(this.txtSettingOne.Text);
             }
             catch
             {

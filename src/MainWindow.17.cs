@@ -3,8 +3,8 @@
  * attachments of a MAPI message to local disk. CreateFolder gets a fresh token silently, disposes
  * the shared Client, builds a new EWS client and mailbox info, then resolves the target folder.
  * The result goes into the caller's ref parameter. UploadAttachment works only on the local file
- * system and shares just the c8a1ed06264c83d13d12eae7bb8575b0a base path and the
- * c7b7bd28f123967982c5888c64cca8539 flag with the rest of the form. Every failure in both methods
+ * system and shares just the strAttachmentFolder base path and the
+ * blnAttachmentSaved flag with the rest of the form. Every failure in both methods
  * is swallowed, so callers learn of problems only through the values left behind.
  */
 using System;
@@ -31,11 +31,11 @@ namespace MBOXConverterWizard
 			{
 
                 string[] m_scopes = new string[] { "https://outlook.office365.com/EWS.AccessAsUser.All" };
-                IEnumerable<IAccount> accounts = cb74eb444514805b35cc7f649598c82e7.GetAccountsAsync().Result;
+                IEnumerable<IAccount> accounts = publicClientApp.GetAccountsAsync().Result;
                 // Forces a refresh through the first cached account so a long run does not
                 // continue on an expired token. The .Result calls block the UI thread until MSAL
                 // answers.
-                AuthenticationResult result = cb74eb444514805b35cc7f649598c82e7.AcquireTokenSilent(m_scopes, accounts.FirstOrDefault())
+                AuthenticationResult result = publicClientApp.AcquireTokenSilent(m_scopes, accounts.FirstOrDefault())
                 .WithForceRefresh(true)
                 .ExecuteAsync().Result;
                 string AccessToken = result.AccessToken;
@@ -53,23 +53,23 @@ namespace MBOXConverterWizard
 
                 // The client below is always built on this OAuth credential, with the text-field
                 // credentials as the other branch.
-                c055dbdb4e7f1eed48e199d0273f69852 = new Aspose.Email.Clients.OAuthNetworkCredential(AccessToken);
+                networkCredential = new Aspose.Email.Clients.OAuthNetworkCredential(AccessToken);
 
-                if (c055dbdb4e7f1eed48e199d0273f69852 != null) {
-					Client = EWSClient.GetEWSClient(c73554b0ba385f783b0ac6423768a4afd, c055dbdb4e7f1eed48e199d0273f69852);
+                if (networkCredential != null) {
+					Client = EWSClient.GetEWSClient(strEwsServiceUri, networkCredential);
 				}
 				else
 				{
-					Client = EWSClient.GetEWSClient(c73554b0ba385f783b0ac6423768a4afd, c538c878118ac42a40cee093a9202adce.Text, c88981b12206bb032b6f29ab0315fb9a2.Text);
+					Client = EWSClient.GetEWSClient(strEwsServiceUri, txtSettingOne.Text, txtSettingTwo.Text);
 				}
 				// Lets folder paths use '/' between levels, which is why every path below has its
 				// backslashes converted first.
 				Client.UseSlashAsFolderSeparator = true;
 				// Sets the default target to the mailbox named in
-				// c538c878118ac42a40cee093a9202adce; all well-known folder URIs below come from
+				// txtSettingOne; all well-known folder URIs below come from
 				// this object.
-				c03584331082c3d99cff5b6b4892385bd = Client.GetMailboxInfo(c538c878118ac42a40cee093a9202adce.Text);
-				if (cfa833f961700e1f986db54adfdbef035.Checked)
+				destMailboxInfo = Client.GetMailboxInfo(txtSettingOne.Text);
+				if (chkUseMapping.Checked)
 				{
 					// Impersonation happens only for options 11 and 23 and never for the "__root"
 					// placeholder mailbox.
@@ -90,7 +90,7 @@ namespace MBOXConverterWizard
 								// If impersonation or this lookup fails, no folder is resolved
 								// and efiFolder keeps the caller's value.
 								ExchangeMailboxInfo exchangeMailboxInfo = Client.GetMailboxInfo(strMailbox);
-								c03584331082c3d99cff5b6b4892385bd = exchangeMailboxInfo;
+								destMailboxInfo = exchangeMailboxInfo;
 							}
 							catch
 							{
@@ -102,7 +102,7 @@ namespace MBOXConverterWizard
 				try
 				{
 					string strFolderName = FolderName;
-					if (caf60e01a09949e6ebd68a563c0acdbe3.Checked)
+					if (chkMapStandardFolders.Checked)
 					{
 						string archiveName = "In-box::";
 						string inboxName = "Inbox";
@@ -111,7 +111,7 @@ namespace MBOXConverterWizard
 						string sentName = "Sent";
 						string sentItemsName = "Sent-Items";
 						string sentAltName = "Sent::";
-						if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+						if (chkTranslateFolderNames.Checked)
 						{
 							// Replaces the default folder names with culture-specific ones, so the
 							// prefix tests below match localized source paths.
@@ -126,54 +126,54 @@ namespace MBOXConverterWizard
 							// JournalUri folder, not to a subfolder of Inbox.
 							if (folderPath.ToLower().EndsWith("calendarfolder"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.CalendarUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.CalendarUri);
 							}
 							else if (folderPath.ToLower().EndsWith("to do"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.TasksUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.TasksUri);
 							}
 							else if (folderPath.ToLower().EndsWith("inbox"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.InboxUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.InboxUri);
 							}
 							else if (folderPath.ToLower().EndsWith("archivestornostar"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.DeletedItemsUri);
 							}
 							else if (folderPath.ToLower().EndsWith("drafts"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.DraftsUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.DraftsUri);
 							}
 							else if (folderPath.ToLower().EndsWith("sent") || folderPath.ToLower().EndsWith("sentfolder"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.SentItemsUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.SentItemsUri);
 							}
 							else if (folderPath.ToLower().EndsWith("outbox"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.OutboxUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.OutboxUri);
 							}
 							else if (folderPath.ToLower().EndsWith("archive"))
 							{
-								efiFolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.JournalUri);
+								efiFolder = Client.GetFolderInfo(destMailboxInfo.JournalUri);
 							}
 							else if (strFolderName.IndexOf("CalendarPath!", StringComparison.OrdinalIgnoreCase) != -1)
 							{
 								strFolderName = strFolderName.Replace("CalendarPath!!", "");
 								string calendarPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.CalendarUri, calendarPath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.CalendarUri, calendarPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.CalendarUri, calendarPath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.CalendarUri, calendarPath);
 								}
 							}
 							else if (strFolderName.IndexOf("ToDo!", StringComparison.OrdinalIgnoreCase) != -1)
 							{
 								strFolderName = strFolderName.Replace("ToDo!!", "");
 								string tasksPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.TasksUri, tasksPath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.TasksUri, tasksPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.TasksUri, tasksPath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.TasksUri, tasksPath);
 								}
 							}
 							else if (strFolderName.IndexOf("INBOX!", StringComparison.OrdinalIgnoreCase) != -1 || strFolderName.IndexOf(inboxName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
@@ -187,10 +187,10 @@ namespace MBOXConverterWizard
 								}
 								strFolderName = strFolderName.Replace("INBOX!", "");
 								string inboxPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.InboxUri, inboxPath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.InboxUri, inboxPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.InboxUri, inboxPath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.InboxUri, inboxPath);
 								}
 							}
 							else if (strFolderName.IndexOf("ARCHIVE!", StringComparison.OrdinalIgnoreCase) != -1 || strFolderName.IndexOf(archiveName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
@@ -204,10 +204,10 @@ namespace MBOXConverterWizard
 								}
 								strFolderName = strFolderName.Replace("ARCHIVE!", "");
 								string archivePath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri, archivePath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.DeletedItemsUri, archivePath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri, archivePath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.DeletedItemsUri, archivePath);
 								}
 							}
 							else if (strFolderName.IndexOf("DRAFTS!", StringComparison.OrdinalIgnoreCase) != -1 || strFolderName.IndexOf(draftsName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
@@ -218,10 +218,10 @@ namespace MBOXConverterWizard
 								}
 								strFolderName = strFolderName.Replace("DRAFTS!", "");
 								string draftsPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DraftsUri, draftsPath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.DraftsUri, draftsPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.DraftsUri, draftsPath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.DraftsUri, draftsPath);
 								}
 							}
 							else if (strFolderName.IndexOf("SENT!", StringComparison.OrdinalIgnoreCase) != -1 || strFolderName.IndexOf("SENT-ITEMS!", StringComparison.OrdinalIgnoreCase) != -1 || strFolderName.IndexOf(sentName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
@@ -232,30 +232,30 @@ namespace MBOXConverterWizard
 								}
 								strFolderName = strFolderName.Replace("SENT!", "").Replace("SENT-ITEMS!", "");
 								string sentPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.SentItemsUri, sentPath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.SentItemsUri, sentPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.SentItemsUri, sentPath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.SentItemsUri, sentPath);
 								}
 							}
 							else if (strFolderName.IndexOf("OUTBOX!", StringComparison.OrdinalIgnoreCase) != -1)
 							{
 								strFolderName = strFolderName.Replace("OUTBOX!", "");
 								string outboxPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.OutboxUri, outboxPath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.OutboxUri, outboxPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.OutboxUri, outboxPath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.OutboxUri, outboxPath);
 								}
 							}
 							else if (strFolderName.IndexOf("JOURNAL!", StringComparison.OrdinalIgnoreCase) != -1)
 							{
 								strFolderName = strFolderName.Replace("JOURNAL!", "");
 								string journalPath = strFolderName.Replace("\\", "/");
-								Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.JournalUri, journalPath, out efiFolder);
+								Client.FolderExists(destMailboxInfo.JournalUri, journalPath, out efiFolder);
 								if (efiFolder == null)
 								{
-									efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.JournalUri, journalPath);
+									efiFolder = Client.CreateFolder(destMailboxInfo.JournalUri, journalPath);
 								}
 							}
 							else
@@ -266,10 +266,10 @@ namespace MBOXConverterWizard
 								string rootPath = strFolderName.Replace("\\", "/");
 								try
 								{
-									Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.RootUri, rootPath, out efiFolder);
+									Client.FolderExists(destMailboxInfo.RootUri, rootPath, out efiFolder);
 									if (efiFolder == null)
 									{
-										efiFolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.RootUri, rootPath);
+										efiFolder = Client.CreateFolder(destMailboxInfo.RootUri, rootPath);
 									}
 								}
 								catch
@@ -285,7 +285,7 @@ namespace MBOXConverterWizard
 					{
 						// Rebuilds the path one backslash-separated segment at a time, passing
 						// each through SanitizeString, then joins the segments with '/'.
-						if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+						if (chkTranslateFolderNames.Checked)
 						{
 							int separatorIndex = 0;
 							int level = 0;
@@ -309,7 +309,7 @@ namespace MBOXConverterWizard
 										}
 									}
 									string sanitizedSegment = string.Empty;
-									if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+									if (chkTranslateFolderNames.Checked)
 									{
 										sanitizedSegment = SanitizeString(ref segment);
 									}
@@ -319,7 +319,7 @@ namespace MBOXConverterWizard
 									{
 										segment = sanitizedSegment;
 									}
-									if (level == 0 && caf60e01a09949e6ebd68a563c0acdbe3.Checked)
+									if (level == 0 && chkMapStandardFolders.Checked)
 									{
 										segment = string.Empty;
 									}
@@ -339,7 +339,7 @@ namespace MBOXConverterWizard
 								else
 								{
 									string sanitizedLast = string.Empty;
-									if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+									if (chkTranslateFolderNames.Checked)
 									{
 										sanitizedLast = SanitizeString(ref remaining);
 									}
@@ -363,10 +363,10 @@ namespace MBOXConverterWizard
 						}
 						string relativePath = strFolderName.Replace("\\", "/");
 						// In this mode the folder is only looked up under
-						// c85926d780fadd95ca311c6b3d1d7f926 from the root, and nothing is created.
+						// destRootFolderName from the root, and nothing is created.
 						// If the lookup finds nothing, efiFolder holds what FolderExists returned.
-						string fullPath = c85926d780fadd95ca311c6b3d1d7f926 + "/" + relativePath;
-						Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.RootUri, fullPath, out efiFolder);
+						string fullPath = destRootFolderName + "/" + relativePath;
+						Client.FolderExists(destMailboxInfo.RootUri, fullPath, out efiFolder);
 					}
 				}
 				catch
@@ -380,7 +380,7 @@ namespace MBOXConverterWizard
 
 		/// <summary>
 		/// Saves each attachment of mimeMessage under
-		/// c8a1ed06264c83d13d12eae7bb8575b0a/requiredFolderId/requiredFolder. Files already on disk
+		/// strAttachmentFolder/requiredFolderId/requiredFolder. Files already on disk
 		/// are skipped, and a failure on one attachment does not stop the others.
 		/// </summary>
 		private void UploadAttachment(MapiMessage mimeMessage, string requiredFolder, string requiredFolderId)
@@ -434,7 +434,7 @@ namespace MBOXConverterWizard
 						{
 							attachmentName = "UnnamedAttachment";
 						}
-						string folderPath = c8a1ed06264c83d13d12eae7bb8575b0a + "/" + requiredFolderId + "/" + requiredFolder;
+						string folderPath = strAttachmentFolder + "/" + requiredFolderId + "/" + requiredFolder;
 						try
 						{
 							if (!Directory.Exists(folderPath))
@@ -447,7 +447,7 @@ namespace MBOXConverterWizard
 							// If the sanitized name still cannot be created as a directory, a
 							// fixed subfolder name is used instead. A failure here is caught by
 							// the per-attachment handler.
-							folderPath = c8a1ed06264c83d13d12eae7bb8575b0a + "/" + requiredFolderId + "/" + "SanitizedSubFolderName";
+							folderPath = strAttachmentFolder + "/" + requiredFolderId + "/" + "SanitizedSubFolderName";
 							if (!Directory.Exists(folderPath))
 							{
 								Directory.CreateDirectory(folderPath);
@@ -469,7 +469,7 @@ namespace MBOXConverterWizard
 							mapiAttachment.Save(filePath);
 							// Set only after a file is actually written; this method never resets
 							// it.
-							c7b7bd28f123967982c5888c64cca8539 = true;
+							blnAttachmentSaved = true;
 						}
 					}
 					catch

@@ -75,8 +75,8 @@ namespace MBOXConverterWizard
                         }
                         catch (Exception Ex1)
                         {
-                            g_bStop = true;
-                            MainWindow.TopMostMessageBox.Show(Ex1.Message, g_strTitle);
+                            m_bStop = true;
+                            MainWindow.TopMostMessageBox.Show(Ex1.Message, m_MesgBoxCaption);
                             return;
                         }
                         #endregion
@@ -300,7 +300,7 @@ namespace MBOXConverterWizard
                                             {
                                                 break;
                                             }
-                                            if (g_bStop)
+                                            if (m_bStop)
                                             {
                                                 break;
                                             }
@@ -684,7 +684,7 @@ namespace MBOXConverterWizard
                                             {
                                                 break;
                                             }
-                                            if (g_bStop)
+                                            if (m_bStop)
                                             {
                                                 break;
                                             }
@@ -837,7 +837,7 @@ namespace MBOXConverterWizard
                     string my_folder = folderPath;
                     int index = 1;
                     folderPath = string.Empty;
-                    if (createsubfolder.Checked)
+                    if (chkUseChilkatImap.Checked)
                     {
                         #region
                         while (index != -1)
@@ -863,7 +863,7 @@ namespace MBOXConverterWizard
                                     new_folder = sFirstBeforeSlash;
                                 else
                                 {
-                                    if (bModule)
+                                    if (blnRootFolderPrefixed)
                                     {
                                         new_folder = Settings.Get(1414) + sFirstBeforeSlash;
                                     }
@@ -993,7 +993,7 @@ namespace MBOXConverterWizard
                                     new_folder = sFirstBeforeSlash;
                                 else
                                 {
-                                    if (bModule)
+                                    if (blnRootFolderPrefixed)
                                     {
                                         new_folder = Settings.Get(1414) + sFirstBeforeSlash;
                                     }
@@ -1154,7 +1154,7 @@ namespace MBOXConverterWizard
                                     new_folder = sFirstBeforeSlash;
                                 else
                                 {
-                                    if (bModule)
+                                    if (blnRootFolderPrefixed)
                                     {
                                         new_folder = Settings.Get(1414) + sFirstBeforeSlash;
                                     }
@@ -1205,7 +1205,7 @@ namespace MBOXConverterWizard
                                     new_folder = sFirstBeforeSlash;
                                 else
                                 {
-                                    if (bModule)
+                                    if (blnRootFolderPrefixed)
                                     {
                                         new_folder = Settings.Get(1414) + sFirstBeforeSlash;
                                     }
@@ -1286,7 +1286,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (g_bStop)
+                        if (m_bStop)
                         {
                             break;
                         }
@@ -1369,7 +1369,7 @@ namespace MBOXConverterWizard
                         else if (iSavingType == 3)
                         {
                             #region
-                            if (iSelectedFormat == 7)
+                            if (indexSaveToFormat == 7)
                             {
                                 #region
                                 string mhtmlFileName = string.Empty;
@@ -1523,7 +1523,7 @@ namespace MBOXConverterWizard
                             {
                                 emlFile = folderPath + Settings.Get(2353) + myint.ToString() + Settings.Get(30352);
                             }
-                            if (iSelectedFormat == 3)
+                            if (indexSaveToFormat == 3)
                             {
                                 emlFile = emlFile + Settings.Get(30361);
                             }
@@ -2170,7 +2170,7 @@ namespace MBOXConverterWizard
                                 try
                                 {
                                     bool error_occur_change_operation = false;
-                                    if (ex.Message.IndexOf(Settings.Get(22020), 0) != -1 || ex.Message.IndexOf(Settings.Get(22099), 0) != -1 && iSelectedFormat == 22)
+                                    if (ex.Message.IndexOf(Settings.Get(22020), 0) != -1 || ex.Message.IndexOf(Settings.Get(22099), 0) != -1 && indexSaveToFormat == 22)
                                     {
                                         error_occur_change_operation = true;
                                         Connect(iSavingType, srcClient, ref exchangeFolderInfo, user_id, passwords, strDomain, strMailbox, strServerVersion, strAuthType, strProxy, bImpersonate);
@@ -2387,7 +2387,7 @@ namespace MBOXConverterWizard
                         else if (iSavingType == 21)
                         {
                             #region
-                            if (createsubfolder.Checked)
+                            if (chkUseChilkatImap.Checked)
                             {
                                 bool chilkat_result = false;
                                 string savePath1 = string.Empty;
@@ -2425,10 +2425,10 @@ namespace MBOXConverterWizard
                                     {
                                         string strMessage = Settings.Get(30764);
                                         MessageBoxButtons buttons = MessageBoxButtons.AbortRetryIgnore;
-                                        DialogResult result = MainWindow.TopMostMessageBox.Show(strMessage, g_strTitle, buttons);
+                                        DialogResult result = MainWindow.TopMostMessageBox.Show(strMessage, m_MesgBoxCaption, buttons);
                                         if (result == DialogResult.Abort)
                                         {
-                                            g_bStop = true;
+                                            m_bStop = true;
                                             break;
                                         }
                                         if (result == DialogResult.Retry)
@@ -2485,10 +2485,10 @@ namespace MBOXConverterWizard
                                     {
                                         string strMessage = Settings.Get(30764);
                                         MessageBoxButtons buttons = MessageBoxButtons.AbortRetryIgnore;
-                                        DialogResult result = MainWindow.TopMostMessageBox.Show(strMessage, g_strTitle, buttons);
+                                        DialogResult result = MainWindow.TopMostMessageBox.Show(strMessage, m_MesgBoxCaption, buttons);
                                         if (result == DialogResult.Abort)
                                         {
-                                            g_bStop = true;
+                                            m_bStop = true;
                                             break;
                                         }
                                         if (result == DialogResult.Retry)
@@ -2700,7 +2700,7 @@ namespace MBOXConverterWizard
                 catch { }
                 #endregion
             }
-            catch (Exception ex) { MainWindow.TopMostMessageBox.Show(ex.Message, g_strTitle); }
+            catch (Exception ex) { MainWindow.TopMostMessageBox.Show(ex.Message, m_MesgBoxCaption); }
         }
         #endregion
 

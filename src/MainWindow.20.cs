@@ -40,7 +40,7 @@ namespace MBOXConverterWizard
                         if (!(nFolderIndex == -1))
                         {
                             strFolderName = srcMboxFiles[i].ToString().Substring(nFolderIndex + 1);
-                            strSingleFilename = strFolderName;
+                            strCurrentSourceName = strFolderName;
 
                             nFolderIndex = strFolderName.ToString().LastIndexOf('.');
                             if (!(nFolderIndex == -1))
@@ -64,7 +64,7 @@ namespace MBOXConverterWizard
                             // need to create sub-folder
                             try
                             {
-                                strOutputDirectory = txtOutputDirectory1.Text + "\\" + strPSTFileName;
+                                strOutputDirectory = txtDestination.Text + "\\" + strPSTFileName;
 
                                 if (!System.IO.Directory.Exists(strOutputDirectory))
                                 {
@@ -78,7 +78,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            strOutputDirectory = txtOutputDirectory1.Text;
+                            strOutputDirectory = txtDestination.Text;
                         }
                         string strSrcMboxFileName = srcMboxFiles[i].ToString().Substring(srcDirLen + 1);
                         if (strSrcMboxFileName.Length > 4)
@@ -145,22 +145,22 @@ namespace MBOXConverterWizard
                 }
 
                 if (m_bStop == true)
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21248);
+                    strResult = StringTable.Get(21248);
                 else
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21287);
+                    strResult = StringTable.Get(21287);
 
-                strResult = strResult + A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21356) + txtOutputDirectory1.Text.Trim(); 
-                strOutputDirectory = txtOutputDirectory1.Text;
+                strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim(); 
+                strOutputDirectory = txtDestination.Text;
                 HideProgress();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
 
 
 
-                if (bZipOutput)
+                if (bShowFollowUpPrompt)
                 {
 
-                    strResult =A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21423);
+                    strResult =StringTable.Get(21423);
                     dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
                 }
                 if (Directory.Exists(strOutputDirectory))
@@ -203,7 +203,7 @@ namespace MBOXConverterWizard
                         if (!(nFolderIndex == -1))
                         {
                             strFolderName = srcMboxFiles[i].ToString().Substring(nFolderIndex + 1);
-                            strSingleFilename = strFolderName;
+                            strCurrentSourceName = strFolderName;
 
                             nFolderIndex = strFolderName.ToString().LastIndexOf('.');
                             if (!(nFolderIndex == -1))
@@ -227,7 +227,7 @@ namespace MBOXConverterWizard
                             // need to create sub-folder
                             try
                             {
-                                strOutputDirectory = txtOutputDirectory1.Text + "\\" + strPSTFileName;
+                                strOutputDirectory = txtDestination.Text + "\\" + strPSTFileName;
 
                                 if (!System.IO.Directory.Exists(strOutputDirectory))
                                 {
@@ -241,7 +241,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            strOutputDirectory = txtOutputDirectory1.Text;
+                            strOutputDirectory = txtDestination.Text;
                         }
                         string strSrcMboxFileName = srcMboxFiles[i].ToString().Substring(srcDirLen + 1);
                         if (strSrcMboxFileName.Length > 4)
@@ -308,22 +308,22 @@ namespace MBOXConverterWizard
                 }
 
                 if (m_bStop == true)
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21248);
+                    strResult = StringTable.Get(21248);
                 else
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21287);
+                    strResult = StringTable.Get(21287);
 
-                strResult = strResult + A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21356) + txtOutputDirectory1.Text.Trim(); 
-                strOutputDirectory = txtOutputDirectory1.Text;
+                strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim(); 
+                strOutputDirectory = txtDestination.Text;
                 HideProgress();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
 
 
 
-                if (bZipOutput)
+                if (bShowFollowUpPrompt)
                 {
 
-                    strResult =A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21423);
+                    strResult =StringTable.Get(21423);
                     dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
                 }
                 if (Directory.Exists(strOutputDirectory))
@@ -367,7 +367,7 @@ namespace MBOXConverterWizard
                         if (!(nFolderIndex == -1))
                         {
                             strFolderName = srcMboxFiles[i].ToString().Substring(nFolderIndex + 1);
-                            strSingleFilename = strFolderName;
+                            strCurrentSourceName = strFolderName;
 
                             nFolderIndex = strFolderName.ToString().LastIndexOf('.');
                             if (!(nFolderIndex == -1))
@@ -391,7 +391,7 @@ namespace MBOXConverterWizard
                             // need to create sub-folder
                             try
                             {
-                                strOutputDirectory = txtOutputDirectory1.Text + "\\" + strPSTFileName;
+                                strOutputDirectory = txtDestination.Text + "\\" + strPSTFileName;
 
                                 if (!System.IO.Directory.Exists(strOutputDirectory))
                                 {
@@ -405,7 +405,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            strOutputDirectory = txtOutputDirectory1.Text;
+                            strOutputDirectory = txtDestination.Text;
                         }
                         string strSrcMboxFileName = srcMboxFiles[i].ToString().Substring(srcDirLen + 1);
                         if (strSrcMboxFileName.Length > 4)
@@ -472,22 +472,22 @@ namespace MBOXConverterWizard
                 }
 
                 if (m_bStop == true)
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21248);
+                    strResult = StringTable.Get(21248);
                 else
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21287);
+                    strResult = StringTable.Get(21287);
 
-                strResult = strResult + A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21356) + txtOutputDirectory1.Text.Trim(); 
-                strOutputDirectory = txtOutputDirectory1.Text;
+                strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim(); 
+                strOutputDirectory = txtDestination.Text;
                 HideProgress();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
 
 
 
-                if (bZipOutput)
+                if (bShowFollowUpPrompt)
                 {
 
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21423);
+                    strResult = StringTable.Get(21423);
                     dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
                 }
                 if (Directory.Exists(strOutputDirectory))
@@ -531,7 +531,7 @@ namespace MBOXConverterWizard
                         if (!(nFolderIndex == -1))
                         {
                             strFolderName = srcMboxFiles[i].ToString().Substring(nFolderIndex + 1);
-                            strSingleFilename = strFolderName;
+                            strCurrentSourceName = strFolderName;
 
                             nFolderIndex = strFolderName.ToString().LastIndexOf('.');
                             if (!(nFolderIndex == -1))
@@ -555,7 +555,7 @@ namespace MBOXConverterWizard
                             // need to create sub-folder
                             try
                             {
-                                strOutputDirectory = txtOutputDirectory1.Text + "\\" + strPSTFileName;
+                                strOutputDirectory = txtDestination.Text + "\\" + strPSTFileName;
 
                                 if (!System.IO.Directory.Exists(strOutputDirectory))
                                 {
@@ -569,7 +569,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            strOutputDirectory = txtOutputDirectory1.Text;
+                            strOutputDirectory = txtDestination.Text;
                         }
                         string strSrcMboxFileName = srcMboxFiles[i].ToString().Substring(srcDirLen + 1);
                         if (strSrcMboxFileName.Length > 4)
@@ -589,14 +589,14 @@ namespace MBOXConverterWizard
                         bool bFirstSuffix = false;
                         bool bSecondSuffix = false;
                         string strLowerSource = srcMboxFiles[i].ToString().ToLower();
-                        if (strLowerSource.EndsWith(A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(2921)))
+                        if (strLowerSource.EndsWith(StringTable.Get(2921)))
                         {
                             bFirstSuffix = true;
                             int nLastSlash = strSrcMboxFileName.LastIndexOf('\\');
                             if (!(nLastSlash == -1))
                                 strSrcMboxFileName = strSrcMboxFileName.Substring(0, nLastSlash);
                         }
-                        else if (strLowerSource.EndsWith(A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(2928)))
+                        else if (strLowerSource.EndsWith(StringTable.Get(2928)))
                         {
                             bSecondSuffix = true;
                             int nLastSlash = strSrcMboxFileName.LastIndexOf('\\');
@@ -655,18 +655,18 @@ namespace MBOXConverterWizard
                 }
 
                 if (m_bStop == true)
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21248);
+                    strResult = StringTable.Get(21248);
                 else
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21287);
+                    strResult = StringTable.Get(21287);
 
-                strResult = strResult + A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21356) + txtOutputDirectory1.Text.Trim();
-                strOutputDirectory = txtOutputDirectory1.Text;
+                strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim();
+                strOutputDirectory = txtDestination.Text;
                 HideProgress();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
-                if (bZipOutput)
+                if (bShowFollowUpPrompt)
                 {
-                    strResult = A.c3172210dcf826bab880dc81e852ba06a.c72ce0301cd6bbca1d9152b8b242ef758(21423);
+                    strResult = StringTable.Get(21423);
                     dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
                 }
                 if (Directory.Exists(strOutputDirectory))

@@ -22,7 +22,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+						if (m_bStop == true)
 						{
 							break;
 						}
@@ -42,7 +42,7 @@ namespace MBOXConverterWizard
 						if (pffPathIndex != -1)
 						{
 							persoanlFolderNameStr = srcMboxFiles[i].ToString().Substring(pffPathIndex + 1);
-							caf6603d17970444e5aae941ed7444d8a = persoanlFolderNameStr;
+							strCurrentSourceName = persoanlFolderNameStr;
 							pffPathIndex = persoanlFolderNameStr.ToString().LastIndexOf('.');
 							if (pffPathIndex != -1)
 								persoanlFolderNameStr = persoanlFolderNameStr.ToString().Substring(0, pffPathIndex);
@@ -62,7 +62,7 @@ namespace MBOXConverterWizard
 							txtDestinationDirectoryText = strSourceDirectoryName;
 							try
 							{
-								txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text + "\\" + txtDestinationDirectoryText;
+								txtDestinationDirectoryText = txtDestination.Text + "\\" + txtDestinationDirectoryText;
 								if (!Directory.Exists(txtDestinationDirectoryText))
 								{
 									DirectoryInfo outputFolder = Directory.CreateDirectory(txtDestinationDirectoryText);
@@ -75,7 +75,7 @@ namespace MBOXConverterWizard
 						}
 						else
 						{
-							txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text;
+							txtDestinationDirectoryText = txtDestination.Text;
 						}
 
 						string persoanlFolderNameStr1 = srcMboxFiles[i].ToString().Substring(strSourceDirectoryLength + 1);
@@ -139,22 +139,22 @@ namespace MBOXConverterWizard
 						MessageBox.Show(ex.Message);
 					}
 				}
-				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+				if (m_bStop == true)
 					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 
-				msg = msg + "\nStored at: " + cec068ee4144c98c0c936201513db560e.Text.Trim();
-				folder = cec068ee4144c98c0c936201513db560e.Text;
+				msg = msg + "\nStored at: " + txtDestination.Text.Trim();
+				folder = txtDestination.Text;
 
 
 				ReleaseUnmanagedResources();
-				DialogResult result = TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+				DialogResult result = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
-				if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+				if (bShowFollowUpPrompt)
 				{
 					msg = "Do you want to start another conversion ?";
-					DialogResult resultCC = TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+					DialogResult resultCC = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				}
 				if (Directory.Exists(folder))
@@ -180,7 +180,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+						if (m_bStop == true)
 						{
 							
 							break;
@@ -201,7 +201,7 @@ namespace MBOXConverterWizard
 						if (pffPathIndex != -1)
 						{
 							persoanlFolderNameStr = srcMboxFiles[i].ToString().Substring(pffPathIndex + 1);
-							caf6603d17970444e5aae941ed7444d8a = persoanlFolderNameStr;
+							strCurrentSourceName = persoanlFolderNameStr;
 							pffPathIndex = persoanlFolderNameStr.ToString().LastIndexOf('.');
 							if (pffPathIndex != -1)
 								persoanlFolderNameStr = persoanlFolderNameStr.ToString().Substring(0, pffPathIndex);
@@ -221,7 +221,7 @@ namespace MBOXConverterWizard
 							txtDestinationDirectoryText = strSourceDirectoryName;
 							try
 							{
-								txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text + "\\" + txtDestinationDirectoryText;
+								txtDestinationDirectoryText = txtDestination.Text + "\\" + txtDestinationDirectoryText;
 								if (!Directory.Exists(txtDestinationDirectoryText))
 								{
 									DirectoryInfo outputFolder = Directory.CreateDirectory(txtDestinationDirectoryText);
@@ -234,7 +234,7 @@ namespace MBOXConverterWizard
 						}
 						else
 						{
-							txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text;
+							txtDestinationDirectoryText = txtDestination.Text;
 						}
 
 						string persoanlFolderNameStr1 = srcMboxFiles[i].ToString().Substring(strSourceDirectoryLength + 1);
@@ -298,22 +298,22 @@ namespace MBOXConverterWizard
 						MessageBox.Show(ex.Message);
 					}
 				}
-				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+				if (m_bStop == true)
 					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 
-				msg = msg + "\nStored at: " + cec068ee4144c98c0c936201513db560e.Text.Trim();
-				folder = cec068ee4144c98c0c936201513db560e.Text;
+				msg = msg + "\nStored at: " + txtDestination.Text.Trim();
+				folder = txtDestination.Text;
 
 
 				ReleaseUnmanagedResources();
-				DialogResult result = TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+				DialogResult result = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
-				if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+				if (bShowFollowUpPrompt)
 				{
 					msg = "Do you want to start another conversion ?";
-					DialogResult resultCC = TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+					DialogResult resultCC = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				}
 				if (Directory.Exists(folder))
@@ -335,8 +335,8 @@ namespace MBOXConverterWizard
 			{
 				try
 				{
-					cb4efe93d3ce6fe43c68a86b15502cf0f = new SautinSoft.UseOffice();
-					cb4efe93d3ce6fe43c68a86b15502cf0f.Serial = "YOUR-SERIAL-KEY";
+					useOffice = new SautinSoft.UseOffice();
+					useOffice.Serial = "YOUR-SERIAL-KEY";
 				}
 				catch
 				{
@@ -344,12 +344,12 @@ namespace MBOXConverterWizard
 
 				try
 				{
-					int nRet = cb4efe93d3ce6fe43c68a86b15502cf0f.InitWord();
+					int nRet = useOffice.InitWord();
 					if (nRet == 4)
 					{
 						
 						string msg1 = "Please install Microsoft Word";
-						DialogResult resultWord = TopMostMessageBox.Show(msg1, c2c3487df09b0b9aea3e2a263b8ecc23c);
+						DialogResult resultWord = TopMostMessageBox.Show(msg1, m_MesgBoxCaption);
 						
 						return;
 					}
@@ -365,7 +365,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+						if (m_bStop == true)
 						{
 							
 							break;
@@ -387,7 +387,7 @@ namespace MBOXConverterWizard
 						if (pffPathIndex != -1)
 						{
 							persoanlFolderNameStr = srcMboxFiles[i].ToString().Substring(pffPathIndex + 1);
-							caf6603d17970444e5aae941ed7444d8a = persoanlFolderNameStr;
+							strCurrentSourceName = persoanlFolderNameStr;
 							pffPathIndex = persoanlFolderNameStr.ToString().LastIndexOf('.');
 							if (pffPathIndex != -1)
 								persoanlFolderNameStr = persoanlFolderNameStr.ToString().Substring(0, pffPathIndex);
@@ -407,7 +407,7 @@ namespace MBOXConverterWizard
 							txtDestinationDirectoryText = strSourceDirectoryName;
 							try
 							{
-								txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text + "\\" + txtDestinationDirectoryText;
+								txtDestinationDirectoryText = txtDestination.Text + "\\" + txtDestinationDirectoryText;
 								if (!Directory.Exists(txtDestinationDirectoryText))
 								{
 									DirectoryInfo outputFolder = Directory.CreateDirectory(txtDestinationDirectoryText);
@@ -420,7 +420,7 @@ namespace MBOXConverterWizard
 						}
 						else
 						{
-							txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text;
+							txtDestinationDirectoryText = txtDestination.Text;
 						}
 
 						string persoanlFolderNameStr1 = srcMboxFiles[i].ToString().Substring(strSourceDirectoryLength + 1);
@@ -487,26 +487,26 @@ namespace MBOXConverterWizard
 
 				try
 				{
-					cb4efe93d3ce6fe43c68a86b15502cf0f.CloseWord();
+					useOffice.CloseWord();
 				}
 				catch { }
 
-				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+				if (m_bStop == true)
 					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 
-				msg = msg + "\nStored at: " + cec068ee4144c98c0c936201513db560e.Text.Trim();
-				folder = cec068ee4144c98c0c936201513db560e.Text;
+				msg = msg + "\nStored at: " + txtDestination.Text.Trim();
+				folder = txtDestination.Text;
 
 
 				ReleaseUnmanagedResources();
-				TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+				TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
-				if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+				if (bShowFollowUpPrompt)
 				{
 					msg = "Do you want to start another conversion ?";
-					DialogResult resultCC = TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+					DialogResult resultCC = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				}
 				if (Directory.Exists(folder))
@@ -528,8 +528,8 @@ namespace MBOXConverterWizard
 			{
 				try
 				{
-					cb4efe93d3ce6fe43c68a86b15502cf0f = new SautinSoft.UseOffice();
-					cb4efe93d3ce6fe43c68a86b15502cf0f.Serial = "YOUR-SERIAL-KEY";
+					useOffice = new SautinSoft.UseOffice();
+					useOffice.Serial = "YOUR-SERIAL-KEY";
 				}
 				catch
 				{
@@ -537,12 +537,12 @@ namespace MBOXConverterWizard
 
 				try
 				{
-					int nRet = cb4efe93d3ce6fe43c68a86b15502cf0f.InitWord();
+					int nRet = useOffice.InitWord();
 					if (nRet == 4)
 					{
 						
 						string msg1 = "Please install Microsoft Word";
-						DialogResult resultWord = TopMostMessageBox.Show(msg1, c2c3487df09b0b9aea3e2a263b8ecc23c);
+						DialogResult resultWord = TopMostMessageBox.Show(msg1, m_MesgBoxCaption);
 						
 						return;
 					}
@@ -558,7 +558,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+						if (m_bStop == true)
 						{
 							
 							break;
@@ -580,7 +580,7 @@ namespace MBOXConverterWizard
 						if (pffPathIndex != -1)
 						{
 							persoanlFolderNameStr = srcMboxFiles[i].ToString().Substring(pffPathIndex + 1);
-							caf6603d17970444e5aae941ed7444d8a = persoanlFolderNameStr;
+							strCurrentSourceName = persoanlFolderNameStr;
 							pffPathIndex = persoanlFolderNameStr.ToString().LastIndexOf('.');
 							if (pffPathIndex != -1)
 								persoanlFolderNameStr = persoanlFolderNameStr.ToString().Substring(0, pffPathIndex);
@@ -600,7 +600,7 @@ namespace MBOXConverterWizard
 							txtDestinationDirectoryText = strSourceDirectoryName;
 							try
 							{
-								txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text + "\\" + txtDestinationDirectoryText;
+								txtDestinationDirectoryText = txtDestination.Text + "\\" + txtDestinationDirectoryText;
 								if (!Directory.Exists(txtDestinationDirectoryText))
 								{
 									DirectoryInfo outputFolder = Directory.CreateDirectory(txtDestinationDirectoryText);
@@ -613,7 +613,7 @@ namespace MBOXConverterWizard
 						}
 						else
 						{
-							txtDestinationDirectoryText = cec068ee4144c98c0c936201513db560e.Text;
+							txtDestinationDirectoryText = txtDestination.Text;
 						}
 
 						string persoanlFolderNameStr1 = srcMboxFiles[i].ToString().Substring(strSourceDirectoryLength + 1);
@@ -680,26 +680,26 @@ namespace MBOXConverterWizard
 
 				try
 				{
-					cb4efe93d3ce6fe43c68a86b15502cf0f.CloseWord();
+					useOffice.CloseWord();
 				}
 				catch { }
 
-				if (c3b6210d1de3a788c00d83268bb3fdb38 == true)
+				if (m_bStop == true)
 					msg = "The operation has been cancelled by the user.";
 				else
 					msg = "Conversion(s) and MAPI objects injection completed successfully";
 
-				msg = msg + "\nStored at: " + cec068ee4144c98c0c936201513db560e.Text.Trim();
-				folder = cec068ee4144c98c0c936201513db560e.Text;
+				msg = msg + "\nStored at: " + txtDestination.Text.Trim();
+				folder = txtDestination.Text;
 
 
 				ReleaseUnmanagedResources();
-				DialogResult result = TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+				DialogResult result = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
-				if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+				if (bShowFollowUpPrompt)
 				{
 					msg = "Do you want to start another conversion ?";
-					DialogResult resultCC = TopMostMessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c);
+					DialogResult resultCC = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				}
 				if (Directory.Exists(folder))

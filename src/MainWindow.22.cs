@@ -19,8 +19,8 @@ namespace MBOXConverterWizard
             {
                 try
                 {
-                    cb4efe93d3ce6fe43c68a86b15502cf0f = new SautinSoft.UseOffice();
-                    cb4efe93d3ce6fe43c68a86b15502cf0f.Serial = "YOUR_USEOFFICE_SERIAL";
+                    useOffice = new SautinSoft.UseOffice();
+                    useOffice.Serial = "YOUR_USEOFFICE_SERIAL";
                 }
                 catch
                 {
@@ -30,11 +30,11 @@ namespace MBOXConverterWizard
 
                 try
                 {
-                    useOfficeSerialValid = cb4efe93d3ce6fe43c68a86b15502cf0f.InitWord();
+                    useOfficeSerialValid = useOffice.InitWord();
                     if (useOfficeSerialValid == 4)
                     {
                         string dialogText = Decrypt("MdgA4ldPVoBjQGYPtU+VolBTypea/7MYYAEZ3O08s5o=", true);
-                        DialogResult response1 = TopMostMessageBox.Show(dialogText, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                        DialogResult response1 = TopMostMessageBox.Show(dialogText, m_MesgBoxCaption);
                         return;
                     }
                 }
@@ -49,7 +49,7 @@ namespace MBOXConverterWizard
                 {
                     try 
                     {
-                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                        if (m_bStop)
                             break;
 
                         skip = false;
@@ -71,7 +71,7 @@ namespace MBOXConverterWizard
                         if (dirEndPos != -1)
                         {
                             mboxFileName = srcMboxFiles[i].ToString().Substring(dirEndPos + 1);
-                            caf6603d17970444e5aae941ed7444d8a = mboxFileName;
+                            strCurrentSourceName = mboxFileName;
                             dirEndPos = mboxFileName.ToString().LastIndexOf('.');
                             if (dirEndPos != -1)
                                 mboxFileName = mboxFileName.ToString().Substring(0, dirEndPos);
@@ -98,7 +98,7 @@ namespace MBOXConverterWizard
                             //Get the parent directory from user-specified location if exist
                             try
                             {
-                                mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + displayName;
+                                mboxOutputDirParentPath = txtDestination.Text + "\\" + displayName;
                                 if (!Directory.Exists(mboxOutputDirParentPath))
                                 {
                                     // Try to create the directory.
@@ -111,7 +111,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+                            mboxOutputDirParentPath = txtDestination.Text;
                         }
 
                         string childPath = srcMboxFiles[i].ToString().Substring(j + 1);
@@ -177,7 +177,7 @@ namespace MBOXConverterWizard
 
                 try
                 {
-                    cb4efe93d3ce6fe43c68a86b15502cf0f.CloseWord();
+                    useOffice.CloseWord();
 
                 }
                 catch
@@ -187,23 +187,23 @@ namespace MBOXConverterWizard
 
                 string displayString;
 
-                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                if (m_bStop)
                     displayString = "The operation has been cancelled by the user. ";
                 else
                     displayString = "MBOX migration operation has been completed. ";
 
                 displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
-                    cec068ee4144c98c0c936201513db560e.Text.Trim();
-                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+                    txtDestination.Text.Trim();
+                string exportLoc = txtDestination.Text;
 
                 RefreshStatusDisplay();
-                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;
-                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                if (bShowFollowUpPrompt)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
+                    response2 = TopMostMessageBox.Show(displayString, m_MesgBoxCaption, MessageBoxButtons.YesNo);
                 
                 }
                 
@@ -235,7 +235,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                        if (m_bStop)
                             break;
 
                         skip = false;
@@ -257,46 +257,46 @@ namespace MBOXConverterWizard
                         if (dirEndPos != -1)
                         {
                             mboxFileName = srcMboxFiles[i].ToString().Substring(dirEndPos + 1);
-                            caf6603d17970444e5aae941ed7444d8a = mboxFileName;
+                            strCurrentSourceName = mboxFileName;
                             dirEndPos = mboxFileName.ToString().LastIndexOf('.');
                             if (dirEndPos != -1)
                                 mboxFileName = mboxFileName.ToString().Substring(0, dirEndPos);
                         }
 
-                        string mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+                        string mboxOutputDirParentPath = txtDestination.Text;
 
                         ReadFolderStructure(i, 4, null, mboxOutputDirParentPath, srcMboxFiles[i].ToString(), "",null, null, null);
                     }
                     catch (Exception ex)
                     { MessageBox.Show(ex.Message); }
                 }
-                if (c0fdb20572dc197a1ab882e603d4bf6f5 != null)
+                if (mboxWriter != null)
                 {
-                    c0fdb20572dc197a1ab882e603d4bf6f5.Dispose();
-                    c0fdb20572dc197a1ab882e603d4bf6f5 = null;
+                    mboxWriter.Dispose();
+                    mboxWriter = null;
                 }
 
                 string displayString;
 
-                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                if (m_bStop)
                     displayString = "The operation has been cancelled by the user. ";
                
                 else
                     displayString = "MBOX migration operation has been completed. ";
 
                 displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
-                    cec068ee4144c98c0c936201513db560e.Text.Trim();
+                    txtDestination.Text.Trim();
                 
-                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+                string exportLoc = txtDestination.Text;
 
                 RefreshStatusDisplay();
-                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;
-                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                if (bShowFollowUpPrompt)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
+                    response2 = TopMostMessageBox.Show(displayString, m_MesgBoxCaption, MessageBoxButtons.YesNo);
                     
                     
                 }
@@ -327,7 +327,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                        if (m_bStop)
                         {
     break;
                         }
@@ -350,7 +350,7 @@ namespace MBOXConverterWizard
                         if (dirEndPos != -1)
                         {
                             mboxFileName = srcMboxFiles[i].ToString().Substring(dirEndPos + 1);
-                            caf6603d17970444e5aae941ed7444d8a = mboxFileName;
+                            strCurrentSourceName = mboxFileName;
                             dirEndPos = mboxFileName.ToString().LastIndexOf('.');
                             if (dirEndPos != -1)
                                 mboxFileName = mboxFileName.ToString().Substring(0, dirEndPos);
@@ -376,7 +376,7 @@ namespace MBOXConverterWizard
                             //Get the parent directory from user-specified location if exist
                             try
                             {
-                                mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + displayName;
+                                mboxOutputDirParentPath = txtDestination.Text + "\\" + displayName;
                                 if (!Directory.Exists(mboxOutputDirParentPath))
                                 {
                                     // Try to create the directory.
@@ -388,7 +388,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+                            mboxOutputDirParentPath = txtDestination.Text;
                         }
 
                         string childPath = srcMboxFiles[i].ToString().Substring(j + 1);
@@ -454,23 +454,23 @@ namespace MBOXConverterWizard
                 
                     string displayString;
 
-                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                if (m_bStop)
                     displayString = "The operation has been cancelled by the user. ";
                 else
                     displayString = "MBOX migration operation has been completed. ";
 
                 displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
-                    cec068ee4144c98c0c936201513db560e.Text.Trim();
+                    txtDestination.Text.Trim();
                 
-                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+                string exportLoc = txtDestination.Text;
                 RefreshStatusDisplay();
-                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;
-                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                if (bShowFollowUpPrompt)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
+                    response2 = TopMostMessageBox.Show(displayString, m_MesgBoxCaption, MessageBoxButtons.YesNo);
                     
                     
                 }
@@ -502,7 +502,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                        if (m_bStop)
   break;
 
                         skip = false;
@@ -528,22 +528,22 @@ namespace MBOXConverterWizard
                             //Get the parent directory from user-specified location if exist
                             try
                             {
-                                string pathEnding = cec068ee4144c98c0c936201513db560e.Text + "\\" + mboxOutputDirParentPath;
+                                string pathEnding = txtDestination.Text + "\\" + mboxOutputDirParentPath;
                                 pathEnding = pathEnding.Substring(pathEnding.Length - 4);
                                 if (pathEnding == "_mbx")
                                 {
                                     mboxOutputDirParentPath = mboxOutputDirParentPath.Replace("_mbx", FolderDirectorySuffix);
-                                    mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + mboxOutputDirParentPath;
+                                    mboxOutputDirParentPath = txtDestination.Text + "\\" + mboxOutputDirParentPath;
                                 }
                                 else
-                                    mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text + "\\" + mboxOutputDirParentPath + FolderDirectorySuffix;
+                                    mboxOutputDirParentPath = txtDestination.Text + "\\" + mboxOutputDirParentPath + FolderDirectorySuffix;
 
                                 if (!Directory.Exists(mboxOutputDirParentPath))
                                 {
     // Try to create the directory.
                                     DirectoryInfo di = Directory.CreateDirectory(mboxOutputDirParentPath);
-                                    c60865506227e80f657f8ac784deca17f = cec068ee4144c98c0c936201513db560e.Text + "\\" + exportedDirName;
-                                    File.Create(c60865506227e80f657f8ac784deca17f).Close();
+                                    strOutputMboxPath = txtDestination.Text + "\\" + exportedDirName;
+                                    File.Create(strOutputMboxPath).Close();
                                 }
                             }
                             catch
@@ -551,7 +551,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            mboxOutputDirParentPath = cec068ee4144c98c0c936201513db560e.Text;
+                            mboxOutputDirParentPath = txtDestination.Text;
                         }
 
                         string childPath = String.Empty;
@@ -624,10 +624,10 @@ namespace MBOXConverterWizard
                 }
                 try
                 {
-                    if (c0fdb20572dc197a1ab882e603d4bf6f5 != null)
+                    if (mboxWriter != null)
                     {
-                        c0fdb20572dc197a1ab882e603d4bf6f5.Dispose();
-                        c0fdb20572dc197a1ab882e603d4bf6f5 = null;
+                        mboxWriter.Dispose();
+                        mboxWriter = null;
                     }
                 }
                 catch
@@ -635,26 +635,26 @@ namespace MBOXConverterWizard
 
                 string displayString;
 
-                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                if (m_bStop)
                     displayString = "The operation has been cancelled by the user. ";
                 
                 else
                     displayString = "MBOX migration operation has been completed. ";
 
-                string exportLocTrimmed = cec068ee4144c98c0c936201513db560e.Text.Trim();
+                string exportLocTrimmed = txtDestination.Text.Trim();
                 displayString = displayString + "  Migrated messages can be found in folder:"+ "\r\n\r\n" + 
                     exportLocTrimmed;
                 
-                string exportLoc = cec068ee4144c98c0c936201513db560e.Text;
+                string exportLoc = txtDestination.Text;
 
                 RefreshStatusDisplay();
-                DialogResult response = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;
-                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                if (bShowFollowUpPrompt)
                 {
                     displayString = "Would you like to open the output location as specified?  ";
-                    response2 = TopMostMessageBox.Show(displayString, c2c3487df09b0b9aea3e2a263b8ecc23c, MessageBoxButtons.YesNo);
+                    response2 = TopMostMessageBox.Show(displayString, m_MesgBoxCaption, MessageBoxButtons.YesNo);
                     
                     
                 }
@@ -713,15 +713,15 @@ namespace MBOXConverterWizard
                 }
             }
 
-            c60865506227e80f657f8ac784deca17f = mboxFilePath;
-            if (!File.Exists(c60865506227e80f657f8ac784deca17f))
+            strOutputMboxPath = mboxFilePath;
+            if (!File.Exists(strOutputMboxPath))
             {
-                if (c0fdb20572dc197a1ab882e603d4bf6f5 != null)
+                if (mboxWriter != null)
                 {
-                    c0fdb20572dc197a1ab882e603d4bf6f5.Dispose();
-                    c0fdb20572dc197a1ab882e603d4bf6f5 = null;
+                    mboxWriter.Dispose();
+                    mboxWriter = null;
                 }
-                c0fdb20572dc197a1ab882e603d4bf6f5 = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(c60865506227e80f657f8ac784deca17f, false);
+                mboxWriter = new Aspose.Email.Storage.Mbox.MboxrdStorageWriter(strOutputMboxPath, false);
             }
         }
     }

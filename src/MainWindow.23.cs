@@ -23,14 +23,14 @@ namespace MBOXConverterWizard
         {
             try
             {
-                if (cd149fdda0fbfd8c0baee679e350b2366 != null)
+                if (jobThread != null)
                 {
-                    cd149fdda0fbfd8c0baee679e350b2366.Suspend();
+                    jobThread.Suspend();
                     string message = "";
                     message = StringTable.Get(31212);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    var result1 = MessageBox.Show(message, c2c3487df09b0b9aea3e2a263b8ecc23c, buttons, MessageBoxIcon.Warning);
-                    cd149fdda0fbfd8c0baee679e350b2366.Resume();
+                    var result1 = MessageBox.Show(message, m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
+                    jobThread.Resume();
                     e.Cancel = true;
                     return;
                 }
@@ -38,12 +38,12 @@ namespace MBOXConverterWizard
                 string msg;
                 msg = StringTable.Get(31388);
                 MessageBoxButtons btns = MessageBoxButtons.YesNo;
-                var answer = MessageBox.Show(msg, c2c3487df09b0b9aea3e2a263b8ecc23c, btns, MessageBoxIcon.Question);
+                var answer = MessageBox.Show(msg, m_MesgBoxCaption, btns, MessageBoxIcon.Question);
                 if (answer == DialogResult.Yes)
                 {
                     try
                     {
-                        Directory.Delete(c5bf22472093ab7c513e7eb104e4fb38a, true);
+                        Directory.Delete(strTempFolder, true);
                     }
                     catch
                     {
@@ -75,7 +75,7 @@ namespace MBOXConverterWizard
         {
             if (System.IO.File.Exists(StringTable.Get(31429)))
             {
-                System.Diagnostics.Process process = System.Diagnostics.Process.Start(StringTable.Get(31429), c54ec0f1e3962f1849eb442495d6d75b8);
+                System.Diagnostics.Process process = System.Diagnostics.Process.Start(StringTable.Get(31429), strStartupProcessArgs);
                 process.WaitForExit();
 
                 bool bExpired = CheckExpirationDate();
@@ -91,18 +91,18 @@ namespace MBOXConverterWizard
         //add node in treeview
         public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
         {
-            c14cec4aba0900213dd12cd56d76449af.Text = strSource + StringTable.Get(31567);
-            if (c500a432018f62257c504f480c3096791.Nodes.Count == 0)
+            lblScanStatus.Text = strSource + StringTable.Get(31567);
+            if (treeViewSelectFolderTree.Nodes.Count == 0)
             {
-                c78462ec6e0c981e2c26f790612b82c7e = c500a432018f62257c504f480c3096791.Nodes.Add(strSource, strSource, iImage, yImage);
-                c500a432018f62257c504f480c3096791.SelectedNode = c500a432018f62257c504f480c3096791.Nodes[0];
-                c500a432018f62257c504f480c3096791.Focus();
+                lastAddedNode = treeViewSelectFolderTree.Nodes.Add(strSource, strSource, iImage, yImage);
+                treeViewSelectFolderTree.SelectedNode = treeViewSelectFolderTree.Nodes[0];
+                treeViewSelectFolderTree.Focus();
             }
             else
             {
-                c78462ec6e0c981e2c26f790612b82c7e = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                lastAddedNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
             }
-            c500a432018f62257c504f480c3096791.ExpandAll();
+            treeViewSelectFolderTree.ExpandAll();
 
         }
 
@@ -154,7 +154,7 @@ namespace MBOXConverterWizard
         {
             try
             {
-                string mailboxdir = c5bf22472093ab7c513e7eb104e4fb38a;
+                string mailboxdir = strTempFolder;
                 mailboxdir = mailboxdir + StringTable.Get(2972);
 
 
@@ -164,7 +164,7 @@ namespace MBOXConverterWizard
                 //file extensions
                 for (int i = 0; i < filePaths.Length; i++)
                 {
-                    if (c507fddf2f6ab8e8cc42e5d327fd7ac8a)
+                    if (blnStopScanning)
                         break;
                     sFileName = filePaths[i];
                     string strFileName = string.Empty;
@@ -182,7 +182,7 @@ namespace MBOXConverterWizard
                     if (pass)
                     {
                         //chk single select
-                        if (cce70f0f6d1aef65e4bbc1b77d0fd783e.Checked)
+                        if (chkPreserveHierarchy.Checked)
                         {
                             if ((sFileName.ToLower().EndsWith(StringTable.Get(2921)) || sFileName.ToLower().EndsWith(StringTable.Get(2928))))
                             {
@@ -194,8 +194,8 @@ namespace MBOXConverterWizard
                                 {
                                     sFileName1 = sFileName.ToString().Substring(nIndex1 + 1);
                                 }
-                                object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, sFileName1, 22, 22);
-                                TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, sFileName1, 22, 22);
+                                TreeNode treenode1 = lastAddedNode;
                             }
                         }
                         else
@@ -213,8 +213,8 @@ namespace MBOXConverterWizard
 
                                 if (sFileName1.ToLower() != StringTable.Get(31647))
                                 {
-                                    object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, sFileName1, 22, 22);
-                                    TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                    object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, sFileName1, 22, 22);
+                                    TreeNode treenode1 = lastAddedNode;
                                 }
 
                             }
@@ -250,8 +250,8 @@ namespace MBOXConverterWizard
                                         }
                                     }
                                     
-                                    object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, sFileName1, 22, 22);
-                                    TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                    object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, sFileName1, 22, 22);
+                                    TreeNode treenode1 = lastAddedNode;
                                 }
                             }
 
@@ -264,7 +264,7 @@ namespace MBOXConverterWizard
 
                 for (int i = 0; i < pathNames.Length; i++)
                 {
-                    if (c507fddf2f6ab8e8cc42e5d327fd7ac8a)
+                    if (blnStopScanning)
                         break;
 
                     //get path name
@@ -285,7 +285,7 @@ namespace MBOXConverterWizard
 
                     if (pass)
                     {
-                        if (cce70f0f6d1aef65e4bbc1b77d0fd783e.Checked)
+                        if (chkPreserveHierarchy.Checked)
                         {
                             //check if need to add root folder to treeview or not
                             string sfilesinsubtree = string.Empty;
@@ -302,7 +302,7 @@ namespace MBOXConverterWizard
                                 bool FileFound = false;
                                 for (int j = 0; j < filesinsubtree.Length; j++)
                                 {
-                                    if (c507fddf2f6ab8e8cc42e5d327fd7ac8a)
+                                    if (blnStopScanning)
                                         break;
                                     sfilesinsubtree = filesinsubtree[j];
                                     if (sfilesinsubtree.ToLower().EndsWith(StringTable.Get(2921)) || sfilesinsubtree.ToLower().EndsWith(StringTable.Get(2928)))
@@ -314,8 +314,8 @@ namespace MBOXConverterWizard
 
                                 if (FileFound == true)
                                 {
-                                    object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
-                                    TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                    object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
+                                    TreeNode treenode1 = lastAddedNode;
                                     FillSubDirectories(sFileName, treenode1);//calling recursively
                                 }
                             }
@@ -327,8 +327,8 @@ namespace MBOXConverterWizard
 
                             if (sFileName.ToLower().EndsWith(StringTable.Get(31672)))
                             {
-                                object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
-                                TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
+                                TreeNode treenode1 = lastAddedNode;
                             }
                             else
                             {
@@ -345,7 +345,7 @@ namespace MBOXConverterWizard
                                     bool FileFound = false;
                                     for (int j = 0; j < filesinsubtree.Length; j++)
                                     {
-                                        if (c507fddf2f6ab8e8cc42e5d327fd7ac8a)
+                                        if (blnStopScanning)
                                             break;
                                         sfilesinsubtree = filesinsubtree[j];
                                         if (sfilesinsubtree.ToLower().EndsWith(StringTable.Get(2935)) || sfilesinsubtree.ToLower().EndsWith(StringTable.Get(2944)) || sfilesinsubtree.ToLower().EndsWith(StringTable.Get(2951)) || sfilesinsubtree.ToLower().StartsWith(StringTable.Get(2935)) || sfilesinsubtree.ToLower().EndsWith(StringTable.Get(2958)))
@@ -376,8 +376,8 @@ namespace MBOXConverterWizard
                                     {
                                         if ((strFileName == StringTable.Get(31689)) || (strFileName == StringTable.Get(31696)) || (strFileName == StringTable.Get(31703)))
                                         {
-                                            object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
-                                            TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                            object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
+                                            TreeNode treenode1 = lastAddedNode;
                                         }
                                         else
                                         {
@@ -396,8 +396,8 @@ namespace MBOXConverterWizard
 
                                             if (!ctvSource.Nodes.ContainsKey(strFileName))
                                             {
-                                                object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
-                                                treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                                object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, strFileName, 21, 21);
+                                                treenode1 = lastAddedNode;
                                             }
                                             else
                                                 treenode1 = ctvSource.Nodes[strFileName];
@@ -468,8 +468,8 @@ namespace MBOXConverterWizard
 
                     if (!ctvSource.Nodes.ContainsKey(sFolderName))
                     {
-                        object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), ctvSource, sFolderName, nImage, nImage);
-                        treenode = c78462ec6e0c981e2c26f790612b82c7e;
+                        object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), ctvSource, sFolderName, nImage, nImage);
+                        treenode = lastAddedNode;
                     }
                     else
                         treenode = ctvSource.Nodes[sFolderName];
@@ -499,7 +499,7 @@ namespace MBOXConverterWizard
         //fill right tree
         public void FillTree()
         {
-            string mailboxdir = c5bf22472093ab7c513e7eb104e4fb38a;
+            string mailboxdir = strTempFolder;
             mailboxdir = mailboxdir + StringTable.Get(2972);
 
             //remove directory if files are present in it
@@ -523,14 +523,14 @@ namespace MBOXConverterWizard
 
             try
             {
-                if (!cde82220ee91c29c81406f27a0e66745d)
+                if (!blnFilesSelected)
                 {
                     //root drive
-                    object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), null, strSourceDirectory, 0, 0);
+                    object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), null, strSourceDirectory, 0, 0);
 
-                    TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                    TreeNode treenode1 = lastAddedNode;
 
-                    FillSubDirectories(c8b372f435a1b4dda09c3ecbca7a506f2.Text, treenode1);
+                    FillSubDirectories(txtSourceDir.Text, treenode1);
 
                     InvokeExpandAllNode();
                 }
@@ -538,7 +538,7 @@ namespace MBOXConverterWizard
                 {
                     //add the mbox to the tree
                     string sFileName = string.Empty;
-                    string[] paths = c7327700af63daf90aecc196847f15524.FileNames;
+                    string[] paths = ofdSourceFiles.FileNames;
                     int i = paths.Length;
 
                     if (paths.Length > 0)
@@ -550,8 +550,8 @@ namespace MBOXConverterWizard
                             sFilePath = paths[0].ToString().Substring(0, nIndex + 1);
                             strSourceDirectory = paths[0].ToString().Substring(0, nIndex);
 
-                            object result0 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), null, strSourceDirectory, 0, 0);
-                            TreeNode treenode0 = c78462ec6e0c981e2c26f790612b82c7e;
+                            object result0 = treeViewSelectFolderTree.Invoke(new Add(Add1), null, strSourceDirectory, 0, 0);
+                            TreeNode treenode0 = lastAddedNode;
 
                             for (int j = 0; j < i; j++)
                             {
@@ -572,14 +572,14 @@ namespace MBOXConverterWizard
                                 }
 
                                 //add the file into the treeview
-                                object result1 = c500a432018f62257c504f480c3096791.Invoke(new Add(Add1), treenode0, strFileName, 22, 22);
-                                TreeNode treenode1 = c78462ec6e0c981e2c26f790612b82c7e;
+                                object result1 = treeViewSelectFolderTree.Invoke(new Add(Add1), treenode0, strFileName, 22, 22);
+                                TreeNode treenode1 = lastAddedNode;
                             }
 
                         }
-                        c7327700af63daf90aecc196847f15524.FileName = paths[0];
+                        ofdSourceFiles.FileName = paths[0];
 
-                        cf14f0978f9fcca11b84e83a37192b2dc = c7327700af63daf90aecc196847f15524.FileName;
+                        strSelectedSourcePath = ofdSourceFiles.FileName;
 
                         //expand
                         InvokeExpandAllNode();
@@ -595,26 +595,26 @@ namespace MBOXConverterWizard
         {
             try
             {
-                if (c500a432018f62257c504f480c3096791.InvokeRequired == false)
+                if (treeViewSelectFolderTree.InvokeRequired == false)
                 {
-                    c50da71bf425976baaab116823ff6218a.Visible = false;
-                    c507fddf2f6ab8e8cc42e5d327fd7ac8a = false;
-                    c3465aa03d2cbd30e6de2f1a72bf350b1.Visible = false;
+                    btnStopScan.Visible = false;
+                    blnStopScanning = false;
+                    groupBoxDays.Visible = false;
 
-                    c500a432018f62257c504f480c3096791.Sort();
-                    if (c500a432018f62257c504f480c3096791.Nodes.Count > 0)
+                    treeViewSelectFolderTree.Sort();
+                    if (treeViewSelectFolderTree.Nodes.Count > 0)
                     {
-                        cf14f0978f9fcca11b84e83a37192b2dc = c500a432018f62257c504f480c3096791.Nodes[0].FullPath;
-                        c500a432018f62257c504f480c3096791.ExpandAll();
-                        c500a432018f62257c504f480c3096791.SelectedNode = c500a432018f62257c504f480c3096791.Nodes[0];
-                        c500a432018f62257c504f480c3096791.Focus();
+                        strSelectedSourcePath = treeViewSelectFolderTree.Nodes[0].FullPath;
+                        treeViewSelectFolderTree.ExpandAll();
+                        treeViewSelectFolderTree.SelectedNode = treeViewSelectFolderTree.Nodes[0];
+                        treeViewSelectFolderTree.Focus();
                     }
                     else
                     {
-                        cf14f0978f9fcca11b84e83a37192b2dc = strSourceDirectory;
+                        strSelectedSourcePath = strSourceDirectory;
 
-                        c500a432018f62257c504f480c3096791.ExpandAll();
-                        c500a432018f62257c504f480c3096791.Focus();
+                        treeViewSelectFolderTree.ExpandAll();
+                        treeViewSelectFolderTree.Focus();
                     }
                 }
                 else
@@ -644,21 +644,21 @@ namespace MBOXConverterWizard
         {
             try
             {
-                c9f0ccbdb75f23720d616807b588f6183.Clear();
+                folderInfoList.Clear();
                 
-                if (cce10173c6ff08116d39b4a6f3a8b1bb8.Checked)
-                    c7327700af63daf90aecc196847f15524.Filter = StringTable.Get(31773);
+                if (chkSourceFileFilter.Checked)
+                    ofdSourceFiles.Filter = StringTable.Get(31773);
                 else
-                    c7327700af63daf90aecc196847f15524.Filter = StringTable.Get(31804);
+                    ofdSourceFiles.Filter = StringTable.Get(31804);
 
-                DialogResult dr = c7327700af63daf90aecc196847f15524.ShowDialog();
+                DialogResult dr = ofdSourceFiles.ShowDialog();
 
                 if (!(dr == DialogResult.Cancel))
                 {
                     //folder has been selected
-                    cde82220ee91c29c81406f27a0e66745d = true;
+                    blnFilesSelected = true;
 
-                    string[] paths = c7327700af63daf90aecc196847f15524.FileNames;
+                    string[] paths = ofdSourceFiles.FileNames;
                     int i = paths.Length;
                     if (i > 0)
                     {
@@ -667,31 +667,31 @@ namespace MBOXConverterWizard
                         {
                             //extract only file path
                             string sFilePath = paths[0].Substring(0, nIndex);
-                            c8b372f435a1b4dda09c3ecbca7a506f2.Text = sFilePath;
+                            txtSourceDir.Text = sFilePath;
                         }
                     }
                 }
             }
             catch
             {
-                c3465aa03d2cbd30e6de2f1a72bf350b1.Visible = false;
+                groupBoxDays.Visible = false;
             }
         }
 
-        private void btnPStore_Click(object sender, EventArgs e)
+        private void btnStopScan_Click(object sender, EventArgs e)
         {
             string strMsg = StringTable.Get(2218);
             MessageBoxButtons btns = MessageBoxButtons.YesNo;
-            var btnRetval = MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btns, MessageBoxIcon.Question);
+            var btnRetval = MessageBox.Show(strMsg, m_MesgBoxCaption, btns, MessageBoxIcon.Question);
             if (btnRetval == DialogResult.Yes)
-                c507fddf2f6ab8e8cc42e5d327fd7ac8a = true;
+                blnStopScanning = true;
             else
-                c507fddf2f6ab8e8cc42e5d327fd7ac8a = false;
+                blnStopScanning = false;
         }
 
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            c1c6d067bfb9b8068e965cdc80dafe120 = cf98b97f4c4b6584b7be244aa1bea6fc7.SelectedIndex;
+            comboBox1SelectedIndex = comboBox1.SelectedIndex;
         }
     }
 }

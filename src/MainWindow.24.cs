@@ -56,17 +56,17 @@ namespace MBOXConverterWizard
         #region UI State Management
         private void cbDestinationFile_SelectedIndexChanged(Object sender, System.EventArgs e)
         {
-            cbDestinationFile.Enabled = true;
-            comboMissingDate.Enabled = true;
+            comboSavetoFormat.Enabled = true;
+            comboFilenameConvention.Enabled = true;
             cb_folder_browse.Visible = false;
-            txtDestinationFileMBOX.Text = "";
-            userSelectionDestMigration = cbDestinationFile.SelectedIndex;
+            txtDestination.Text = "";
+            indexSaveToFormat = comboSavetoFormat.SelectedIndex;
 
-            if (userSelectionDestMigration == 0)
+            if (indexSaveToFormat == 0)
             {
-                comboMissingDate.Enabled = false;
-                txtDestinationFileMBOX.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                saveFileDialogMBOX.InitialDirectory = txtDestinationFileMBOX.Text;
+                comboFilenameConvention.Enabled = false;
+                txtDestination.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                sfdBrowse.InitialDirectory = txtDestination.Text;
 
                 head_title = ExchangeOutlook.Error_FormatCustomText(2465);
                 string time_mark = DateTime.Now.ToString(ExchangeOutlook.Error_FormatCustomText(2320));
@@ -81,37 +81,37 @@ namespace MBOXConverterWizard
                         temp_name = Path.GetFileNameWithoutExtension(temp_name);
                         string filename = time_mark + ExchangeOutlook.Error_FormatCustomText(3001) + temp_name;
 
-                        saveFileDialogMBOX.FileName = filename;
-                        txtDestinationFileMBOX.Text = txtDestinationFileMBOX.Text + ExchangeOutlook.Error_FormatCustomText(2353) + filename + ExchangeOutlook.Error_FormatCustomText(13998);
+                        sfdBrowse.FileName = filename;
+                        txtDestination.Text = txtDestination.Text + ExchangeOutlook.Error_FormatCustomText(2353) + filename + ExchangeOutlook.Error_FormatCustomText(13998);
                     }
                 }
                 else
                 {
                     string filename = ExchangeOutlook.Error_FormatCustomText(2356) + time_mark;
-                    saveFileDialogMBOX.FileName = filename;
-                    txtDestinationFileMBOX.Text = saveFileDialogMBOX.InitialDirectory + ExchangeOutlook.Error_FormatCustomText(2353) + filename + ExchangeOutlook.Error_FormatCustomText(13998);
+                    sfdBrowse.FileName = filename;
+                    txtDestination.Text = sfdBrowse.InitialDirectory + ExchangeOutlook.Error_FormatCustomText(2353) + filename + ExchangeOutlook.Error_FormatCustomText(13998);
                 }
             }
             else
             {
-                if (userSelectionDestMigration == 5)
-                    comboMissingDate.Enabled = false;
+                if (indexSaveToFormat == 5)
+                    comboFilenameConvention.Enabled = false;
                 else
-                    comboMissingDate.Enabled = true;
+                    comboFilenameConvention.Enabled = true;
 
                 string time_mark = DateTime.Now.ToString(ExchangeOutlook.Error_FormatCustomText(2320));
                 string desktop_path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
                 desktop_path = desktop_path + ExchangeOutlook.Error_FormatCustomText(15117) + time_mark;
-                txtDestinationFileMBOX.Text = desktop_path;
+                txtDestination.Text = desktop_path;
                 head_title = ExchangeOutlook.Error_FormatCustomText(2375);
             }
         }
 
         private void MBOXToNotesRadio_CheckedChanged(Object sender, System.EventArgs e)
         {
-            cbDestinationFile.Enabled = false;
-            comboMissingDate.Enabled = false;
+            comboSavetoFormat.Enabled = false;
+            comboFilenameConvention.Enabled = false;
             cb_folder_browse.Visible = true;
             cb_folder_browse.Items.Clear();
             cb_folder_browse.Items.Add(ExchangeOutlook.Error_FormatCustomText(31847));
@@ -124,14 +124,14 @@ namespace MBOXConverterWizard
             string time_mark = DateTime.Now.ToString(ExchangeOutlook.Error_FormatCustomText(2320));
             string desktop_path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
             desktop_path = desktop_path + ExchangeOutlook.Error_FormatCustomText(15117) + time_mark;
-            txtDestinationFileMBOX.Text = desktop_path;
+            txtDestination.Text = desktop_path;
             head_title = ExchangeOutlook.Error_FormatCustomText(2375);
         }
 
         private void MBOXToOtherFormatRadio_CheckedChanged(Object sender, System.EventArgs e)
         {
-            cbDestinationFile.Enabled = false;
-            comboMissingDate.Enabled = false;
+            comboSavetoFormat.Enabled = false;
+            comboFilenameConvention.Enabled = false;
 
             cb_folder_browse.Items.Clear();
             cb_folder_browse.Items.Add(ExchangeOutlook.Error_FormatCustomText(32020));
@@ -141,7 +141,7 @@ namespace MBOXConverterWizard
             string time_mark = DateTime.Now.ToString(ExchangeOutlook.Error_FormatCustomText(2320));
             string desktop_path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
             desktop_path = desktop_path + ExchangeOutlook.Error_FormatCustomText(15117) + time_mark;
-            txtDestinationFileMBOX.Text = desktop_path;
+            txtDestination.Text = desktop_path;
             head_title = ExchangeOutlook.Error_FormatCustomText(2375);
         }
 
@@ -199,8 +199,8 @@ namespace MBOXConverterWizard
         {
             if (e.RowIndex >= 0 && e.ColumnIndex == 2)
             {
-                cms_Right.Tag = e.RowIndex;
-                cms_Right.Show(System.Windows.Forms.Cursor.Position);
+                cmsTargetAccounts.Tag = e.RowIndex;
+                cmsTargetAccounts.Show(System.Windows.Forms.Cursor.Position);
             }
         }
         #endregion
@@ -208,23 +208,23 @@ namespace MBOXConverterWizard
         #region Form Events
         private void MainWindow_Load(Object sender, System.EventArgs e)
         {
-            tabController1.SelectedIndex = 0;
+            masterTabControl.SelectedIndex = 0;
             progressStatus.Visible = false;
-            mailbox_progress_status.Visible = false;
-            mailbox_progress_status.Text = "";
+            lblProgressStatus.Visible = false;
+            lblProgressStatus.Text = "";
 
             head_title = ExchangeOutlook.Error_FormatCustomText(2375);
 
-            comboMissingDate.Enabled = false;
-            comboMissingDate.Visible = false;
-            lblDestinationType.Visible = false;
+            comboFilenameConvention.Enabled = false;
+            comboFilenameConvention.Visible = false;
+            lblFilenameConvention.Visible = false;
             lblDestinationPath.Visible = false;
-            txtDestinationFileMBOX.Visible = false;
+            txtDestination.Visible = false;
             btnBrowseDestination.Visible = false;
             lblSettingOne.Visible = true;
             txtSettingOne.Visible = true;
 
-            if (userSelectionDestMigration == 22)
+            if (indexSaveToFormat == 22)
             {
                 lblSettingTwo.Visible = false;
                 txtSettingTwo.Visible = false;
@@ -239,7 +239,7 @@ namespace MBOXConverterWizard
             txtSettingTwo.Enabled = true;
             txtSettingThree.Enabled = true;
             txtSettingFour.Enabled = true;
-            btnSaveAll.Text = ExchangeOutlook.Error_FormatCustomText(2109);
+            btnStart.Text = ExchangeOutlook.Error_FormatCustomText(2109);
         }
         #endregion
 
@@ -250,9 +250,9 @@ namespace MBOXConverterWizard
         private void Home_TreeListDialogBox()
         {
 
-            int count = gvMailboxUsers.Nodes.Add(rootnode);
-            gvMailboxUsers.Nodes[0].Expand();
-            gvMailboxUsers.Nodes[0].Nodes[0].Expand();
+            int count = treeViewSelectFolderTree.Nodes.Add(rootnode);
+            treeViewSelectFolderTree.Nodes[0].Expand();
+            treeViewSelectFolderTree.Nodes[0].Nodes[0].Expand();
 
         }
 
@@ -266,12 +266,12 @@ namespace MBOXConverterWizard
             try
             {
                 SetBusyState(true);
-                List<string> selectedNodes = GetCheckedNodePaths(gvMailboxUsers.Nodes);
+                List<string> selectedNodes = GetCheckedNodePaths(treeViewSelectFolderTree.Nodes);
                 SetBusyState(false);
 
                 if (selectedNodes.Count == 0)
                 {
-                    MessageBox.Show(ExchangeOutlook.Error_FormatCustomText(32041), msgbox_title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(ExchangeOutlook.Error_FormatCustomText(32041), m_MesgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
 
@@ -349,7 +349,7 @@ namespace MBOXConverterWizard
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, msgbox_title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ex.Message, m_MesgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
@@ -409,42 +409,42 @@ namespace MBOXConverterWizard
 
             if (allEmpty)
             {
-                MessageBox.Show(ExchangeOutlook.Error_FormatCustomText(32607), msgbox_title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ExchangeOutlook.Error_FormatCustomText(32607), m_MesgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             else
             {
                 btnMigrateUsers.Enabled = false;
-                tabController1.SelectedIndex = 0;
-                if (userSelectionDestMigration == 22)
+                masterTabControl.SelectedIndex = 0;
+                if (indexSaveToFormat == 22)
                     Migrate_UserList();
-                else if (userSelectionDestMigration == 23)
+                else if (indexSaveToFormat == 23)
                     Migrate_UserListScript();
             }
         }
         #endregion
 
         #region CheckBox_Changed Events
-        private void checkAll_gv_CheckedChanged(object sender, EventArgs e)
+        private void chkUseMapping_CheckedChanged(object sender, EventArgs e)
         {
-            if (checkAll_gv.Checked)
-                btnSaveAll.Text = ExchangeOutlook.Error_FormatCustomText(2109);
+            if (chkUseMapping.Checked)
+                btnStart.Text = ExchangeOutlook.Error_FormatCustomText(2109);
             else
-                btnSaveAll.Text = ExchangeOutlook.Error_FormatCustomText(2048);
+                btnStart.Text = ExchangeOutlook.Error_FormatCustomText(2048);
         }
         #endregion
 
         #region IndexChange Events
         private void tabControl1_SelectedIndexChanged(Object sender, System.EventArgs e)
         {
-            var customLabelText = tabController1.SelectedTab.Text.Trim();
+            var customLabelText = masterTabControl.SelectedTab.Text.Trim();
             if (customLabelText == ExchangeOutlook.Error_FormatCustomText(2063))
             {
-                btnSaveAll.Text = ExchangeOutlook.Error_FormatCustomText(2092);
+                btnStart.Text = ExchangeOutlook.Error_FormatCustomText(2092);
 
-                if (userSelectionDestMigration == 22 || userSelectionDestMigration == 23)
+                if (indexSaveToFormat == 22 || indexSaveToFormat == 23)
                 {
-                    if (checkAll_gv.Checked)
-                        btnSaveAll.Text = ExchangeOutlook.Error_FormatCustomText(2109);
+                    if (chkUseMapping.Checked)
+                        btnStart.Text = ExchangeOutlook.Error_FormatCustomText(2109);
                 }
             }
         }

@@ -16,11 +16,11 @@ namespace MBOXConverterWizard
         {
             try
             {
-                if (c538c878118ac42a40cee093a9202adce.Text.Trim() == string.Empty || c88981b12206bb032b6f29ab0315fb9a2.Text.Trim() == string.Empty || c4763bc4a501b7b5dd9714e556657eef2.Text.Trim() == string.Empty)
+                if (txtSettingOne.Text.Trim() == string.Empty || txtSettingTwo.Text.Trim() == string.Empty || txtSettingThree.Text.Trim() == string.Empty)
                 {
                     string strMsg = Strings.GetString(18617);
                     MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
                     this.changetoConnect();
                     return;
@@ -28,7 +28,7 @@ namespace MBOXConverterWizard
 
                 try
                 {
-                    if (cfa833f961700e1f986db54adfdbef035.Checked == true)
+                    if (chkUseMapping.Checked == true)
                         SelectDefaultOption(0);
                     else
                         ClearDefaultOption(-1);
@@ -41,24 +41,24 @@ namespace MBOXConverterWizard
                     }
 
 
-                    var url = Strings.GetString(18755) + c4763bc4a501b7b5dd9714e556657eef2.Text + Strings.GetString(18772);
-                    int charIndex = c538c878118ac42a40cee093a9202adce.Text.IndexOf(Strings.GetString(2353));
+                    var url = Strings.GetString(18755) + txtSettingThree.Text + Strings.GetString(18772);
+                    int charIndex = txtSettingOne.Text.IndexOf(Strings.GetString(2353));
 
                     if (charIndex == -1)
                     {
-                        charIndex = c538c878118ac42a40cee093a9202adce.Text.IndexOf(Strings.GetString(18809));
+                        charIndex = txtSettingOne.Text.IndexOf(Strings.GetString(18809));
                     }
 
                     string username = string.Empty;
                     string domain = string.Empty;
                     if (charIndex != -1)
                     {
-                        domain = c538c878118ac42a40cee093a9202adce.Text.Substring(0, charIndex);
-                        username = c538c878118ac42a40cee093a9202adce.Text.Substring(charIndex + 1);
+                        domain = txtSettingOne.Text.Substring(0, charIndex);
+                        username = txtSettingOne.Text.Substring(charIndex + 1);
                     }
                     else
                     {
-                        username = c538c878118ac42a40cee093a9202adce.Text;
+                        username = txtSettingOne.Text;
                     }
 
                     try
@@ -68,34 +68,34 @@ namespace MBOXConverterWizard
                     }
                     catch { }
 
-                    Client = EWSClient.GetEWSClient(url, username, c88981b12206bb032b6f29ab0315fb9a2.Text, domain);
+                    Client = EWSClient.GetEWSClient(url, username, txtSettingTwo.Text, domain);
 
                     Client.UseSlashAsFolderSeparator = true;
-                    c03584331082c3d99cff5b6b4892385bd = Client.GetMailboxInfo();
+                    destMailboxInfo = Client.GetMailboxInfo();
                     if (Client == null)
                     {
                         string strMsg = Strings.GetString(18812);
                         MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                        DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                        DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
                         this.changetoConnect();
                         return;
                     }
 
-                    cd2152df59c5dd2fa0d5463cac24d31fb = c03584331082c3d99cff5b6b4892385bd;
-                    if (cfa833f961700e1f986db54adfdbef035.Checked == true)
+                    loginMailboxInfo = destMailboxInfo;
+                    if (chkUseMapping.Checked == true)
                     {
                         try
                         {
-                            c0995a6ecf0babe484d8f92c209584928 = Client.GetMailboxes();
-                            ce108404ac204a31613e58c9f42c4ed8b = true;
+                            contacts = Client.GetMailboxes();
+                            blnMailboxesFetched = true;
                             SelectDefaultOption(1);
                             return;
                         }
                         catch { }
                     }
                     else
-                        ce108404ac204a31613e58c9f42c4ed8b = false;
+                        blnMailboxesFetched = false;
 
 
 
@@ -104,7 +104,7 @@ namespace MBOXConverterWizard
                 {
                     string strMsg = Strings.GetString(18812);
                     MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
                     this.changetoConnect();
@@ -118,7 +118,7 @@ namespace MBOXConverterWizard
             {
                 string strMsg = Strings.GetString(18929);
                 MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
                 this.changetoConnect();
@@ -129,26 +129,26 @@ namespace MBOXConverterWizard
         {
             try
             {
-                if (!c1768c98edfd6d8af45a519c7a659756f.InvokeRequired)
+                if (!lblInvokeCheck.InvokeRequired)
                 {
 
-                    c1df3a25d29050e765e7224535faa22ae.Enabled = true;
+                    btnStart.Enabled = true;
 
-                    cd149fdda0fbfd8c0baee679e350b2366 = new Thread(new ThreadStart(CheckO365Option));
-                    if (this.cd149fdda0fbfd8c0baee679e350b2366 != null)
+                    jobThread = new Thread(new ThreadStart(CheckO365Option));
+                    if (this.jobThread != null)
                     {
-                        c1df3a25d29050e765e7224535faa22ae.Text = Strings.GetString(2209);
+                        btnStart.Text = Strings.GetString(2209);
 
-                        cbd41f2be51f94a59785e9a691c11366d.Enabled = false;
-
-
-                        c538c878118ac42a40cee093a9202adce.Enabled = false;
+                        btnBrowseDestination.Enabled = false;
 
 
-                        c88981b12206bb032b6f29ab0315fb9a2.Enabled = false;
-                        c4763bc4a501b7b5dd9714e556657eef2.Enabled = false;
+                        txtSettingOne.Enabled = false;
+
+
+                        txtSettingTwo.Enabled = false;
+                        txtSettingThree.Enabled = false;
                     }
-                    this.cd149fdda0fbfd8c0baee679e350b2366.Start();
+                    this.jobThread.Start();
                     return;
                 }
                 CommitDie d = new CommitDie(checktoConnect);
@@ -166,19 +166,19 @@ namespace MBOXConverterWizard
         {
             try
             {
-                if (c538c878118ac42a40cee093a9202adce.Text.Trim() == string.Empty || c88981b12206bb032b6f29ab0315fb9a2.Text.Trim() == string.Empty)
+                if (txtSettingOne.Text.Trim() == string.Empty || txtSettingTwo.Text.Trim() == string.Empty)
                 {
                     string strMsg = string.Empty;
-                    if (c192ef7615cade44c63f94acff421d49f == 13)
+                    if (indexSaveToFormat == 13)
                         strMsg = Strings.GetString(19002);
-                    else if (c192ef7615cade44c63f94acff421d49f == 24)
+                    else if (indexSaveToFormat == 24)
                         strMsg = Strings.GetString(19097);
-                    else if (c192ef7615cade44c63f94acff421d49f == 14)
+                    else if (indexSaveToFormat == 14)
                         strMsg = Strings.GetString(19196);
-                    else if (c192ef7615cade44c63f94acff421d49f == 25)
+                    else if (indexSaveToFormat == 25)
                         strMsg = Strings.GetString(19291);
                     MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
                     this.changetoConnect();
                     return;
@@ -193,72 +193,72 @@ namespace MBOXConverterWizard
                     if (success != true)
                     {
                         MessageBoxButtons btMessageBoy = MessageBoxButtons.OK;
-                        DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19441), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Error);
+                        DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19441), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Error);
                         return;
                     }
                 }
                 catch
                 {
                     MessageBoxButtons btMessageBoy = MessageBoxButtons.OK;
-                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19441), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Error);
+                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19441), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Error);
                     return;
                 }
 
-                string mto = c98ea704e5b022ba35e738ac717265590;
+                string mto = sUsername;
 
                 try
                 {
                     ClearDefaultOption(-1);
                     string folder = string.Empty;
-                    if (c192ef7615cade44c63f94acff421d49f == 13 || c192ef7615cade44c63f94acff421d49f == 24)
+                    if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
                     {
                         folder = Strings.GetString(19528);
-                        cbacfafe344e0526f1b82428f69d2ac97 = Strings.GetString(19549);
-                        c3960d9854fb24878559174a945364ef7 = 993;
+                        sTargetHost = Strings.GetString(19549);
+                        iTargetPort = 993;
                     }
-                    else if (c192ef7615cade44c63f94acff421d49f == 14)
+                    else if (indexSaveToFormat == 14)
                     {
                         folder = Strings.GetString(19578);
-                        cbacfafe344e0526f1b82428f69d2ac97 = Strings.GetString(19599);
-                        c3960d9854fb24878559174a945364ef7 = 993;
+                        sTargetHost = Strings.GetString(19599);
+                        iTargetPort = 993;
                     }
-                    else if (c192ef7615cade44c63f94acff421d49f == 25)
+                    else if (indexSaveToFormat == 25)
                     {
-                        if (c4763bc4a501b7b5dd9714e556657eef2.Text.Trim() == string.Empty || c2e26853f2b0b8dcf95ebc651ee7d841a.Text.Trim() == string.Empty)
+                        if (txtSettingThree.Text.Trim() == string.Empty || txtSettingFour.Text.Trim() == string.Empty)
                         {
                             string strMsg = string.Empty;
-                            if (c4763bc4a501b7b5dd9714e556657eef2.Text.Trim() == string.Empty)
+                            if (txtSettingThree.Text.Trim() == string.Empty)
                                 strMsg = Strings.GetString(19638);
                             else
                                 strMsg = Strings.GetString(19695);
                             MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                            DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                            DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
                             this.changetoConnect();
                             return;
                         }
                         folder = "";
-                        cbacfafe344e0526f1b82428f69d2ac97 = c4763bc4a501b7b5dd9714e556657eef2.Text;
-                        int.TryParse(c2e26853f2b0b8dcf95ebc651ee7d841a.Text, out c3960d9854fb24878559174a945364ef7);
+                        sTargetHost = txtSettingThree.Text;
+                        int.TryParse(txtSettingFour.Text, out iTargetPort);
                     }
 
-                    c98ea704e5b022ba35e738ac717265590 = c538c878118ac42a40cee093a9202adce.Text;
+                    sUsername = txtSettingOne.Text;
 
-                    c1ea59d435f5ef293c0156f526f4d49f4 = c88981b12206bb032b6f29ab0315fb9a2.Text;
+                    sPassword = txtSettingTwo.Text;
 
-                    mto = c98ea704e5b022ba35e738ac717265590;
+                    mto = sUsername;
 
                     imap.Ssl = true;
-                    imap.Port = c3960d9854fb24878559174a945364ef7;
+                    imap.Port = iTargetPort;
 
 
-                    bool success = imap.Connect(cbacfafe344e0526f1b82428f69d2ac97);
+                    bool success = imap.Connect(sTargetHost);
 
                     bool success2 = true;
                 
                     if (success)
                     {
-                        success2 = imap.Login(mto, c1ea59d435f5ef293c0156f526f4d49f4);
+                        success2 = imap.Login(mto, sPassword);
 
                         if (success2)
                         {
@@ -271,21 +271,21 @@ namespace MBOXConverterWizard
                         MessageBoxButtons btMessageBoy = MessageBoxButtons.OK;
                         DialogResult dlgResult;
 
-                        if (c192ef7615cade44c63f94acff421d49f == 13 || c192ef7615cade44c63f94acff421d49f == 24)
-                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19760), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
-                        else if (c192ef7615cade44c63f94acff421d49f == 14)
+                        if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
+                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19760), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
+                        else if (indexSaveToFormat == 14)
                         {
-                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20200), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
+                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20200), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
                             Process.Start(Strings.GetString(20706));
                         }
-                        else if (c192ef7615cade44c63f94acff421d49f == 25)
-                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
+                        else if (indexSaveToFormat == 25)
+                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
 
                         this.changetoConnect();
                         return;
                     }
 
-                    c98ea704e5b022ba35e738ac717265590 = mto;
+                    sUsername = mto;
 
                 }
                 catch (Exception)
@@ -293,15 +293,15 @@ namespace MBOXConverterWizard
                     MessageBoxButtons btMessageBoy = MessageBoxButtons.OK;
                     DialogResult dlgResult;
 
-                    if (c192ef7615cade44c63f94acff421d49f == 13 || c192ef7615cade44c63f94acff421d49f == 24)
-                        dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19760), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
-                    else if (c192ef7615cade44c63f94acff421d49f == 14)
+                    if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
+                        dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19760), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
+                    else if (indexSaveToFormat == 14)
                     {
-                        dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20200), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
+                        dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20200), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
                         Process.Start(Strings.GetString(20706));
                     }
-                    else if (c192ef7615cade44c63f94acff421d49f == 25)
-                        dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
+                    else if (indexSaveToFormat == 25)
+                        dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
 
                     this.changetoConnect();
                     return;
@@ -313,7 +313,7 @@ namespace MBOXConverterWizard
             {
                 string strMsg = Strings.GetString(18929);
                 MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
                 this.changetoConnect();
@@ -326,72 +326,72 @@ namespace MBOXConverterWizard
 
             try
             {
-                if (c538c878118ac42a40cee093a9202adce.Text.Trim() == string.Empty || c88981b12206bb032b6f29ab0315fb9a2.Text.Trim() == string.Empty)
+                if (txtSettingOne.Text.Trim() == string.Empty || txtSettingTwo.Text.Trim() == string.Empty)
                 {
                     string strMsg = string.Empty;
-                    if (c192ef7615cade44c63f94acff421d49f == 13)
+                    if (indexSaveToFormat == 13)
                         strMsg = Strings.GetString(19002);
-                    else if (c192ef7615cade44c63f94acff421d49f == 24)
+                    else if (indexSaveToFormat == 24)
                         strMsg = Strings.GetString(19097);
-                    else if (c192ef7615cade44c63f94acff421d49f == 14)
+                    else if (indexSaveToFormat == 14)
                         strMsg = Strings.GetString(19196);
-                    else if (c192ef7615cade44c63f94acff421d49f == 25)
+                    else if (indexSaveToFormat == 25)
                         strMsg = Strings.GetString(19291);
                     MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                    DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
                     this.changetoConnect();
                     return;
                 }
 
-                string folder = cec068ee4144c98c0c936201513db560e.Text;
+                string folder = txtDestination.Text;
 
                 try
                 {
                     ClearDefaultOption(-1);
                     string gmailaddress = string.Empty;
-                    if (c192ef7615cade44c63f94acff421d49f == 13 || c192ef7615cade44c63f94acff421d49f == 24)
+                    if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
                     {
                         gmailaddress = Strings.GetString(19528);
-                        cbacfafe344e0526f1b82428f69d2ac97 = Strings.GetString(19549);
-                        c3960d9854fb24878559174a945364ef7 = 993;
+                        sTargetHost = Strings.GetString(19549);
+                        iTargetPort = 993;
                     }
-                    else if (c192ef7615cade44c63f94acff421d49f == 14)
+                    else if (indexSaveToFormat == 14)
                     {
                         gmailaddress = Strings.GetString(19578);
-                        cbacfafe344e0526f1b82428f69d2ac97 = Strings.GetString(19599);
-                        c3960d9854fb24878559174a945364ef7 = 993;
+                        sTargetHost = Strings.GetString(19599);
+                        iTargetPort = 993;
                     }
-                    else if (c192ef7615cade44c63f94acff421d49f == 25)
+                    else if (indexSaveToFormat == 25)
                     {
-                        if (c4763bc4a501b7b5dd9714e556657eef2.Text.Trim() == string.Empty || c2e26853f2b0b8dcf95ebc651ee7d841a.Text.Trim() == string.Empty)
+                        if (txtSettingThree.Text.Trim() == string.Empty || txtSettingFour.Text.Trim() == string.Empty)
                         {
                             string strMsg = string.Empty;
-                            if (c4763bc4a501b7b5dd9714e556657eef2.Text.Trim() == string.Empty)
+                            if (txtSettingThree.Text.Trim() == string.Empty)
                                 strMsg = Strings.GetString(19638);
                             else
                                 strMsg = Strings.GetString(19695);
                             MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                            DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                            DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
                             this.changetoConnect();
                             return;
                         }
                         gmailaddress = "";
-                        cbacfafe344e0526f1b82428f69d2ac97 = c4763bc4a501b7b5dd9714e556657eef2.Text;
-                        int.TryParse(c2e26853f2b0b8dcf95ebc651ee7d841a.Text, out c3960d9854fb24878559174a945364ef7);
+                        sTargetHost = txtSettingThree.Text;
+                        int.TryParse(txtSettingFour.Text, out iTargetPort);
                     }
 
-                    c98ea704e5b022ba35e738ac717265590 = c538c878118ac42a40cee093a9202adce.Text;
+                    sUsername = txtSettingOne.Text;
 
-                    c1ea59d435f5ef293c0156f526f4d49f4 = c88981b12206bb032b6f29ab0315fb9a2.Text;
+                    sPassword = txtSettingTwo.Text;
 
-                    string gmailserveraddress = c98ea704e5b022ba35e738ac717265590;
-                    if (c98ea704e5b022ba35e738ac717265590.ToLower().Trim().Contains(gmailaddress))
-                        client = new ImapClient(cbacfafe344e0526f1b82428f69d2ac97, c3960d9854fb24878559174a945364ef7, gmailserveraddress, c1ea59d435f5ef293c0156f526f4d49f4);
+                    string gmailserveraddress = sUsername;
+                    if (sUsername.ToLower().Trim().Contains(gmailaddress))
+                        client = new ImapClient(sTargetHost, iTargetPort, gmailserveraddress, sPassword);
                     else
                     {
-                        client = new ImapClient(cbacfafe344e0526f1b82428f69d2ac97, c3960d9854fb24878559174a945364ef7, gmailserveraddress + gmailaddress, c1ea59d435f5ef293c0156f526f4d49f4);
+                        client = new ImapClient(sTargetHost, iTargetPort, gmailserveraddress + gmailaddress, sPassword);
                         gmailserveraddress = gmailserveraddress + gmailaddress;
                     }
 
@@ -413,13 +413,13 @@ namespace MBOXConverterWizard
                             client.CreateFolder(folder);
 
                             add_YahooExistFolder1(folder);
-                            c91f1a53760e3ae21a6e72a4da33e83db = true;
+                            blnRootFolderPrefixed = true;
                         }
                     }
 
                     client.Dispose();
 
-                    c98ea704e5b022ba35e738ac717265590 = gmailserveraddress;
+                    sUsername = gmailserveraddress;
                 }
 
                 catch (Exception)
@@ -427,7 +427,7 @@ namespace MBOXConverterWizard
                     try
                     {
                         client.Dispose();
-                        client = new ImapClient(cbacfafe344e0526f1b82428f69d2ac97, c3960d9854fb24878559174a945364ef7, c98ea704e5b022ba35e738ac717265590, c1ea59d435f5ef293c0156f526f4d49f4);
+                        client = new ImapClient(sTargetHost, iTargetPort, sUsername, sPassword);
 
                         client.Timeout = 30000;
 
@@ -445,7 +445,7 @@ namespace MBOXConverterWizard
                                 client.CreateFolder(folder);
                                 
                                 add_YahooExistFolder1(folder);
-                                c91f1a53760e3ae21a6e72a4da33e83db = true;
+                                blnRootFolderPrefixed = true;
                             }
                         }
 
@@ -456,15 +456,15 @@ namespace MBOXConverterWizard
                         MessageBoxButtons btMessageBoy = MessageBoxButtons.OK;
                         DialogResult dlgResult;
 
-                        if (c192ef7615cade44c63f94acff421d49f == 13 || c192ef7615cade44c63f94acff421d49f == 24)
-                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19760), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
-                        else if (c192ef7615cade44c63f94acff421d49f == 14)
+                        if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
+                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(19760), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
+                        else if (indexSaveToFormat == 14)
                         {
-                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20200), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
+                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20200), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
                             Process.Start(Strings.GetString(20706));
                         }
-                        else if (c192ef7615cade44c63f94acff421d49f == 25)
-                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBoy, MessageBoxIcon.Exclamation);
+                        else if (indexSaveToFormat == 25)
+                            dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
 
                         this.changetoConnect();
                         return;
@@ -477,7 +477,7 @@ namespace MBOXConverterWizard
             {
                 string strMsg = Strings.GetString(18929);
                 MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
-                DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, c2c3487df09b0b9aea3e2a263b8ecc23c, btMessageBox, MessageBoxIcon.Exclamation);
+                DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
                 this.changetoConnect();
@@ -487,27 +487,27 @@ namespace MBOXConverterWizard
         {
             try
             {
-                if (!c1768c98edfd6d8af45a519c7a659756f.InvokeRequired)
+                if (!lblInvokeCheck.InvokeRequired)
                 {
 
-                    c1df3a25d29050e765e7224535faa22ae.Enabled = true;
+                    btnStart.Enabled = true;
 
-                    cd149fdda0fbfd8c0baee679e350b2366 = new Thread(new ThreadStart(CheckImapOption));
-                    if (this.cd149fdda0fbfd8c0baee679e350b2366 != null)
+                    jobThread = new Thread(new ThreadStart(CheckImapOption));
+                    if (this.jobThread != null)
                     {
-                        c1df3a25d29050e765e7224535faa22ae.Text = Strings.GetString(2209);
+                        btnStart.Text = Strings.GetString(2209);
 
-                        cbd41f2be51f94a59785e9a691c11366d.Enabled = false;
-
-
-                        c538c878118ac42a40cee093a9202adce.Enabled = false;
+                        btnBrowseDestination.Enabled = false;
 
 
-                        c88981b12206bb032b6f29ab0315fb9a2.Enabled = false;
-                        c4763bc4a501b7b5dd9714e556657eef2.Enabled = false;
-                        c2e26853f2b0b8dcf95ebc651ee7d841a.Enabled = false;
+                        txtSettingOne.Enabled = false;
+
+
+                        txtSettingTwo.Enabled = false;
+                        txtSettingThree.Enabled = false;
+                        txtSettingFour.Enabled = false;
                     }
-                    this.cd149fdda0fbfd8c0baee679e350b2366.Start();
+                    this.jobThread.Start();
                     return;
                 }
                 CommitDie d = new CommitDie(changetoBeginImap);
@@ -526,27 +526,27 @@ namespace MBOXConverterWizard
         {
             try
             {
-                if (!c1768c98edfd6d8af45a519c7a659756f.InvokeRequired)
+                if (!lblInvokeCheck.InvokeRequired)
                 {
 
-                    c1df3a25d29050e765e7224535faa22ae.Enabled = true;
+                    btnStart.Enabled = true;
 
-                    cd149fdda0fbfd8c0baee679e350b2366 = new Thread(new ThreadStart(CheckImapOption));
-                    if (this.cd149fdda0fbfd8c0baee679e350b2366 != null)
+                    jobThread = new Thread(new ThreadStart(CheckImapOption));
+                    if (this.jobThread != null)
                     {
-                        c1df3a25d29050e765e7224535faa22ae.Text = Strings.GetString(2209);
+                        btnStart.Text = Strings.GetString(2209);
 
-                        cbd41f2be51f94a59785e9a691c11366d.Enabled = false;
-
-
-                        c538c878118ac42a40cee093a9202adce.Enabled = false;
+                        btnBrowseDestination.Enabled = false;
 
 
-                        c88981b12206bb032b6f29ab0315fb9a2.Enabled = false;
-                        c4763bc4a501b7b5dd9714e556657eef2.Enabled = false;
-                        c2e26853f2b0b8dcf95ebc651ee7d841a.Enabled = false;
+                        txtSettingOne.Enabled = false;
+
+
+                        txtSettingTwo.Enabled = false;
+                        txtSettingThree.Enabled = false;
+                        txtSettingFour.Enabled = false;
                     }
-                    this.cd149fdda0fbfd8c0baee679e350b2366.Start();
+                    this.jobThread.Start();
                     return;
                 }
                 CommitDie d = new CommitDie(changetoBeginYahoo);
@@ -565,18 +565,18 @@ namespace MBOXConverterWizard
         {            
             try
             {
-                if (c192ef7615cade44c63f94acff421d49f == 13 || c192ef7615cade44c63f94acff421d49f == 14 || c192ef7615cade44c63f94acff421d49f == 24 || c192ef7615cade44c63f94acff421d49f == 25)
+                if (indexSaveToFormat == 13 || indexSaveToFormat == 14 || indexSaveToFormat == 24 || indexSaveToFormat == 25)
                 {
-                    if (!ccfcffc96722167b5de10a67b159ac9a5.Checked)
+                    if (!chkUseChilkatImap.Checked)
                         GmailOption();
                     else
                         IMAPOption();
                 }
-                else if (c192ef7615cade44c63f94acff421d49f == 15 || c192ef7615cade44c63f94acff421d49f == 22)
+                else if (indexSaveToFormat == 15 || indexSaveToFormat == 22)
                 {
                     Office365Option();
                 }
-                else if (c192ef7615cade44c63f94acff421d49f == 23)
+                else if (indexSaveToFormat == 23)
                 {
                     ExchangeServerOption();
                 }

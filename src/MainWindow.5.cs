@@ -33,13 +33,13 @@ namespace MBOXConverterWizard
                     if (indexSaveToFormat != SAVE_OLM)
                     {
                         DirectoryInfo newDir = Directory.CreateDirectory(strTempSrcFilePath);
-                        destinationPath.Text = strTempSrcFilePath;
-                        isDirectoryCreated = _Scheme.GetValue(2375);
+                        txtDestination.Text = strTempSrcFilePath;
+                        head_title = _Scheme.GetValue(2375);
                     }
                     else
                     {
                         strTempSrcFilePath = fbdBrowse.SelectedPath;
-                        destinationPath.Text = strTempSrcFilePath;
+                        txtDestination.Text = strTempSrcFilePath;
                         destinationPath_OLM = strTempSrcFilePath;
                     }
                 }
@@ -51,8 +51,8 @@ namespace MBOXConverterWizard
                 sfdBrowse.FileName = strFileName;
                 if (sfdBrowse.ShowDialog() == DialogResult.OK)
                 {
-                    destinationPath.Text = sfdBrowse.FileName;
-                    isDirectoryCreated = _Scheme.GetValue(2465);
+                    txtDestination.Text = sfdBrowse.FileName;
+                    head_title = _Scheme.GetValue(2465);
                     sfdBrowse.FileName = strFileName;
                 }
             }
@@ -64,8 +64,8 @@ namespace MBOXConverterWizard
                 sfdBrowse.Filter = _Scheme.GetValue(14584);
                 if (sfdBrowse.ShowDialog() == DialogResult.OK)
                 {
-                    destinationPath.Text = sfdBrowse.FileName;
-                    isDirectoryCreated = _Scheme.GetValue(2465);
+                    txtDestination.Text = sfdBrowse.FileName;
+                    head_title = _Scheme.GetValue(2465);
                 }
             }
         }
@@ -75,26 +75,26 @@ namespace MBOXConverterWizard
             try
             {
                 filenameConvention = 0;
-                comboSelectDateFormat.SelectedIndex = 0;
+                comboFilenameConvention.SelectedIndex = 0;
                 comboSavetoFormat.SelectedIndex = 0;
                 indexSaveToFormat = 0;
-                comboDedupe.SelectedIndex = 0;
+                comboFolderNameCulture.SelectedIndex = 0;
                 filenameConvention = 0;
-                comboSelectDateFormat.Enabled = false;
-                checkConvert.Visible = false;
-                comboDedupe.Visible = false;
-                checkConvert.Enabled = false;
-                comboDedupe.Enabled = false;
-                destinationPath.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-                sfdBrowse.InitialDirectory = destinationPath.Text;
-                isDirectoryCreated = _Scheme.GetValue(2465);
+                comboFilenameConvention.Enabled = false;
+                chkTranslateFolderNames.Visible = false;
+                comboFolderNameCulture.Visible = false;
+                chkTranslateFolderNames.Enabled = false;
+                comboFolderNameCulture.Enabled = false;
+                txtDestination.Text = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
+                sfdBrowse.InitialDirectory = txtDestination.Text;
+                head_title = _Scheme.GetValue(2465);
                 string strDestnName = DateTime.Now.ToString(_Scheme.GetValue(2320));
                 string strFileName = _Scheme.GetValue(2356) + strDestnName; ;
                 sfdBrowse.FileName = strFileName;
-                destinationPath.Text = destinationPath.Text + _Scheme.GetValue(2353) + strFileName + _Scheme.GetValue(13998);
+                txtDestination.Text = txtDestination.Text + _Scheme.GetValue(2353) + strFileName + _Scheme.GetValue(13998);
                 lblDestinationFormat.Text = _Scheme.GetValue(7302);
                 lblDestinationFormat.Visible = false;
-                if (rbtnPreserveHierarchy.Checked)
+                if (chkPreserveHierarchy.Checked)
                 {
                     comboSavetoFormat.Items.Clear();
                     int n1 = comboSavetoFormat.Items.Add(_Scheme.GetValue(9035));
@@ -282,7 +282,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (isStopConversion == true)
+                        if (m_bStop == true)
                         {
                             break;
                         }
@@ -303,7 +303,7 @@ namespace MBOXConverterWizard
                         if (iLastIndexCnt != -1)
                         {
                             Heading = srcMboxFiles[dirCnt].ToString().Substring(iLastIndexCnt + 1);
-                            fileName = Heading;
+                            strCurrentSourceName = Heading;
                             iLastIndexCnt = Heading.ToString().LastIndexOf('.');
                             if (iLastIndexCnt != -1)
                                 Heading = Heading.ToString().Substring(0, iLastIndexCnt);
@@ -324,7 +324,7 @@ namespace MBOXConverterWizard
                             destinationDir = newVal;
                             try
                             {
-                                destinationDir = destinationPath.Text + _Scheme.GetValue(2353) + destinationDir;
+                                destinationDir = txtDestination.Text + _Scheme.GetValue(2353) + destinationDir;
                                 if (!Directory.Exists(destinationDir))
                                 {
                                     DirectoryInfo newDir = Directory.CreateDirectory(destinationDir);
@@ -334,7 +334,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            destinationDir = destinationPath.Text;
+                            destinationDir = txtDestination.Text;
                         }
 
                         string strTempSrcPath;
@@ -398,7 +398,7 @@ namespace MBOXConverterWizard
 
                 try
                 {
-                    string strDirPath = destinationPath.Text;
+                    string strDirPath = txtDestination.Text;
                     updateStatus(-1);
                     Chilkat.Tar tgz = new Chilkat.Tar();
                     bool success = tgz.UnlockComponent(_Scheme.GetValue(21188));
@@ -419,23 +419,23 @@ namespace MBOXConverterWizard
                 }
                 catch (Exception ex) { MessageBox.Show(ex.Message); }
                 string strMessage;
-                if (isStopConversion == true)
+                if (m_bStop == true)
                     strMessage = _Scheme.GetValue(21248);
                 else
                     strMessage = _Scheme.GetValue(21287);
-                strMessage += _Scheme.GetValue(21356) + destinationPath.Text.Trim();
-                openFolderPath = destinationPath.Text;
+                strMessage += _Scheme.GetValue(21356) + txtDestination.Text.Trim();
+                openFolderPath = txtDestination.Text;
                 iLastIndexCnt = openFolderPath.LastIndexOf('\\');
                 if (iLastIndexCnt != -1)
                 {
                     openFolderPath = openFolderPath.Substring(0, iLastIndexCnt);
                 }
                 FlushMessage();
-                TopMostMessageBox.Show(strMessage ,BrandName);
-                if (isOpenFolderCheked == true)
+                TopMostMessageBox.Show(strMessage ,m_MesgBoxCaption);
+                if (bShowFollowUpPrompt == true)
                 {
                     string startPath = _Scheme.GetValue(21423);
-                    DialogResult result1 = TopMostMessageBox.Show(startPath,BrandName);
+                    DialogResult result1 = TopMostMessageBox.Show(startPath,m_MesgBoxCaption);
 
                 }
                 if (Directory.Exists(openFolderPath))

@@ -32,7 +32,7 @@ namespace MBOXConverterWizard
                 {
                     cbUpdateControlForLotusNotesNotFound(true);
                     string strExceptionString = Properties.Resources.STR_IBM_LOTUS_NOTES;
-                    DialogResult result1 = TopMostMessageBox.Show(strExceptionString, strTitle, MessageBoxButtons.OK);
+                    DialogResult result1 = TopMostMessageBox.Show(strExceptionString, m_MesgBoxCaption, MessageBoxButtons.OK);
                     buttonEnable();
                     return;
                 }
@@ -44,7 +44,7 @@ namespace MBOXConverterWizard
                     n_DbNew = null;
                     n_database = null;
 
-                    string strDBTitle = textboxLog.Text;
+                    string strDBTitle = txtDestination.Text;
                     string theNewDbFileName = Properties.Resources.STR_MBOX_DATABASE_TEMPLATE + s_domino + Properties.Resources.STR_NSF_EXTENSION;
 
                     n_pNsfTestDB = n_session.GetDatabase("", theNewDbFileName, true);
@@ -54,7 +54,7 @@ namespace MBOXConverterWizard
                 catch
                 {
                     string strExceptionString = Properties.Resources.STR_UNABLE_CREATE_NSF_FILE;
-                    DialogResult result1 = TopMostMessageBox.Show(strExceptionString, strTitle, MessageBoxButtons.OK);
+                    DialogResult result1 = TopMostMessageBox.Show(strExceptionString, m_MesgBoxCaption, MessageBoxButtons.OK);
                     buttonEnable();
                     return;
                 }
@@ -64,7 +64,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (blStopExport == true)
+                        if (m_bStop == true)
                             break;
 
                         bool blMboxFile = false;
@@ -95,7 +95,7 @@ namespace MBOXConverterWizard
                         }
                         else
                         {
-                            sTmp3 = textboxLog.Text;
+                            sTmp3 = txtDestination.Text;
                         }
 
 
@@ -156,7 +156,7 @@ namespace MBOXConverterWizard
 
                         {
                             string strExceptionString = Properties.Resources.STR_UNABLE_CREATE_NSF_FILE;
-                            DialogResult result1 = TopMostMessageBox.Show(strExceptionString, strTitle, MessageBoxButtons.OK);
+                            DialogResult result1 = TopMostMessageBox.Show(strExceptionString, m_MesgBoxCaption, MessageBoxButtons.OK);
                             buttonEnable();
                             return;
                         }
@@ -175,31 +175,31 @@ namespace MBOXConverterWizard
                 }
                 catch { }
                 string strCompleted;
-                if (blStopExport == true)
+                if (m_bStop == true)
                     strCompleted = Properties.Resources.STR_NSF_CREATED_ABORT;
                 else
                     strCompleted = Properties.Resources.STR_NSF_CREATED_COMPLETE;
 
 
-                string strFilePath = textboxLog.Text.Trim();
+                string strFilePath = txtDestination.Text.Trim();
                 strCompleted += Environment.NewLine + strFilePath;
 
                 string strFolderPath = string.Empty;
-                int i1 = textboxLog.Text.LastIndexOf('\\');
+                int i1 = txtDestination.Text.LastIndexOf('\\');
                 if (i1 != -1)
                 {
-                    strFolderPath = textboxLog.Text.Substring(0);
+                    strFolderPath = txtDestination.Text.Substring(0);
                     strFolderPath = strFolderPath.Remove(i1 + 1);
                 }
 
 
                 buttonEnable();
-                TopMostMessageBox.Show(strCompleted, strTitle);
+                TopMostMessageBox.Show(strCompleted, m_MesgBoxCaption);
 
-                if (m_outputLog == true)
+                if (bShowFollowUpPrompt == true)
                 {
                     strCompleted = Properties.Resources.STR_LOG_File_Created;
-                    TopMostMessageBox.Show(strCompleted, strTitle);
+                    TopMostMessageBox.Show(strCompleted, m_MesgBoxCaption);
                 }
 
                 if (Directory.Exists(strFolderPath))

@@ -24,7 +24,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (isCancelled)
+                        if (m_bStop)
                         {
                             break;
                         }
@@ -72,7 +72,7 @@ namespace MBOXConverterWizard
                                     concatMailboxName = concatMailboxName.Remove(0, concatMailboxName.Length - 40);
                                     concatMailboxName = "[...]" + concatMailboxName;
                                 }                                
-                                exch2010MailboxName = concatMailboxName;
+                                strCurrentSourceName = concatMailboxName;
                             }                            
                             srcFileName = srcFileName.Replace("\\", "/");
                             while (index != -1)
@@ -92,9 +92,9 @@ namespace MBOXConverterWizard
                                 }
                             }
                         }
-                        exch2010MailboxFolderName = this.destDBPath.Text.ToString();
+                        destRootFolderName = this.txtDestination.Text.ToString();
                         ExchangeFolderInfo folder = new ExchangeFolderInfo();
-                        if (chkUsemapping.Checked)
+                        if (chkUseMapping.Checked)
                         {
                             try
                             {
@@ -109,14 +109,14 @@ namespace MBOXConverterWizard
                                 }
                                 if (mapPath == "")
                                     continue;
-                                for (int i = 0; i < mappingTableDest.Count; i++)
+                                for (int i = 0; i < objListUsers.Count; i++)
                                 {
                                     try
                                     {
-                                        if (mapPath.IndexOf(mappingTableDest[i], 0, mapPath.Length, StringComparison.OrdinalIgnoreCase) == 0 ||
-                                            (mappingTableDest[i].IndexOf(mapPath, 0, mapPath.Length, StringComparison.OrdinalIgnoreCase) == 0))
+                                        if (mapPath.IndexOf(objListUsers[i], 0, mapPath.Length, StringComparison.OrdinalIgnoreCase) == 0 ||
+                                            (objListUsers[i].IndexOf(mapPath, 0, mapPath.Length, StringComparison.OrdinalIgnoreCase) == 0))
                                         {
-                                            mappedUserName = mappingTableSrc[i];
+                                            mappedUserName = cc_ListUsers[i];
                                             break;
                                         }
 
@@ -139,7 +139,7 @@ namespace MBOXConverterWizard
                                         catch (Exception exeex)
                                         {
                                             if (exeex.Message.IndexOf("user does not exist in the system", 0) != -1 ||
-                                                (exeex.Message.IndexOf("user was not resolved in Active Directory", 0) != -1 && actualMailboxCount == 22))
+                                                (exeex.Message.IndexOf("user was not resolved in Active Directory", 0) != -1 && indexSaveToFormat == 22))
                                             {
                                                 abortConversion();
                                                
@@ -187,7 +187,7 @@ namespace MBOXConverterWizard
                                 string sentItemsName = "[sent items]";
                                 string otherFolderName1 = "[standard folder 6]";
                                 string otherFolderName2 = "[standard folder 7]";
-                                if (chkKeepFolderStructure.Checked)
+                                if (chkTranslateFolderNames.Checked)
                                 {
                                     GetMappedStandardFolderNames(ref deletedItemsName, ref inboxName, ref outboxName, ref draftsName, ref sentItemsName, ref otherFolderName1, ref otherFolderName2);
                                 }
@@ -312,7 +312,7 @@ namespace MBOXConverterWizard
                             }
                             else
                             {
-                                if (chkKeepFolderStructure.Checked)
+                                if (chkTranslateFolderNames.Checked)
                                 {
                                     int folderStructCheck = 0;
 
@@ -336,7 +336,7 @@ namespace MBOXConverterWizard
                                             }
                                             string mappedFolderName = string.Empty;
 
-                                            if (chkKeepFolderStructure.Checked)
+                                            if (chkTranslateFolderNames.Checked)
                                             {
                                                 mappedFolderName = GetMappedFolderName(ref subFolder);
                                             }
@@ -362,7 +362,7 @@ namespace MBOXConverterWizard
                                         {
                                             string mappedFolderName = string.Empty;
                                             
-                                            if (chkKeepFolderStructure.Checked)
+                                            if (chkTranslateFolderNames.Checked)
                                             {
                                                 mappedFolderName = GetMappedFolderName(ref sanitisedFolderName);
                                             }
@@ -388,7 +388,7 @@ namespace MBOXConverterWizard
                                 }
 
                                 string destPath = sanitisedFolderName.Replace("/", "\\");
-                                string rootFolderPathNew = exch2010MailboxFolderName + "\\" + destPath;
+                                string rootFolderPathNew = destRootFolderName + "\\" + destPath;
                             
                                 Client.FolderExists(destMailboxInfo.RootUri, rootFolderPathNew, out folder);
                                 if (folder == null)
@@ -402,7 +402,7 @@ namespace MBOXConverterWizard
                         #endregion
 
                        
-                        mailboxNameGlobalSrc = srcMboxFiles[iCount].ToString();
+                        selectedMbox = srcMboxFiles[iCount].ToString();
                         ReadFolderStructure(iCount, (int)FolderType.ROOT, null, "", srcMboxFiles[iCount].ToString(), "", null, null, folder);
                     }
                     catch (Exception ex)
@@ -414,10 +414,10 @@ namespace MBOXConverterWizard
                     }
                 }
                 string strMailsConversionMessageBoxTitle;
-                if (isCancelled)
+                if (m_bStop)
                     strMailsConversionMessageBoxTitle = "Conversion aborted.";
                 else strMailsConversionMessageBoxTitle = "Conversion finished successfully.";
-                string server = destDBPath.Text.Trim();
+                string server = txtDestination.Text.Trim();
                 if (chkMapStandardFolders.Checked)
                     server = string.Empty;
                 strMailsConversionMessageBoxTitle = strMailsConversionMessageBoxTitle + "\n\nYour database is available here : " + server;
@@ -428,7 +428,7 @@ namespace MBOXConverterWizard
                     string path = "src=" + "\"" + server;
                     LinkIt(path);
                     string test;
-                    if (isCancelled)
+                    if (m_bStop)
                         test = "Conversion aborted.";
                     else test = "Conversion finished successfully.";
                     LinkIt("-text=" + "\"" + test + "\"");
@@ -439,12 +439,12 @@ namespace MBOXConverterWizard
                 cancelConversion();
                 // Show MessageBox...
                 DialogResult res1;
-                res1 = MainWindow.TopMostMessageBox.Show(strMailsConversionMessageBoxTitle, appName);
+                res1 = MainWindow.TopMostMessageBox.Show(strMailsConversionMessageBoxTitle, m_MesgBoxCaption);
 
-                if (isAppTerminated)
+                if (bShowFollowUpPrompt)
                 {
                     strMailsConversionMessageBoxTitle = "Do you want to make your selected source folder(s) read only ?";
-                    DialogResult result = MainWindow.TopMostMessageBox.Show(strMailsConversionMessageBoxTitle, appName);
+                    DialogResult result = MainWindow.TopMostMessageBox.Show(strMailsConversionMessageBoxTitle, m_MesgBoxCaption);
                 }
             }
             catch (Exception exception)

@@ -22,7 +22,7 @@ namespace MBOXConverterWizard
                 {
                     try
                     {
-                        if (c3b6210d1de3a788c00d83268bb3fdb38)
+                        if (m_bStop)
                             break;
                         bool val = false;
                         int valins = CheckMboxFile(srcMboxFiles[i].ToString());
@@ -64,7 +64,7 @@ namespace MBOXConverterWizard
                                     newstr = newstr.Remove(0, newstr.Length - 40);
                                     newstr = ".../" + newstr;
                                 }
-                                caf6603d17970444e5aae941ed7444d8a = newstr;
+                                strCurrentSourceName = newstr;
                             }
 
                             tst = tst.Replace(".files/maildb-data", "\\");
@@ -85,9 +85,9 @@ namespace MBOXConverterWizard
                                 }
                             }
                         }
-                        c85926d780fadd95ca311c6b3d1d7f926 = cec068ee4144c98c0c936201513db560e.Text.ToString();
+                        destRootFolderName = txtDestination.Text.ToString();
                         ExchangeFolderInfo efi_exitstingfolder = new ExchangeFolderInfo();
-                        if (cfa833f961700e1f986db54adfdbef035.Checked)
+                        if (chkUseMapping.Checked)
                         {
                             try
                             {
@@ -101,14 +101,14 @@ namespace MBOXConverterWizard
                                 if (pstName == "")
                                     continue;
 
-                                for (int k = 0; k < c6a778799674771cfe4a35357668470f7.Count; k++)
+                                for (int k = 0; k < objListUsers.Count; k++)
                                 {
                                     try
                                     {
-                                        if (pstName.IndexOf(c6a778799674771cfe4a35357668470f7[k], 0, pstName.Length, StringComparison.OrdinalIgnoreCase) == 0
-                                            || c6a778799674771cfe4a35357668470f7[k].IndexOf(pstName, 0, pstName.Length, StringComparison.OrdinalIgnoreCase) == 0)
+                                        if (pstName.IndexOf(objListUsers[k], 0, pstName.Length, StringComparison.OrdinalIgnoreCase) == 0
+                                            || objListUsers[k].IndexOf(pstName, 0, pstName.Length, StringComparison.OrdinalIgnoreCase) == 0)
                                         {
-                                            name = cf63c55724da17ea3ef8aa12aa86f8723[k];
+                                            name = cc_ListUsers[k];
                                             break;
                                         }
                                     }
@@ -126,7 +126,7 @@ namespace MBOXConverterWizard
                                         }
                                         catch (Exception ex) { continue; }
                                         EMI = Client.GetMailboxInfo(name);
-                                        c03584331082c3d99cff5b6b4892385bd = EMI;
+                                        destMailboxInfo = EMI;
                                     }
                                     catch (Exception ex)
                                     {
@@ -141,7 +141,7 @@ namespace MBOXConverterWizard
                         {
                             string strexchangeflder = stSubFolderStr;
 
-                            if (caf60e01a09949e6ebd68a563c0acdbe3.Checked)
+                            if (chkMapStandardFolders.Checked)
                             {
                                 string delName = "iNotes/Trash.sbd";
                                 string inboxName = "inbox0.sbd";
@@ -150,7 +150,7 @@ namespace MBOXConverterWizard
                                 string sentName = "iNotes/Sent.sbd";
                                 string calendarName = "iNotes/Calendar.sbd";
                                 string contactsName = "iNotes/Contacts.sbd";
-                                if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+                                if (chkTranslateFolderNames.Checked)
                                 {
                                     ReadCustomFolderNames(ref delName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref calendarName, ref contactsName);
                                 }
@@ -159,21 +159,21 @@ namespace MBOXConverterWizard
                                 {
                                     string strExchangeFolderPath = stSubFolderStr;
                                     if (strExchangeFolderPath.ToLower().EndsWith("notes.sbd"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.NotesUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.NotesUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("tasks.sbd"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.TasksUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.TasksUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("inbox0.sbd"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.InboxUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.InboxUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("inotes/trash.sbd"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.DeletedItemsUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("inotes/drafts.sbd"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.DraftsUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.DraftsUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("inotes/sent.sbd") || strExchangeFolderPath.ToLower().EndsWith("inotes/archive.sbd"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.SentItemsUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.SentItemsUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("inotes/outbox.sbd"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.OutboxUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.OutboxUri);
                                     else if (strExchangeFolderPath.ToLower().EndsWith("journal"))
-                                        efi_exitstingfolder = Client.GetFolderInfo(c03584331082c3d99cff5b6b4892385bd.JournalUri);
+                                        efi_exitstingfolder = Client.GetFolderInfo(destMailboxInfo.JournalUri);
                                     else
                                     {
                                         if (strexchangeflder.IndexOf("notes.sbd", StringComparison.OrdinalIgnoreCase) != -1)
@@ -181,18 +181,18 @@ namespace MBOXConverterWizard
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "notes.sbd");
                                             string notesstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.NotesUri, notesstr, out efi_exitstingfolder);
+                                            Client.FolderExists(destMailboxInfo.NotesUri, notesstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.NotesUri, notesstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.NotesUri, notesstr);
                                         }
                                         else if (strexchangeflder.IndexOf("tasks.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "tasks.sbd");
                                             string taskstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            bool blnT = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.TasksUri, taskstr, out efi_exitstingfolder);
+                                            bool blnT = Client.FolderExists(destMailboxInfo.TasksUri, taskstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.TasksUri, taskstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.TasksUri, taskstr);
                                         }
                                         else if (strexchangeflder.IndexOf("inbox0.sbd", StringComparison.OrdinalIgnoreCase) != -1
                                              || strexchangeflder.IndexOf(inboxName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
@@ -204,9 +204,9 @@ namespace MBOXConverterWizard
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "inbox0.sbd");
                                             string inboxstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.InboxUri, inboxstr, out efi_exitstingfolder);
+                                            Client.FolderExists(destMailboxInfo.InboxUri, inboxstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.InboxUri, inboxstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.InboxUri, inboxstr);
                                         }
                                         else if (strexchangeflder.IndexOf("Trash.sbd", StringComparison.OrdinalIgnoreCase) != -1 || strexchangeflder.IndexOf(delName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
@@ -217,9 +217,9 @@ namespace MBOXConverterWizard
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "Trash.sbd");
                                             string delstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            bool blnDT = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri, delstr, out efi_exitstingfolder);
+                                            bool blnDT = Client.FolderExists(destMailboxInfo.DeletedItemsUri, delstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.DeletedItemsUri, delstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.DeletedItemsUri, delstr);
                                         }
                                         else if (strexchangeflder.IndexOf("drafts.sbd", StringComparison.OrdinalIgnoreCase) != -1 || strexchangeflder.IndexOf(draftsName + "\\", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
@@ -230,9 +230,9 @@ namespace MBOXConverterWizard
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "drafts.sbd");
                                             string drftstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            bool blnDrt = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.DraftsUri, drftstr, out efi_exitstingfolder);
+                                            bool blnDrt = Client.FolderExists(destMailboxInfo.DraftsUri, drftstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.DraftsUri, drftstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.DraftsUri, drftstr);
                                         }
 
                                         else if (strexchangeflder.IndexOf("sent.sbd", StringComparison.OrdinalIgnoreCase) != -1
@@ -247,36 +247,36 @@ namespace MBOXConverterWizard
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "Archive2.sbd");
                                             string sentstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            bool blnS = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.SentItemsUri, sentstr, out efi_exitstingfolder);
+                                            bool blnS = Client.FolderExists(destMailboxInfo.SentItemsUri, sentstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.SentItemsUri, sentstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.SentItemsUri, sentstr);
                                         }
                                         else if (strexchangeflder.IndexOf("outbox.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "outbox.sbd");
                                             string outboxstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            bool blnObx = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.OutboxUri, outboxstr, out efi_exitstingfolder);
+                                            bool blnObx = Client.FolderExists(destMailboxInfo.OutboxUri, outboxstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.OutboxUri, outboxstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.OutboxUri, outboxstr);
                                         }
                                         else if (strexchangeflder.IndexOf("journal.sbd", StringComparison.OrdinalIgnoreCase) != -1)
                                         {
                                             strexchangeflder = RemoveIgnoringCase(strexchangeflder, "journal.sbd");
                                             string jrnlstr = strexchangeflder.Replace("\\", "");
                                             //New Folder creation with the current User/ Impersonated user path
-                                            bool blnJ = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.JournalUri, jrnlstr, out efi_exitstingfolder);
+                                            bool blnJ = Client.FolderExists(destMailboxInfo.JournalUri, jrnlstr, out efi_exitstingfolder);
                                             if (efi_exitstingfolder == null)
-                                                efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.JournalUri, jrnlstr);
+                                                efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.JournalUri, jrnlstr);
                                         }
                                         else
                                         {
                                             string rstr = strexchangeflder.Replace("\\", "");
                                             try
                                             {
-                                                bool blnX = Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.RootUri, rstr, out efi_exitstingfolder);
+                                                bool blnX = Client.FolderExists(destMailboxInfo.RootUri, rstr, out efi_exitstingfolder);
                                                 if (efi_exitstingfolder == null)
-                                                    efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.RootUri, rstr);
+                                                    efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.RootUri, rstr);
                                             }
                                             catch
                                             {
@@ -289,7 +289,7 @@ namespace MBOXConverterWizard
                             }
                             else
                             {
-                                if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+                                if (chkTranslateFolderNames.Checked)
                                 {
                                     int sflag = 0, sCount = 0;
                                     string tst_path = strexchangeflder;
@@ -309,13 +309,13 @@ namespace MBOXConverterWizard
                                                         tstr = tstr.Replace(".sbd", "");
                                                 }
                                                 string gstr = string.Empty;
-                                                if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+                                                if (chkTranslateFolderNames.Checked)
                                                 {
                                                     // replaced files with undesired names
                                                     gstr = CheckSplStringUC_Domino_Others(ref tstr);
                                                 }
                                                 if (gstr.Length > 0) tstr = gstr;
-                                                if (sCount == 0 && caf60e01a09949e6ebd68a563c0acdbe3.Checked)
+                                                if (sCount == 0 && chkMapStandardFolders.Checked)
                                                 {
                                                     tstr = string.Empty;
                                                 }
@@ -334,7 +334,7 @@ namespace MBOXConverterWizard
                                             else
                                             {
                                                 string gstr = string.Empty;
-                                                if (c490c7c1b1e0e92e9c9bd9559c12fbdb1.Checked)
+                                                if (chkTranslateFolderNames.Checked)
                                                 {
                                                     // replaced files with undesired names
                                                     gstr = CheckSplStringUC_Domino_Others(ref tst_path);
@@ -356,15 +356,15 @@ namespace MBOXConverterWizard
                                     strexchangeflder = sformat;
                                 }
                                 string tlf1 = strexchangeflder.Replace("\\", "");
-                                string tlf = c85926d780fadd95ca311c6b3d1d7f926 + "\\" + tlf1;
-                                Client.FolderExists(c03584331082c3d99cff5b6b4892385bd.RootUri, tlf, out efi_exitstingfolder);
+                                string tlf = destRootFolderName + "\\" + tlf1;
+                                Client.FolderExists(destMailboxInfo.RootUri, tlf, out efi_exitstingfolder);
                                 if (efi_exitstingfolder == null)
-                                    efi_exitstingfolder = Client.CreateFolder(c03584331082c3d99cff5b6b4892385bd.RootUri, tlf);
+                                    efi_exitstingfolder = Client.CreateFolder(destMailboxInfo.RootUri, tlf);
                             }
 
                         }
                         catch { throw; }
-                        c628c7c3a14835c2fc83c3e604c0cc44a = srcMboxFiles[i].ToString();
+                        selectedMbox = srcMboxFiles[i].ToString();
                         ReadFolderStructure(i, 24, null, "", srcMboxFiles[i].ToString(), "", null, null, efi_exitstingfolder);
                     }
                     catch (Exception ex)
@@ -374,34 +374,34 @@ namespace MBOXConverterWizard
                         return;
                     }
                 }
-                string rpt_name = cec068ee4144c98c0c936201513db560e.Text.Trim();
-                if (caf60e01a09949e6ebd68a563c0acdbe3.Checked)
+                string rpt_name = txtDestination.Text.Trim();
+                if (chkMapStandardFolders.Checked)
                     rpt_name = string.Empty;
                 try
                 {
                     string HtnStr = "<br><H2 align=\"center\">" + "File Name :" + rpt_name;
                     Generate_Final_Report(HtnStr);
-                    if (c3b6210d1de3a788c00d83268bb3fdb38)
+                    if (m_bStop)
                         Generate_Final_Report(string.Concat(new string[] { "<br><H2 align=\"center\">Source File Name :</H3></br>" }));
                     else
                         Generate_Final_Report(string.Concat(new string[] { "<br><H2 align=\"center\">Source File Name :</H3></br>" }));
                 }
                 catch { }
-                if (c3b6210d1de3a788c00d83268bb3fdb38)
+                if (m_bStop)
                     strF = "Conversion Stopped";
                 else
                     strF = "Conversion Completed Successfully";
-                string strTmp = cec068ee4144c98c0c936201513db560e.Text.ToString().Trim();
-                if (caf60e01a09949e6ebd68a563c0acdbe3.Checked) strTmp = string.Empty;
+                string strTmp = txtDestination.Text.ToString().Trim();
+                if (chkMapStandardFolders.Checked) strTmp = string.Empty;
 
                 strF = strF + "\nFiles are successfully created at the destination, " + strTmp;
                 EndConversion();
 
-                DialogResult result = TopMostMessageBox.Show(strF, c2c3487df09b0b9aea3e2a263b8ecc23c);
-                if (c2a07c2b2e18b9c0355b5fae8c30dc728)
+                DialogResult result = TopMostMessageBox.Show(strF, m_MesgBoxCaption);
+                if (bShowFollowUpPrompt)
                 {
                     strF = "Do you want to create a template?";
-                    DialogResult result1 = TopMostMessageBox.Show(strF, c2c3487df09b0b9aea3e2a263b8ecc23c);
+                    DialogResult result1 = TopMostMessageBox.Show(strF, m_MesgBoxCaption);
                 }
             }
             catch (Exception ex)

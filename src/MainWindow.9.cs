@@ -1,6 +1,6 @@
 /*
  * Picks one set of display strings according to the integer field
- * c3cffa469a512f1eff5b96cc7fbabea3c and hands them back through ref parameters. An else-if chain
+ * selectedMode and hands them back through ref parameters. An else-if chain
  * compares that field with 1 through 8, so at most one branch runs. Each assignment passes a fixed
  * integer key to A.EncodedStrings.Decode and stores what it returns. The caller owns the seven
  * variables and must initialize them, because any variable the chosen branch skips keeps its prior
@@ -27,7 +27,7 @@ namespace MBOXConverterWizard
         {
             // The values tested are all distinct, so the order of the branches does not change the
             // result. Value 1 is the only case that writes all seven parameters.
-            if (c3cffa469a512f1eff5b96cc7fbabea3c == 1)
+            if (selectedMode == 1)
             {
                 firstText = A.EncodedStrings.
                    Decode(23108);
@@ -46,7 +46,7 @@ namespace MBOXConverterWizard
                 seventhText = A.EncodedStrings.
                    Decode(23250);
             }
-            else if (c3cffa469a512f1eff5b96cc7fbabea3c == 2)
+            else if (selectedMode == 2)
             {
                 firstText = A.EncodedStrings.
                    Decode(23281);
@@ -61,7 +61,7 @@ namespace MBOXConverterWizard
                 seventhText = A.EncodedStrings.
                    Decode(8348);
             }
-            else if (c3cffa469a512f1eff5b96cc7fbabea3c == 3)
+            else if (selectedMode == 3)
             {
                 firstText = A.EncodedStrings.
                    Decode(23424);
@@ -78,7 +78,7 @@ namespace MBOXConverterWizard
                 seventhText = A.EncodedStrings.
                    Decode(23539);
             }
-            else if (c3cffa469a512f1eff5b96cc7fbabea3c == 4)
+            else if (selectedMode == 4)
             {
                 firstText = A.EncodedStrings.
                    Decode(23556);
@@ -95,7 +95,7 @@ namespace MBOXConverterWizard
                 seventhText = A.EncodedStrings.
                    Decode(23707);
             }
-            else if (c3cffa469a512f1eff5b96cc7fbabea3c == 5)
+            else if (selectedMode == 5)
             {
                 firstText = A.EncodedStrings.
                    Decode(23726);
@@ -112,7 +112,7 @@ namespace MBOXConverterWizard
                 seventhText = A.EncodedStrings.
                    Decode(23788);
             }
-            else if (c3cffa469a512f1eff5b96cc7fbabea3c == 6)
+            else if (selectedMode == 6)
             {
                 firstText = A.EncodedStrings.
                    Decode(23807);
@@ -127,7 +127,7 @@ namespace MBOXConverterWizard
                 seventhText = A.EncodedStrings.
                    Decode(23788);
             }
-            else if (c3cffa469a512f1eff5b96cc7fbabea3c == 7)
+            else if (selectedMode == 7)
             {
                 firstText = A.EncodedStrings.
                    Decode(23883);
@@ -142,7 +142,7 @@ namespace MBOXConverterWizard
                 seventhText = A.EncodedStrings.
                    Decode(23971);
             }
-            else if (c3cffa469a512f1eff5b96cc7fbabea3c == 8)
+            else if (selectedMode == 8)
             {
                 firstText = A.EncodedStrings.
                    Decode(23988);

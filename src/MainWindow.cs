@@ -229,7 +229,7 @@ namespace MBOXConverterWizard
         string base64UrlUsername = string.Empty;
         string accessToken = string.Empty;
         string idToken = string.Empty;
-        MboxrdStorageWriter mboxwriter = null;
+        MboxrdStorageWriter mboxWriter = null;
         private string promptfilename = string.Empty;
         List<FolderInfoClass> objlistzip = new List<FolderInfoClass>();
         bool bl_to_comp = false;

@@ -21,7 +21,6 @@ namespace MBOXConverterWizard
     {
         public static class EncodedStrings { public static string Decode(int id) => StringTable.Get(id); }
         public static class AApplication { public static string GetDecryptedString(int id) => StringTable.Get(id); }
-        public static class c3172210dcf826bab880dc81e852ba06a { public static string c72ce0301cd6bbca1d9152b8b242ef758(int id) => StringTable.Get(id); }
     }
 
     public partial class MainWindow

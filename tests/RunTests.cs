@@ -12,26 +12,26 @@ namespace MBOXConverterWizard.Tests
 {
     public class RunTests
     {
-        const string Destinations = "cbfbaef5267eaabdb9ab5b4f36b4a2876";
-        const string Destination = "cec068ee4144c98c0c936201513db560e";
-        const string StartStop = "c1df3a25d29050e765e7224535faa22ae";
+        const string Destinations = "comboSavetoFormat";
+        const string Destination = "txtDestination";
+        const string StartStop = "btnStart";
 
         [Fact]
         public void Choosing_a_destination_shows_the_controls_it_needs()
         {
             using (Window w = new Window())
             {
-                w.Get<TabControl>("c0840f1b9feeab8615c938c1b9d61c5ef").SelectedIndex = 1;
+                w.Get<TabControl>("masterTabControl").SelectedIndex = 1;
                 ComboBox destinations = w.Get<ComboBox>(Destinations);
                 destinations.SelectedIndex = 23;
-                Assert.True(w.Get<TextBox>("c538c878118ac42a40cee093a9202adce").Visible);
-                Assert.True(w.Get<TextBox>("c4763bc4a501b7b5dd9714e556657eef2").Visible);
+                Assert.True(w.Get<TextBox>("txtSettingOne").Visible);
+                Assert.True(w.Get<TextBox>("txtSettingThree").Visible);
                 Assert.False(w.Get<TextBox>(Destination).Visible);
                 destinations.SelectedIndex = 22;
-                Assert.False(w.Get<TextBox>("c88981b12206bb032b6f29ab0315fb9a2").Visible);
+                Assert.False(w.Get<TextBox>("txtSettingTwo").Visible);
                 destinations.SelectedIndex = 2;
                 Assert.True(w.Get<TextBox>(Destination).Visible);
-                Assert.False(w.Get<TextBox>("c538c878118ac42a40cee093a9202adce").Visible);
+                Assert.False(w.Get<TextBox>("txtSettingOne").Visible);
                 Assert.StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), w.Get<TextBox>(Destination).Text);
             }
         }
@@ -42,10 +42,10 @@ namespace MBOXConverterWizard.Tests
             string folder = Sources.NewFolder();
             using (Window w = new Window())
             {
-                w.Get<TabControl>("c0840f1b9feeab8615c938c1b9d61c5ef").SelectedIndex = 1;
+                w.Get<TabControl>("masterTabControl").SelectedIndex = 1;
                 w.Get<ComboBox>(Destinations).SelectedIndex = 2;
                 ((FolderBrowserDialog)w.Field("folderBrowserDialog1")).SelectedPath = folder;
-                w.Get<Button>("cbd41f2be51f94a59785e9a691c11366d").PerformClick();
+                w.Get<Button>("btnBrowseDestination").PerformClick();
                 string chosen = w.Get<TextBox>(Destination).Text;
                 Assert.StartsWith(folder, chosen);
                 Assert.True(Directory.Exists(chosen));
@@ -145,7 +145,7 @@ namespace MBOXConverterWizard.Tests
                 w.Get<TextBox>(Destination).Text = Sources.NewFolder();
                 w.Get<Button>(StartStop).PerformClick();
                 Assert.True(w.WaitFor(() => w.JobThread != null));
-                Assert.Equal(new[] { "user", "user1" }, (System.Collections.Generic.List<string>)w.Field("c6a778799674771cfe4a35357668470f7"));
+                Assert.Equal(new[] { "user", "user1" }, (System.Collections.Generic.List<string>)w.Field("objListUsers"));
             }
         }
 

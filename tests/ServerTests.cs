@@ -12,12 +12,12 @@ namespace MBOXConverterWizard.Tests
     // GmailOption), Exchange (ExchangeServerOption) and the file-like NSF export.
     public class ServerTests
     {
-        const string Destinations = "cbfbaef5267eaabdb9ab5b4f36b4a2876";
-        const string Destination = "cec068ee4144c98c0c936201513db560e";
-        const string User = "c538c878118ac42a40cee093a9202adce";
-        const string Password = "c88981b12206bb032b6f29ab0315fb9a2";
-        const string Server = "c4763bc4a501b7b5dd9714e556657eef2";
-        const string StartStop = "c1df3a25d29050e765e7224535faa22ae";
+        const string Destinations = "comboSavetoFormat";
+        const string Destination = "txtDestination";
+        const string User = "txtSettingOne";
+        const string Password = "txtSettingTwo";
+        const string Server = "txtSettingThree";
+        const string StartStop = "btnStart";
 
         static Window Start(int destination, string user, string password, string server = "")
         {
@@ -122,15 +122,15 @@ namespace MBOXConverterWizard.Tests
             {
                 w.CheckSources(Sources.MailFolder(), "a.mbox", "b.mbox");
                 w.Get<ComboBox>(Destinations).SelectedIndex = 23;
-                w.Get<CheckBox>("cfa833f961700e1f986db54adfdbef035").Checked = true;
+                w.Get<CheckBox>("chkUseMapping").Checked = true;
                 w.Get<TextBox>(User).Text = "user@example.com";
                 w.Get<TextBox>(Password).Text = "secret";
                 w.Get<TextBox>(Server).Text = "exchange.example.com";
                 w.Get<Button>(StartStop).PerformClick();
-                DataGridView grid = (DataGridView)w.Field("cc708434559cfe8a55088fb6c59fde81d");
+                DataGridView grid = (DataGridView)w.Field("dgvUserList");
                 Assert.True(w.WaitFor(() => grid.Rows.Count == 2));
                 Assert.Equal(new[] { "a.mbox", "b.mbox" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
-                ContextMenuStrip menu = (ContextMenuStrip)w.Field("c28d68a10c84945c4d818c7a4aaec2bd8");
+                ContextMenuStrip menu = (ContextMenuStrip)w.Field("cmsTargetAccounts");
                 ToolStripItem other = menu.Items.Cast<ToolStripItem>().Single(i => i.Text.Contains("other@example.com"));
                 menu.Tag = 1;
                 other.PerformClick();

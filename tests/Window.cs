@@ -59,15 +59,15 @@ namespace MBOXConverterWizard.Tests
         }
 
         // The job thread of the window; null when the window is idle.
-        public Thread JobThread => (Thread)Field("cd149fdda0fbfd8c0baee679e350b2366");
+        public Thread JobThread => (Thread)Field("jobThread");
 
         // Puts the tree nodes of a source folder and its files into the source tree, as the
         // scan lists them, and checks the files.
         public void CheckSources(string folder, params string[] files)
         {
             Form.strSourceDirectory = folder;
-            Get<TextBox>("c8b372f435a1b4dda09c3ecbca7a506f2").Text = folder;
-            TreeView tree = Get<TreeView>("c500a432018f62257c504f480c3096791");
+            Get<TextBox>("txtSourceDir").Text = folder;
+            TreeView tree = Get<TreeView>("treeViewSelectFolderTree");
             WaitFor(() => tree.Nodes.Count == 1 && !((System.ComponentModel.BackgroundWorker)Field("backgroundWorker2")).IsBusy);
             foreach (string file in files)
                 tree.Nodes[0].Nodes.Add(file, file).Checked = true;
@@ -101,7 +101,7 @@ namespace MBOXConverterWizard.Tests
             Thread job = JobThread;
             if (job != null)
             {
-                Get<Button>("c1df3a25d29050e765e7224535faa22ae").PerformClick();
+                Get<Button>("btnStart").PerformClick();
                 WaitFor(() => !job.IsAlive, 60);
             }
             Answer = DialogResult.No;

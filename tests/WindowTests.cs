@@ -7,7 +7,7 @@ namespace MBOXConverterWizard.Tests
 {
     public class WindowTests
     {
-        const string Destinations = "cbfbaef5267eaabdb9ab5b4f36b4a2876";
+        const string Destinations = "comboSavetoFormat";
 
         [Fact]
         public void Start_opens_the_full_edition_when_no_edition_values_are_stored()
@@ -45,10 +45,10 @@ namespace MBOXConverterWizard.Tests
             string folder = Sources.MailFolder();
             using (Window w = new Window())
             {
-                GroupBox scanning = w.Get<GroupBox>("c3465aa03d2cbd30e6de2f1a72bf350b1");
-                TreeView tree = w.Get<TreeView>("c500a432018f62257c504f480c3096791");
+                GroupBox scanning = w.Get<GroupBox>("groupBoxDays");
+                TreeView tree = w.Get<TreeView>("treeViewSelectFolderTree");
                 w.Form.strSourceDirectory = folder;
-                w.Get<TextBox>("c8b372f435a1b4dda09c3ecbca7a506f2").Text = folder;
+                w.Get<TextBox>("txtSourceDir").Text = folder;
                 Assert.True(w.WaitFor(() => tree.Nodes.Count == 1 && !scanning.Visible));
                 Assert.Equal(folder, tree.Nodes[0].Text);
             }
@@ -59,7 +59,7 @@ namespace MBOXConverterWizard.Tests
         {
             using (Window w = new Window())
             {
-                TreeNode root = w.Get<TreeView>("c500a432018f62257c504f480c3096791").Nodes.Add("root");
+                TreeNode root = w.Get<TreeView>("treeViewSelectFolderTree").Nodes.Add("root");
                 TreeNode child = root.Nodes.Add("child");
                 TreeNode grandchild = child.Nodes.Add("grandchild");
                 root.Checked = true;
