@@ -44,7 +44,7 @@ namespace MBOXConverterWizard
 						int attchedStatus = CheckMboxFile(srcMboxFiles[intMBOXMainCounter].ToString());
 						if (attchedStatus == -1)	{
 							// file is not accessible
-							HideMessageBox();
+							UpdateUIValues();
 							return;
 
 						}else if (attchedStatus == 1)	{
@@ -237,7 +237,7 @@ namespace MBOXConverterWizard
 					strParentPath = strParentPath.Remove(intLastSlash + 1);
 				}
 
-				HideMessageBox();
+				UpdateUIValues();
 				DialogResult dr = TopMostMessageBox.Show(strMessage, m_MesgBoxCaption);
 
 				if  (bShowFollowUpPrompt)
@@ -252,13 +252,13 @@ namespace MBOXConverterWizard
 			catch (Exception exp)
 			{
 				DialogResult dr = MessageBox.Show(exp.Message);
-				HideMessageBox();
+				UpdateUIValues();
 
 			}
 
 		}
 
-		private string GetPSTMessageClassValue(MapiMessage objCurrMessage)
+		private string GetCsvRow(MapiMessage objCurrMessage)
 		{
 			// formulate comma separated values for importing mbox file into Excel
 			string strMessageInfo = string.Empty;

@@ -26,7 +26,7 @@ namespace MBOXConverterWizard
 
     public partial class MainWindow : Form
     {
-		private void emlCorrector(MailMessage simpleMessage, MapiMessage msg, string emlFilePath, string mailId)
+		private void FillEmlTemplate(MailMessage simpleMessage, MapiMessage msg, string emlFilePath, string mailId)
 		{
 			try
 			{

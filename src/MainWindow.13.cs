@@ -38,7 +38,7 @@ namespace MBOXConverterWizard
 						int fileTypeRes = this.CheckMboxFile(srcMboxFiles[jCount].ToString());
 						if (fileTypeRes == -1)
 						{
-							ErrorRoutine();
+							UpdateUIValues();
 							return;
 						}
 						else if (fileTypeRes == 1)
@@ -181,7 +181,7 @@ namespace MBOXConverterWizard
 				noMessage = noMessage +	"Check item at " + txtDestination.Text.Trim();
 				string fPath = txtDestination.Text;
 				
-				ErrorRoutine();
+				UpdateUIValues();
 				TopMostMessageBox.Show(noMessage, m_MesgBoxCaption);
 				if (this.blnAccessDenied)
 				{
@@ -246,7 +246,7 @@ namespace MBOXConverterWizard
                         {
                             DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
-                        ErrorRoutine();
+                        UpdateUIValues();
                         return;
                     }
                     try
@@ -260,7 +260,7 @@ namespace MBOXConverterWizard
                             success = imap.CreateMailbox(mailbox);
                             if (success)
                             {
-                                DeleteFolder(mailbox);
+                                UpdateAccountName(mailbox);
                                 this.blnRootFolderPrefixed = true;
                             }
                         }
@@ -282,7 +282,7 @@ namespace MBOXConverterWizard
                         {
                             DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
-                        ErrorRoutine();
+                        UpdateUIValues();
                         return;
                     }
                 }
@@ -313,7 +313,7 @@ namespace MBOXConverterWizard
                             //Display the message box to user.
                             DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
                         }
-                        ErrorRoutine();
+                        UpdateUIValues();
                         return;
                     }
                 }
@@ -336,7 +336,7 @@ namespace MBOXConverterWizard
 						{
 							if (imap != null) imap.Disconnect();
 							if (Exchang != null) ((EmailClient)Exchang).Dispose();
-							ErrorRoutine();
+							UpdateUIValues();
 							return;
 						}
 						else if (fileTypeRes == 1)
@@ -427,7 +427,7 @@ namespace MBOXConverterWizard
 								{
 									DialogResult result = MessageBox.Show("Not able to connect to the Office 365 account, \n Migration aborted!", m_MesgBoxCaption, buttons, MessageBoxIcon.Warning);
 								}
-								ErrorRoutine();
+								UpdateUIValues();
 								return;
 							}
 						}
@@ -501,7 +501,7 @@ namespace MBOXConverterWizard
 						DialogResult result = MessageBox.Show(ex.Message);
 						if (imap != null) imap.Disconnect();
 						if (Exchang != null) ((EmailClient)Exchang).Dispose();
-						ErrorRoutine();
+						UpdateUIValues();
 						return;
 					}
 				}
@@ -528,7 +528,7 @@ namespace MBOXConverterWizard
 				else message = "Process	completed \n";
 				string path = txtDestination.Text.Trim();
 				message = message +	"Check item at " + path;
-				ErrorRoutine();
+				UpdateUIValues();
 				TopMostMessageBox.Show(message, m_MesgBoxCaption);
 				if (this.blnAccessDenied)
 				{
@@ -539,7 +539,7 @@ namespace MBOXConverterWizard
 			catch (System.Exception ex)
 			{	
 				DialogResult result = MessageBox.Show(ex.Message);
-				ErrorRoutine();
+				UpdateUIValues();
 			}
 		}
 
@@ -646,7 +646,7 @@ namespace MBOXConverterWizard
 			string[] strout = line.Split(new char[]{','});
 			if	(strout.Length == iParameterCount)
 			{
-				return Replace(strout);
+				return UnquoteCsvFields(strout);
 			}
 			else
 			{
@@ -723,7 +723,7 @@ namespace MBOXConverterWizard
 					}
 					catch{}
 				}
-				return Replace(lstOutput.ToArray());
+				return UnquoteCsvFields(lstOutput.ToArray());
 			}
 		}
     }

@@ -8,7 +8,7 @@ namespace MBOXConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private static DataTable madeData(
+        private static DataTable ReadCSVFile(
           string fileName,
           bool checkForJunk = false,
           bool proccesonlyheder = false)
@@ -40,7 +40,7 @@ namespace MBOXConverterWizard
                             {
                                 string[] values = array[r].Split(',');
                                 if (values.Length >= strArray.Length)
-                                    values = csv_row_format(array[r], strArray.Length);
+                                    values = CommaSplit(array[r], strArray.Length);
                                 if (contentsAtRowIndex.Length != 0)
                                 {
                                     int col = 0;
@@ -60,7 +60,7 @@ namespace MBOXConverterWizard
                                     contentsAtRowIndex = values;
                                 if (contentsAtRowIndex.Length >= strArray.Length)
                                 {
-                                    contentsAtRowIndex = fix_csv_qoate(contentsAtRowIndex);
+                                    contentsAtRowIndex = UnquoteCsvFields(contentsAtRowIndex);
                                     DataRow row = dataTable.NewRow();
                                     row.ItemArray = contentsAtRowIndex;
                                     dataTable.Rows.Add(row);
@@ -83,7 +83,7 @@ namespace MBOXConverterWizard
                                 try
                                 {
                                     DataRow row = dataTable.NewRow();
-                                    row.ItemArray = csv_row_format(array[rowIndex], strArray.Length);
+                                    row.ItemArray = CommaSplit(array[rowIndex], strArray.Length);
                                     dataTable.Rows.Add(row);
                                 }
                                 catch (Exception ex)
@@ -103,7 +103,7 @@ namespace MBOXConverterWizard
             return dataTable;
         }
 
-        private static string[] fix_csv_qoate(string[] row_values)
+        private static string[] UnquoteCsvFields(string[] row_values)
         {
             int index = 0;
             while (index < row_values.Length)
@@ -127,7 +127,7 @@ namespace MBOXConverterWizard
             return row_values;
         }
 
-        private string find_value_from_table(DataRow row, string criteria)
+        private string GetColumnData(DataRow row, string criteria)
         {
             for (int index = 0; index < grdTasks.Rows.Count; ++index)
             {

@@ -56,7 +56,7 @@ namespace MBOXConverterWizard
 				dgMapping.Rows.Clear();
 				for (int a = 0; a < g_dtOleExcelData.Columns.Count; a++)
 				{
-					string strOriginalColName = GetcolumnNameFromRow(g_dtOleExcelData.Columns[a].ColumnName);
+					string strOriginalColName = find_value_from_table(g_dtOleExcelData.Columns[a].ColumnName);
 
 					int iIdx = dgMapping.Rows.Add();
 					dgMapping.Rows[a].Cells[0].Value = g_dtOleExcelData.Columns[a].ColumnName;

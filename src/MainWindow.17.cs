@@ -2,7 +2,7 @@
  * Picks or creates the Exchange folder that a source archive folder maps to, and writes the
  * attachments of a MAPI message to local disk. CreateFolder gets a fresh token silently, disposes
  * the shared Client, builds a new EWS client and mailbox info, then resolves the target folder.
- * The result goes into the caller's ref parameter. UploadAttachment works only on the local file
+ * The result goes into the caller's ref parameter. SaveAttachments works only on the local file
  * system and shares just the strAttachmentFolder base path and the
  * blnAttachmentSaved flag with the rest of the form. Every failure in both methods
  * is swallowed, so callers learn of problems only through the values left behind.
@@ -115,7 +115,7 @@ namespace MBOXConverterWizard
 						{
 							// Replaces the default folder names with culture-specific ones, so the
 							// prefix tests below match localized source paths.
-							FillStringswithCulture(ref archiveName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref sentItemsName, ref sentAltName);
+							GetMappedStandardFolderNames(ref archiveName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref sentItemsName, ref sentAltName);
 						}
 						try
 						{
@@ -284,7 +284,7 @@ namespace MBOXConverterWizard
 					else
 					{
 						// Rebuilds the path one backslash-separated segment at a time, passing
-						// each through SanitizeString, then joins the segments with '/'.
+						// each through MapFolderName, then joins the segments with '/'.
 						if (chkTranslateFolderNames.Checked)
 						{
 							int separatorIndex = 0;
@@ -311,9 +311,9 @@ namespace MBOXConverterWizard
 									string sanitizedSegment = string.Empty;
 									if (chkTranslateFolderNames.Checked)
 									{
-										sanitizedSegment = SanitizeString(ref segment);
+										sanitizedSegment = MapFolderName(ref segment);
 									}
-									// An empty result from SanitizeString means the segment is
+									// An empty result from MapFolderName means the segment is
 									// kept unchanged.
 									if (sanitizedSegment.Length > 0)
 									{
@@ -341,7 +341,7 @@ namespace MBOXConverterWizard
 									string sanitizedLast = string.Empty;
 									if (chkTranslateFolderNames.Checked)
 									{
-										sanitizedLast = SanitizeString(ref remaining);
+										sanitizedLast = MapFolderName(ref remaining);
 									}
 									if (sanitizedLast.Length > 0)
 									{
@@ -383,7 +383,7 @@ namespace MBOXConverterWizard
 		/// strAttachmentFolder/requiredFolderId/requiredFolder. Files already on disk
 		/// are skipped, and a failure on one attachment does not stop the others.
 		/// </summary>
-		private void UploadAttachment(MapiMessage mimeMessage, string requiredFolder, string requiredFolderId)
+		private void SaveAttachments(MapiMessage mimeMessage, string requiredFolder, string requiredFolderId)
 		{
 			try
 			{

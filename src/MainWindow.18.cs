@@ -282,7 +282,7 @@ namespace MBOXConverterWizard
                             string myfilelocation = strTempFolder;
                             myfilelocation = myfilelocation + Settings.Get(28557) + iCurrentFileNo.ToString() + Settings.Get(28568);
                             bool itemfile = SubFolderItems(strTreePath, myfilelocation);
-                            SubFolderDocuments("", true);
+                            GenExceptLog("", true);
 
                             if (System.IO.File.Exists(myfilelocation))
                             {
@@ -306,7 +306,7 @@ namespace MBOXConverterWizard
                                             }
 
                                             #region BEGIN-END
-                                            getValues(addcounter + 1);
+                                            UpdateStatusForAccount(addcounter + 1);
 
                                             myint = addcounter;
                                             addcounter++;
@@ -689,7 +689,7 @@ namespace MBOXConverterWizard
                                                 break;
                                             }
 
-                                            getValues(myint2 + 1);
+                                            UpdateStatusForAccount(myint2 + 1);
                                             myint = myint2;
                                             myint2++;
 
@@ -1297,11 +1297,11 @@ namespace MBOXConverterWizard
                                 break;
                             }
                             myint++;
-                            getValues(myint);
+                            UpdateStatusForAccount(myint);
                         }
                         else
                         {
-                            getValues(iCurrentFileNo);
+                            UpdateStatusForAccount(iCurrentFileNo);
                         }
 
                         MapiMessage mapi_msg = MapiMessage.FromMailMessage(msg);
@@ -2147,7 +2147,7 @@ namespace MBOXConverterWizard
                                 long filee_size = ff.Length;
                                 if (filee_size >= (1024 * 1024 * 30))
                                 {
-                                    GetAttachmentsByConvertToMsg(mapi_msg, msg.Subject, folderPath);
+                                    SaveAttachments(mapi_msg, msg.Subject, folderPath);
                                     msg.Attachments.Clear();
                                     mapi_msg.Attachments.Clear();
                                 }
@@ -2275,7 +2275,7 @@ namespace MBOXConverterWizard
                                     System.IO.File.WriteAllText(file1, htmlString, Encoding.UTF8);
                                 }
                                 savePath = string.Empty;
-                                savePath = GetFromTo(mapi_msg);
+                                savePath = GetCsvRow(mapi_msg);
                                 System.IO.File.AppendAllText(file1, Settings.Get(29775));
                                 System.IO.File.AppendAllText(file1, savePath);
                                 myitems++;
@@ -2523,7 +2523,7 @@ namespace MBOXConverterWizard
                         {
                             #region
                             string savePath1 = folderPath + Settings.Get(2353) + Settings.Get(30889) + myint.ToString() + Settings.Get(30914);
-                            ListView_Docs(msg, mapi_msg, savePath1, folderPath);
+                            FillEmlTemplate(msg, mapi_msg, savePath1, folderPath);
                             myitems++;
                             #endregion
                         }

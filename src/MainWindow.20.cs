@@ -27,7 +27,7 @@ namespace MBOXConverterWizard
                         int nOutlookPST = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (nOutlookPST == -1)
                         {
-                            HideProgress();
+                            UpdateUIValues();
                             return;
                         }
                         else if (nOutlookPST == 1)
@@ -151,7 +151,7 @@ namespace MBOXConverterWizard
 
                 strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim(); 
                 strOutputDirectory = txtDestination.Text;
-                HideProgress();
+                UpdateUIValues();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
 
@@ -190,7 +190,7 @@ namespace MBOXConverterWizard
                         int nOutlookPST = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (nOutlookPST == -1)
                         {
-                            HideProgress();
+                            UpdateUIValues();
                             return;
                         }
                         else if (nOutlookPST == 1)
@@ -314,7 +314,7 @@ namespace MBOXConverterWizard
 
                 strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim(); 
                 strOutputDirectory = txtDestination.Text;
-                HideProgress();
+                UpdateUIValues();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
 
@@ -354,7 +354,7 @@ namespace MBOXConverterWizard
                         int nOutlookPST = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (nOutlookPST == -1)
                         {
-                            HideProgress();
+                            UpdateUIValues();
                             return;
                         }
                         else if (nOutlookPST == 1)
@@ -478,7 +478,7 @@ namespace MBOXConverterWizard
 
                 strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim(); 
                 strOutputDirectory = txtDestination.Text;
-                HideProgress();
+                UpdateUIValues();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
 
@@ -518,7 +518,7 @@ namespace MBOXConverterWizard
                         int nOutlookPST = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (nOutlookPST == -1)
                         {
-                            HideProgress();
+                            UpdateUIValues();
                             return;
                         }
                         else if (nOutlookPST == 1)
@@ -661,7 +661,7 @@ namespace MBOXConverterWizard
 
                 strResult = strResult + StringTable.Get(21356) + txtDestination.Text.Trim();
                 strOutputDirectory = txtDestination.Text;
-                HideProgress();
+                UpdateUIValues();
                 DialogResult dlgResult = TopMostMessageBox.Show(strResult, m_MesgBoxCaption);
 
                 if (bShowFollowUpPrompt)

@@ -30,7 +30,7 @@ namespace MBOXConverterWizard
 						int mboxFileCheck = CheckMboxFile(srcMboxFiles[i].ToString());
 						if (mboxFileCheck == -1)
 						{
-							ReleaseUnmanagedResources();
+							UpdateUIValues();
 							return;
 						}
 						else if (mboxFileCheck == 1)
@@ -148,7 +148,7 @@ namespace MBOXConverterWizard
 				folder = txtDestination.Text;
 
 
-				ReleaseUnmanagedResources();
+				UpdateUIValues();
 				DialogResult result = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				if (bShowFollowUpPrompt)
@@ -189,7 +189,7 @@ namespace MBOXConverterWizard
 						int mboxFileCheck = CheckMboxFile(srcMboxFiles[i].ToString());
 						if (mboxFileCheck == -1)
 						{
-							ReleaseUnmanagedResources();
+							UpdateUIValues();
 							return;
 						}
 						else if (mboxFileCheck == 1)
@@ -307,7 +307,7 @@ namespace MBOXConverterWizard
 				folder = txtDestination.Text;
 
 
-				ReleaseUnmanagedResources();
+				UpdateUIValues();
 				DialogResult result = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				if (bShowFollowUpPrompt)
@@ -375,7 +375,7 @@ namespace MBOXConverterWizard
 						int mboxFileCheck = CheckMboxFile(srcMboxFiles[i].ToString());
 						if (mboxFileCheck == -1)
 						{
-							ReleaseUnmanagedResources();
+							UpdateUIValues();
 							return;
 						}
 						else if (mboxFileCheck == 1)
@@ -500,7 +500,7 @@ namespace MBOXConverterWizard
 				folder = txtDestination.Text;
 
 
-				ReleaseUnmanagedResources();
+				UpdateUIValues();
 				TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				if (bShowFollowUpPrompt)
@@ -568,7 +568,7 @@ namespace MBOXConverterWizard
 						int mboxFileCheck = CheckMboxFile(srcMboxFiles[i].ToString());
 						if (mboxFileCheck == -1)
 						{
-							ReleaseUnmanagedResources();
+							UpdateUIValues();
 							return;
 						}
 						else if (mboxFileCheck == 1)
@@ -693,7 +693,7 @@ namespace MBOXConverterWizard
 				folder = txtDestination.Text;
 
 
-				ReleaseUnmanagedResources();
+				UpdateUIValues();
 				DialogResult result = TopMostMessageBox.Show(msg, m_MesgBoxCaption);
 
 				if (bShowFollowUpPrompt)

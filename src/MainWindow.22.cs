@@ -57,7 +57,7 @@ namespace MBOXConverterWizard
                         int result = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (result == -1)
                         {
-                            RefreshStatusDisplay();
+                            UpdateUIValues();
                             return;
                         }
                         else if (result == 1)
@@ -196,7 +196,7 @@ namespace MBOXConverterWizard
                     txtDestination.Text.Trim();
                 string exportLoc = txtDestination.Text;
 
-                RefreshStatusDisplay();
+                UpdateUIValues();
                 DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;
@@ -243,7 +243,7 @@ namespace MBOXConverterWizard
                         int result = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (result == -1)
                         {
-                            RefreshStatusDisplay();
+                            UpdateUIValues();
                             return;
                         }
                         else if (result == 1)
@@ -289,7 +289,7 @@ namespace MBOXConverterWizard
                 
                 string exportLoc = txtDestination.Text;
 
-                RefreshStatusDisplay();
+                UpdateUIValues();
                 DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;
@@ -336,7 +336,7 @@ namespace MBOXConverterWizard
                         int result = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (result == -1)
                         {
-                            RefreshStatusDisplay();
+                            UpdateUIValues();
                             return;
                         }
                         else if (result == 1)
@@ -463,7 +463,7 @@ namespace MBOXConverterWizard
                     txtDestination.Text.Trim();
                 
                 string exportLoc = txtDestination.Text;
-                RefreshStatusDisplay();
+                UpdateUIValues();
                 DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;
@@ -510,7 +510,7 @@ namespace MBOXConverterWizard
                         int result = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (result == -1)
                         {
-                            RefreshStatusDisplay();
+                            UpdateUIValues();
                             return;
                         }
                         else if (result == 1)
@@ -647,7 +647,7 @@ namespace MBOXConverterWizard
                 
                 string exportLoc = txtDestination.Text;
 
-                RefreshStatusDisplay();
+                UpdateUIValues();
                 DialogResult response = TopMostMessageBox.Show(displayString, m_MesgBoxCaption);
 
                 DialogResult response2 = DialogResult.Yes;

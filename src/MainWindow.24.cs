@@ -416,9 +416,9 @@ namespace MBOXConverterWizard
                 btnMigrateUsers.Enabled = false;
                 masterTabControl.SelectedIndex = 0;
                 if (indexSaveToFormat == 22)
-                    Migrate_UserList();
+                    checktoConnect();
                 else if (indexSaveToFormat == 23)
-                    Migrate_UserListScript();
+                    checktoConnect();
             }
         }
         #endregion

@@ -287,7 +287,7 @@ namespace MBOXConverterWizard
         // delegate for checking message
         private delegate void Delegate_Message(string sHeading, bool blank);
 
-        private void GetMessageText(string sHeading, bool blank)
+        private void UpdateDetails(string sHeading, bool blank)
         {
             try
             {
@@ -309,7 +309,7 @@ namespace MBOXConverterWizard
                 else
                 {
                     #region invoke required
-                    Delegate_Message invoke = GetMessageText;
+                    Delegate_Message invoke = UpdateDetails;
                     object[] args = { sHeading, blank };
                     
                     object result = this.Invoke(invoke, args);
@@ -320,7 +320,7 @@ namespace MBOXConverterWizard
         }
 
 
-        private void UpdateImapStatus(int iProgress)
+        private void updateStatus(int iProgress)
         {
             try
             {
@@ -356,7 +356,7 @@ namespace MBOXConverterWizard
                 }
                 else
                 {
-                    Delegate_UpdateImapStatus invoke = UpdateImapStatus;
+                    Delegate_UpdateStatus invoke = updateStatus;
                     object[] args = { iProgress };
                     
                     object result = this.Invoke(invoke, args);
@@ -368,7 +368,7 @@ namespace MBOXConverterWizard
             {
                 if (lblProgressStatus.InvokeRequired)
                 {
-                    Delegate_UpdateImapStatus invoke = UpdateImapStatus;
+                    Delegate_UpdateStatus invoke = updateStatus;
                     object[] args = { iProgress };
                     this.Invoke(invoke, args);
                 }
@@ -410,8 +410,8 @@ namespace MBOXConverterWizard
             catch { }
         }
 
-        // Delegate For UpdateImapStatus Method
-        private delegate void Delegate_UpdateImapStatus(int iProgress);
+        // Delegate For updateStatus Method
+        private delegate void Delegate_UpdateStatus(int iProgress);
 
         // Sets the licenses for the mail and PDF libraries
         private void SetLicense()

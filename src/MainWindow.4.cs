@@ -22,16 +22,16 @@ namespace MBOXConverterWizard
                     MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
                     DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
-                    this.changetoConnect();
+                    this.UpdateUIValues();
                     return;
                 }
 
                 try
                 {
                     if (chkUseMapping.Checked == true)
-                        SelectDefaultOption(0);
+                        UpdateCompletionStatus(0);
                     else
-                        ClearDefaultOption(-1);
+                        UpdateCompletionStatus(-1);
 
                     int tlsRetryCount = (int)System.Net.ServicePointManager.SecurityProtocol;
                     if (tlsRetryCount != 0)
@@ -78,7 +78,7 @@ namespace MBOXConverterWizard
                         MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
                         DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
-                        this.changetoConnect();
+                        this.UpdateUIValues();
                         return;
                     }
 
@@ -89,7 +89,7 @@ namespace MBOXConverterWizard
                         {
                             contacts = Client.GetMailboxes();
                             blnMailboxesFetched = true;
-                            SelectDefaultOption(1);
+                            UpdateCompletionStatus(1);
                             return;
                         }
                         catch { }
@@ -107,7 +107,7 @@ namespace MBOXConverterWizard
                     DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
-                    this.changetoConnect();
+                    this.UpdateUIValues();
                     return;
                 }
 
@@ -121,7 +121,7 @@ namespace MBOXConverterWizard
                 DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
-                this.changetoConnect();
+                this.UpdateUIValues();
             }
         }
 
@@ -134,7 +134,7 @@ namespace MBOXConverterWizard
 
                     btnStart.Enabled = true;
 
-                    jobThread = new Thread(new ThreadStart(CheckO365Option));
+                    jobThread = new Thread(new ThreadStart(srcProcessing));
                     if (this.jobThread != null)
                     {
                         btnStart.Text = Strings.GetString(2209);
@@ -156,7 +156,7 @@ namespace MBOXConverterWizard
             }
             catch
             {
-                this.changetoConnect();
+                this.UpdateUIValues();
 
 
             }
@@ -180,7 +180,7 @@ namespace MBOXConverterWizard
                     MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
                     DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
-                    this.changetoConnect();
+                    this.UpdateUIValues();
                     return;
                 }
 
@@ -208,7 +208,7 @@ namespace MBOXConverterWizard
 
                 try
                 {
-                    ClearDefaultOption(-1);
+                    UpdateCompletionStatus(-1);
                     string folder = string.Empty;
                     if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
                     {
@@ -234,7 +234,7 @@ namespace MBOXConverterWizard
                             MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
                             DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
-                            this.changetoConnect();
+                            this.UpdateUIValues();
                             return;
                         }
                         folder = "";
@@ -281,7 +281,7 @@ namespace MBOXConverterWizard
                         else if (indexSaveToFormat == 25)
                             dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
 
-                        this.changetoConnect();
+                        this.UpdateUIValues();
                         return;
                     }
 
@@ -303,7 +303,7 @@ namespace MBOXConverterWizard
                     else if (indexSaveToFormat == 25)
                         dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
 
-                    this.changetoConnect();
+                    this.UpdateUIValues();
                     return;
                 }
 
@@ -316,7 +316,7 @@ namespace MBOXConverterWizard
                 DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
-                this.changetoConnect();
+                this.UpdateUIValues();
             }
         }
 
@@ -340,7 +340,7 @@ namespace MBOXConverterWizard
                     MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
                     DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
-                    this.changetoConnect();
+                    this.UpdateUIValues();
                     return;
                 }
 
@@ -348,7 +348,7 @@ namespace MBOXConverterWizard
 
                 try
                 {
-                    ClearDefaultOption(-1);
+                    UpdateCompletionStatus(-1);
                     string gmailaddress = string.Empty;
                     if (indexSaveToFormat == 13 || indexSaveToFormat == 24)
                     {
@@ -374,7 +374,7 @@ namespace MBOXConverterWizard
                             MessageBoxButtons btMessageBox = MessageBoxButtons.OK;
                             DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
-                            this.changetoConnect();
+                            this.UpdateUIValues();
                             return;
                         }
                         gmailaddress = "";
@@ -412,7 +412,7 @@ namespace MBOXConverterWizard
                             folder = Strings.GetString(21124) + folder;
                             client.CreateFolder(folder);
 
-                            add_YahooExistFolder1(folder);
+                            UpdateAccountName(folder);
                             blnRootFolderPrefixed = true;
                         }
                     }
@@ -444,7 +444,7 @@ namespace MBOXConverterWizard
                                 folder = Strings.GetString(21124) + folder;
                                 client.CreateFolder(folder);
                                 
-                                add_YahooExistFolder1(folder);
+                                UpdateAccountName(folder);
                                 blnRootFolderPrefixed = true;
                             }
                         }
@@ -466,7 +466,7 @@ namespace MBOXConverterWizard
                         else if (indexSaveToFormat == 25)
                             dlgResult = System.Windows.Forms.MessageBox.Show(Strings.GetString(20827), m_MesgBoxCaption, btMessageBoy, MessageBoxIcon.Exclamation);
 
-                        this.changetoConnect();
+                        this.UpdateUIValues();
                         return;
                     }
                 }
@@ -480,7 +480,7 @@ namespace MBOXConverterWizard
                 DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(strMsg, m_MesgBoxCaption, btMessageBox, MessageBoxIcon.Exclamation);
 
 
-                this.changetoConnect();
+                this.UpdateUIValues();
             }
         }
         private void changetoBeginImap()
@@ -492,7 +492,7 @@ namespace MBOXConverterWizard
 
                     btnStart.Enabled = true;
 
-                    jobThread = new Thread(new ThreadStart(CheckImapOption));
+                    jobThread = new Thread(new ThreadStart(DoMigrationIMAP));
                     if (this.jobThread != null)
                     {
                         btnStart.Text = Strings.GetString(2209);
@@ -516,7 +516,7 @@ namespace MBOXConverterWizard
             }
             catch
             {
-                this.changetoConnect();
+                this.UpdateUIValues();
 
 
             }
@@ -531,7 +531,7 @@ namespace MBOXConverterWizard
 
                     btnStart.Enabled = true;
 
-                    jobThread = new Thread(new ThreadStart(CheckImapOption));
+                    jobThread = new Thread(new ThreadStart(DoMigrationIMAP));
                     if (this.jobThread != null)
                     {
                         btnStart.Text = Strings.GetString(2209);
@@ -554,7 +554,7 @@ namespace MBOXConverterWizard
             }
             catch
             {
-                this.changetoConnect();
+                this.UpdateUIValues();
 
 
             }

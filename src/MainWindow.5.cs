@@ -157,7 +157,7 @@ namespace MBOXConverterWizard
             catch { }
             return true;
         }
-        private string FilenameConvention(MapiMessage msg , MailMessage msg2 , int msgCount, string fileType)
+        private string GetFileName(MapiMessage msg , MailMessage msg2 , int msgCount, string fileType)
         {
             string subject = string.Empty;
             string from = string.Empty;
@@ -290,7 +290,7 @@ namespace MBOXConverterWizard
                         int isEmlx = CheckMboxFile(srcMboxFiles[dirCnt].ToString());
                         if (isEmlx == -1)
                         {
-                            FlushMessage();
+                            UpdateUIValues();
                             return;
                         }
                         else if (isEmlx == 1)
@@ -430,7 +430,7 @@ namespace MBOXConverterWizard
                 {
                     openFolderPath = openFolderPath.Substring(0, iLastIndexCnt);
                 }
-                FlushMessage();
+                UpdateUIValues();
                 TopMostMessageBox.Show(strMessage ,m_MesgBoxCaption);
                 if (bShowFollowUpPrompt == true)
                 {

@@ -15,7 +15,7 @@ namespace MBOXConverterWizard
                 Domino.NotesDatabase n_pNsfTestDB;
                 try
                 {
-                    nIsDataTransferStarted(-1);
+                    updateStatus(-1);
                     n_session = new NotesSessionClass();
                     n_session.Initialize("");
                     cbUpdateControlForLotusNotesNotFound(false);
@@ -33,7 +33,7 @@ namespace MBOXConverterWizard
                     cbUpdateControlForLotusNotesNotFound(true);
                     string strExceptionString = Properties.Resources.STR_IBM_LOTUS_NOTES;
                     DialogResult result1 = TopMostMessageBox.Show(strExceptionString, m_MesgBoxCaption, MessageBoxButtons.OK);
-                    buttonEnable();
+                    UpdateUIValues();
                     return;
                 }
 
@@ -55,7 +55,7 @@ namespace MBOXConverterWizard
                 {
                     string strExceptionString = Properties.Resources.STR_UNABLE_CREATE_NSF_FILE;
                     DialogResult result1 = TopMostMessageBox.Show(strExceptionString, m_MesgBoxCaption, MessageBoxButtons.OK);
-                    buttonEnable();
+                    UpdateUIValues();
                     return;
                 }
                 blNsfURL = true;
@@ -71,7 +71,7 @@ namespace MBOXConverterWizard
                         int result = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (result == -1)
                         {
-                            buttonEnable();
+                            UpdateUIValues();
                             return;
                         }
                         else if (result == 1)
@@ -157,7 +157,7 @@ namespace MBOXConverterWizard
                         {
                             string strExceptionString = Properties.Resources.STR_UNABLE_CREATE_NSF_FILE;
                             DialogResult result1 = TopMostMessageBox.Show(strExceptionString, m_MesgBoxCaption, MessageBoxButtons.OK);
-                            buttonEnable();
+                            UpdateUIValues();
                             return;
                         }
                     }
@@ -193,7 +193,7 @@ namespace MBOXConverterWizard
                 }
 
 
-                buttonEnable();
+                UpdateUIValues();
                 TopMostMessageBox.Show(strCompleted, m_MesgBoxCaption);
 
                 if (bShowFollowUpPrompt == true)
@@ -212,7 +212,7 @@ namespace MBOXConverterWizard
             {
 
                 MessageBox.Show(exe.Message);
-                buttonEnable();
+                UpdateUIValues();
             }
 
         }

@@ -33,7 +33,7 @@ namespace MBOXConverterWizard
 
                         if (ret == -1)
                         {
-                            cancelConversion();
+                            UpdateUIValues();
                             return;
                         }
 
@@ -141,7 +141,7 @@ namespace MBOXConverterWizard
                                             if (exeex.Message.IndexOf("user does not exist in the system", 0) != -1 ||
                                                 (exeex.Message.IndexOf("user was not resolved in Active Directory", 0) != -1 && indexSaveToFormat == 22))
                                             {
-                                                abortConversion();
+                                                SetupClient();
                                                
                                             }
                                             else
@@ -338,7 +338,7 @@ namespace MBOXConverterWizard
 
                                             if (chkTranslateFolderNames.Checked)
                                             {
-                                                mappedFolderName = GetMappedFolderName(ref subFolder);
+                                                mappedFolderName = MapFolderName(ref subFolder);
                                             }
                                             if (mappedFolderName.Length > 0)
                                                 subFolder = mappedFolderName;
@@ -364,7 +364,7 @@ namespace MBOXConverterWizard
                                             
                                             if (chkTranslateFolderNames.Checked)
                                             {
-                                                mappedFolderName = GetMappedFolderName(ref sanitisedFolderName);
+                                                mappedFolderName = MapFolderName(ref sanitisedFolderName);
                                             }
                                             if (mappedFolderName.Length > 0)
                                                 sanitisedFolderName = mappedFolderName;
@@ -409,7 +409,7 @@ namespace MBOXConverterWizard
                     {
                         DialogResult res;
                         res = MessageBox.Show(ex.Message);
-                        cancelConversion();
+                        UpdateUIValues();
                         return;
                     }
                 }
@@ -426,17 +426,17 @@ namespace MBOXConverterWizard
                 try
                 {
                     string path = "src=" + "\"" + server;
-                    LinkIt(path);
+                    Generate_Final_Report(path);
                     string test;
                     if (m_bStop)
                         test = "Conversion aborted.";
                     else test = "Conversion finished successfully.";
-                    LinkIt("-text=" + "\"" + test + "\"");
+                    Generate_Final_Report("-text=" + "\"" + test + "\"");
                 }
                 catch
                 {
                 }
-                cancelConversion();
+                UpdateUIValues();
                 // Show MessageBox...
                 DialogResult res1;
                 res1 = MainWindow.TopMostMessageBox.Show(strMailsConversionMessageBoxTitle, m_MesgBoxCaption);
@@ -451,7 +451,7 @@ namespace MBOXConverterWizard
             {
                 DialogResult res;
                 res = MessageBox.Show(exception.Message);
-                cancelConversion();
+                UpdateUIValues();
             }
         }
         #endregion

@@ -28,7 +28,7 @@ namespace MBOXConverterWizard
                         int valins = CheckMboxFile(srcMboxFiles[i].ToString());
                         if (valins == -1)
                         {
-                            EndConversion();
+                            UpdateUIValues();
                             return;
                         }
                         else if (valins == 1)
@@ -152,7 +152,7 @@ namespace MBOXConverterWizard
                                 string contactsName = "iNotes/Contacts.sbd";
                                 if (chkTranslateFolderNames.Checked)
                                 {
-                                    ReadCustomFolderNames(ref delName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref calendarName, ref contactsName);
+                                    GetMappedStandardFolderNames(ref delName, ref inboxName, ref outboxName, ref draftsName, ref sentName, ref calendarName, ref contactsName);
                                 }
 
                                 try
@@ -312,7 +312,7 @@ namespace MBOXConverterWizard
                                                 if (chkTranslateFolderNames.Checked)
                                                 {
                                                     // replaced files with undesired names
-                                                    gstr = CheckSplStringUC_Domino_Others(ref tstr);
+                                                    gstr = MapFolderName(ref tstr);
                                                 }
                                                 if (gstr.Length > 0) tstr = gstr;
                                                 if (sCount == 0 && chkMapStandardFolders.Checked)
@@ -337,7 +337,7 @@ namespace MBOXConverterWizard
                                                 if (chkTranslateFolderNames.Checked)
                                                 {
                                                     // replaced files with undesired names
-                                                    gstr = CheckSplStringUC_Domino_Others(ref tst_path);
+                                                    gstr = MapFolderName(ref tst_path);
                                                 }
                                                 if (gstr.Length > 0) tst_path = gstr;
                                                 if (sformat.Length == 0)
@@ -370,7 +370,7 @@ namespace MBOXConverterWizard
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message);
-                        EndConversion();
+                        UpdateUIValues();
                         return;
                     }
                 }
@@ -395,7 +395,7 @@ namespace MBOXConverterWizard
                 if (chkMapStandardFolders.Checked) strTmp = string.Empty;
 
                 strF = strF + "\nFiles are successfully created at the destination, " + strTmp;
-                EndConversion();
+                UpdateUIValues();
 
                 DialogResult result = TopMostMessageBox.Show(strF, m_MesgBoxCaption);
                 if (bShowFollowUpPrompt)
@@ -407,7 +407,7 @@ namespace MBOXConverterWizard
             catch (Exception ex)
             {
                 DialogResult result1 = MessageBox.Show(ex.Message);
-                EndConversion();
+                UpdateUIValues();
             }
 
         }

@@ -15,7 +15,7 @@ namespace MBOXConverterWizard
         /// value outside 1 through 8, such as 0 or 9, matches no branch and returns all seven
         /// strings exactly as the caller passed them.
         /// </summary>
-        private void GetMigrationTexts(
+        private void GetMappedStandardFolderNames(
            ref string firstText,
            ref string secondText,
            ref string thirdText,

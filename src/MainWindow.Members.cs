@@ -112,44 +112,6 @@ namespace MBOXConverterWizard
         #endregion
 
         #region Methods called under other names
-        private void changetoConnect() => UpdateUIValues();
-        private void FlushMessage() => UpdateUIValues();
-        private void EndConversion() => UpdateUIValues();
-        private void ErrorRoutine() => UpdateUIValues();
-        private void cancelConversion() => UpdateUIValues();
-        private void buttonEnable() => UpdateUIValues();
-        private void HideMessageBox() => UpdateUIValues();
-        private void HideProgress() => UpdateUIValues();
-        private void ReleaseUnmanagedResources() => UpdateUIValues();
-        private void RefreshStatusDisplay() => UpdateUIValues();
-        private void updateStatus(int iProgress) => UpdateImapStatus(iProgress);
-        private void nIsDataTransferStarted(int iProgress) => UpdateImapStatus(iProgress);
-        private void getValues(int itemNo) => UpdateStatusForAccount(itemNo);
-        private void SelectDefaultOption(int iProgress) => UpdateCompletionStatus(iProgress);
-        private void ClearDefaultOption(int iProgress) => UpdateCompletionStatus(iProgress);
-        private void UpdateDetails(string text, bool hide) => GetMessageText(text, hide);
-        private void CheckImapOption() => DoMigrationIMAP();
-        private void CheckO365Option() => srcProcessing();
-        private void Migrate_UserList() => checktoConnect();
-        private void Migrate_UserListScript() => checktoConnect();
-        private string GetFileName(MapiMessage msg, MailMessage msg2, int msgCount, string fileType) => FilenameConvention(msg, msg2, msgCount, fileType);
-        private void ListView_Docs(MailMessage msg, MapiMessage mapi, string outputPath, string folderPath) => emlCorrector(msg, mapi, outputPath, folderPath);
-        private string GetFromTo(MapiMessage msg) => GetPSTMessageClassValue(msg);
-        private void GetAttachmentsByConvertToMsg(MapiMessage msg, string subject, string folderPath) => UploadAttachment(msg, subject, folderPath);
-        private string GetMappedFolderName(ref string folderName) => MapFolderName(ref folderName);
-        private string CheckSplStringUC_Domino_Others(ref string folderName) => MapFolderName(ref folderName);
-        private string SanitizeString(ref string folderName) => MapFolderName(ref folderName);
-        private void GetMappedStandardFolderNames(ref string a, ref string b, ref string c, ref string d, ref string e, ref string f, ref string g) => GetMigrationTexts(ref a, ref b, ref c, ref d, ref e, ref f, ref g);
-        private void ReadCustomFolderNames(ref string a, ref string b, ref string c, ref string d, ref string e, ref string f, ref string g) => GetMigrationTexts(ref a, ref b, ref c, ref d, ref e, ref f, ref g);
-        private void FillStringswithCulture(ref string a, ref string b, ref string c, ref string d, ref string e, ref string f, ref string g) => GetMigrationTexts(ref a, ref b, ref c, ref d, ref e, ref f, ref g);
-        private static DataTable ReadCSVFile(string fileName, bool checkForJunk, bool headerOnly) => madeData(fileName, checkForJunk, headerOnly);
-        private string GetColumnData(DataRow row, string criteria) => find_value_from_table(row, criteria);
-        private string GetcolumnNameFromRow(string header) => find_value_from_table(header);
-        private static string[] csv_row_format(string line, int fieldCount) => CommaSplit(line, fieldCount);
-        private static string[] Replace(string[] values) => fix_csv_qoate(values);
-        private void DeleteFolder(string mailboxPath) => add_YahooExistFolder1(mailboxPath);
-        private void SubFolderDocuments(string text, bool flag) => GenExceptLog(text, flag);
-        private void LinkIt(string fragment) => Generate_Final_Report(fragment);
         private void Connect(int iSavingType, IEWSClient client, ref ExchangeFolderInfo folder, string user, string pwd, string domain, string mailbox, string version, string authType, string proxy, bool impersonate)
             => CreateFolder(iSavingType, mailbox, ref folder, strCurrentPath, string.Empty, impersonate, false, false, false, false, false);
         #endregion
@@ -260,9 +222,6 @@ namespace MBOXConverterWizard
             return paths;
         }
 
-        // The folder that had to be created under another parent becomes the destination root.
-        private void add_YahooExistFolder1(string folder) => UpdateAccountName(folder);
-
         // Account thread: lists the mailboxes of the connected server for the mapping tab.
         private void ListServerMailboxes()
         {
@@ -281,7 +240,6 @@ namespace MBOXConverterWizard
             }
         }
 
-        private void abortConversion() => SetupClient();
 
         // No licence data is kept by this program, so both checks refuse.
         private bool CheckExpirationDate() => true;
@@ -420,13 +378,13 @@ namespace MBOXConverterWizard
                 if (txtSettingOne.Text.Trim() == string.Empty)
                 {
                     MessageBox.Show(Strings.GetString(18617), m_MesgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                    changetoConnect();
+                    UpdateUIValues();
                     return;
                 }
                 if (chkUseMapping.Checked)
-                    SelectDefaultOption(0);
+                    UpdateCompletionStatus(0);
                 else
-                    ClearDefaultOption(-1);
+                    UpdateCompletionStatus(-1);
 
                 string[] scopes = new string[] { "https://outlook.office365.com/EWS.AccessAsUser.All" };
                 if (publicClientApp == null)
@@ -444,7 +402,7 @@ namespace MBOXConverterWizard
                 {
                     contacts = Client.GetMailboxes();
                     blnMailboxesFetched = true;
-                    SelectDefaultOption(1);
+                    UpdateCompletionStatus(1);
                     return;
                 }
                 checktoConnect();
@@ -452,7 +410,7 @@ namespace MBOXConverterWizard
             catch (Exception)
             {
                 MessageBox.Show(Strings.GetString(18929), m_MesgBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                changetoConnect();
+                UpdateUIValues();
             }
         }
     }

@@ -178,7 +178,7 @@ namespace MBOXConverterWizard.Tests
             File.WriteAllText(eml, "From: sender@example.com\nTo: rcpt@example.com\nSubject: say \"hi\", ok\n\nHe said \"yes, sure\"\n");
             using (Window w = new Window())
             {
-                string row = (string)typeof(MainWindow).GetMethod("GetFromTo", BindingFlags.Instance | BindingFlags.NonPublic)
+                string row = (string)typeof(MainWindow).GetMethod("GetCsvRow", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(w.Form, new object[] { MapiMessage.FromMailMessage(MailMessage.Load(eml)) });
                 Assert.Contains(",\"say -hi-, ok\",\"He said -yes, sure-", row);
             }
@@ -204,7 +204,7 @@ namespace MBOXConverterWizard.Tests
                 w.Form.strInstallationPath = folder;
                 w.Get<TextBox>(Destination).Text = folder;
                 MailMessage msg = MailMessage.Load(Path.Combine(folder, "in.eml"));
-                typeof(MainWindow).GetMethod("ListView_Docs", BindingFlags.Instance | BindingFlags.NonPublic)
+                typeof(MainWindow).GetMethod("FillEmlTemplate", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(w.Form, new object[] { msg, MapiMessage.FromMailMessage(msg), output, Path.Combine(folder, "mail") });
             }
             string s = File.ReadAllText(output);

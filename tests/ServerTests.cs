@@ -147,7 +147,7 @@ namespace MBOXConverterWizard.Tests
             using (Window w = new Window())
             {
                 w.Form.Client = Aspose.Email.Clients.Exchange.WebService.EWSClient.GetEWSClient("https://exchange.example.com", "user@example.com", "secret");
-                typeof(MainWindow).GetMethod("abortConversion", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(w.Form, null);
+                typeof(MainWindow).GetMethod("SetupClient", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(w.Form, null);
                 Assert.NotNull(w.Form.Client.GetMailboxInfo("user@example.com").InboxUri);
             }
         }
