@@ -16,7 +16,7 @@ namespace MBOXConverterWizard
 {
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
-		private void ExtractMessages()
+		private void ConvertToPst()
 		{
 			try
 			{

@@ -205,7 +205,7 @@ namespace MBOXConverterWizard
 								string strSizeCorrected = size.ToString("0,"); ;
 								strAttachment += @"<MD_FILESIZE>" + strSizeCorrected + @"</MD_FILESIZE>";
 
-								strAttachment += @"<MD_SHORTMIMETYPE>" + ((Aspose.Email.AttachmentBase)attachment).ContentType.MediaType.ToString() + @"</MD_SHORTMIMETYPE>";
+								strAttachment += @"<MD_SHORTMIMETYPE>" + attachment.ContentType.MediaType.ToString() + @"</MD_SHORTMIMETYPE>";
 
 								strAttachment += @"<MD_FILENAME>" + attachment.Name + @"</MD_FILENAME>";
 

@@ -291,7 +291,7 @@ namespace MBOXConverterWizard
                     try
                     {
                         Exchang = new ImapClient(sTargetHost, iTargetPort, sUsername, sPassword);
-                        ((EmailClient)Exchang).Timeout = 400000;
+                        Exchang.Timeout = 400000;
                     }
                     catch
                     {
@@ -335,7 +335,7 @@ namespace MBOXConverterWizard
 						if (fileTypeRes == -1)
 						{
 							if (imap != null) imap.Disconnect();
-							if (Exchang != null) ((EmailClient)Exchang).Dispose();
+							if (Exchang != null) Exchang.Dispose();
 							UpdateUIValues();
 							return;
 						}
@@ -500,7 +500,7 @@ namespace MBOXConverterWizard
 					{
 						DialogResult result = MessageBox.Show(ex.Message);
 						if (imap != null) imap.Disconnect();
-						if (Exchang != null) ((EmailClient)Exchang).Dispose();
+						if (Exchang != null) Exchang.Dispose();
 						UpdateUIValues();
 						return;
 					}
@@ -518,7 +518,7 @@ namespace MBOXConverterWizard
 				{
 					try
 					{
-						((EmailClient)Exchang).Dispose();
+						Exchang.Dispose();
 					}
 					catch{}
 				}

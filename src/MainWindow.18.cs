@@ -1902,7 +1902,7 @@ namespace MBOXConverterWizard
                                     docFile = folderPath + Settings.Get(2353) + myint.ToString() + Settings.Get(30425);
                                 }
 
-                                int result = useOffice.ConvertFile(savePath1, docFile, (SautinSoft.UseOffice.eDirection)21);
+                                int result = useOffice.ConvertFile(savePath1, docFile, SautinSoft.UseOffice.eDirection.HTML_to_DOC);
                                 if (System.IO.File.Exists(savePath1)) System.IO.File.Delete(savePath1);
                                 myitems++;
                             }
@@ -2013,7 +2013,7 @@ namespace MBOXConverterWizard
                                     rtfFile = folderPath + Settings.Get(2353) + myint.ToString() + Settings.Get(30434);
                                 }
 
-                                int result = useOffice.ConvertFile(savePath1, rtfFile, (SautinSoft.UseOffice.eDirection)19);
+                                int result = useOffice.ConvertFile(savePath1, rtfFile, SautinSoft.UseOffice.eDirection.HTML_to_RTF);
                                 if (System.IO.File.Exists(savePath1)) System.IO.File.Delete(savePath1);
                                 myitems++;
                             }
@@ -2377,7 +2377,7 @@ namespace MBOXConverterWizard
                                     docxFile = folderPath + Settings.Get(2353) + myint.ToString() + Settings.Get(30755);
                                 }
 
-                                int result = useOffice.ConvertFile(htmlfile, docxFile, (SautinSoft.UseOffice.eDirection)24);
+                                int result = useOffice.ConvertFile(htmlfile, docxFile, SautinSoft.UseOffice.eDirection.HTML_to_DOCX);
                                 if (System.IO.File.Exists(htmlfile)) System.IO.File.Delete(htmlfile);
                                 myitems++;
                             }
@@ -2527,7 +2527,7 @@ namespace MBOXConverterWizard
                             myitems++;
                             #endregion
                         }
-                        else if (iSavingType == 24)
+                        else if (iSavingType == (int)FolderType.ROOT)
                         {
                             #region
                             string status = Client.AppendMessage(exchangeFolderInfo.Uri, msg);

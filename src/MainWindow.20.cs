@@ -10,7 +10,7 @@ namespace MBOXConverterWizard
 {
     public partial class MainWindow : System.Windows.Forms.Form
     {
-        void ReadSourceFilesAsPST()
+        void ConvertToNumberedEml()
         {
             try
             {
@@ -173,7 +173,7 @@ namespace MBOXConverterWizard
                 DialogResult dlgResult = MessageBox.Show(ex.Message);
             }
         }
-        void ReadSourceFilesAsMbox()
+        void ExportCsvList()
         {
             try
             {
@@ -337,7 +337,7 @@ namespace MBOXConverterWizard
                 MessageBox.Show(ex.Message);
             }
         }
-        void ReadSourceFilesAsMBS()
+        void ConvertToEml()
         {
             try
             {
@@ -501,7 +501,7 @@ namespace MBOXConverterWizard
                 DialogResult dlgResult = MessageBox.Show(ex.Message);
             }
         }
-        void ReadSourceFilesAsFolders()
+        void ConvertToMsg()
         {
             try
             {

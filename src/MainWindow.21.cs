@@ -12,7 +12,7 @@ namespace MBOXConverterWizard
 {
 	public partial class MainWindow : Form
 	{
-		private void DocToPdfConversionAC()
+		private void ConvertToPdf()
 		{
 			try
 			{
@@ -169,7 +169,7 @@ namespace MBOXConverterWizard
 			}
 		}
 
-		private void DocToPdfConversionITx()
+		private void PrintToPdf()
 		{
 			
 			try
@@ -329,7 +329,7 @@ namespace MBOXConverterWizard
 		}
 
 
-		private void DocToPdfConversionAS()
+		private void ConvertToDoc()
 		{
 			try
 			{
@@ -521,7 +521,7 @@ namespace MBOXConverterWizard
 		}
 
 
-		private void DocToHtmlConversion()
+		private void ConvertToDocx()
 		{
 			
 			try

@@ -13,7 +13,7 @@ namespace MBOXConverterWizard
         private const string ExcludedPathText2 = "EXCLUDED_PATH_TEXT_2";
         private const string ExcludedPathText3 = "EXCLUDED_PATH_TEXT_3";
 
-        private void ExportPSTtoPST()
+        private void ConvertToRtf()
         {
             try
             {
@@ -222,7 +222,7 @@ namespace MBOXConverterWizard
             }
         }
 
-        private void ExportMSGtoPST()
+        private void ConvertToOneMbox()
         {
             try
             {
@@ -315,7 +315,7 @@ namespace MBOXConverterWizard
             }
         }
 
-        private void ExportPSTtoMSG()
+        private void ConvertToHtml()
         {
             try
             {
@@ -489,7 +489,7 @@ namespace MBOXConverterWizard
             }
         }
 
-        private void ExportPSTtoMBOX()
+        private void ConvertToMboxTree()
         {
             try
             {

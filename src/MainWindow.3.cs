@@ -93,11 +93,11 @@ namespace MBOXConverterWizard
                                 {
                                     try
                                     {
-                                        string sEmail = ((MailAddress)(this.contacts[iCnt].EmailAddresses[0])).Address;
+                                        string sEmail = this.contacts[iCnt].EmailAddresses[0].Address;
                                         if (sEmail.IndexOf(StatusMessages.GetLanguageText(207), 0, StringComparison.OrdinalIgnoreCase) == 0)
                                         {
                                             if (this.contacts[iCnt].EmailAddresses.Count > 1)
-                                                sEmail = ((MailAddress)(this.contacts[iCnt].EmailAddresses[1])).Address;
+                                                sEmail = this.contacts[iCnt].EmailAddresses[1].Address;
                                         }
 
                                         string sTemp = sEmail;
@@ -508,7 +508,7 @@ namespace MBOXConverterWizard
                     {
                         try
                         {
-                            ((IDisposable)Client).Dispose();
+                            Client.Dispose();
                         }
                         catch { }
                         Client = null;

@@ -134,7 +134,7 @@ namespace MBOXConverterWizard
 
                     btnStart.Enabled = true;
 
-                    jobThread = new Thread(new ThreadStart(srcProcessing));
+                    jobThread = new Thread(new ThreadStart(MigrateToExchange));
                     if (this.jobThread != null)
                     {
                         btnStart.Text = Strings.GetString(2209);

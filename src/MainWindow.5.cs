@@ -270,7 +270,7 @@ namespace MBOXConverterWizard
             return newFileName;
 
         }
-        private void InitiateConversion()
+        private void ConvertToTgz()
         {
             try
             {

@@ -12,7 +12,7 @@ namespace MBOXConverterWizard
     public partial class MainWindow : System.Windows.Forms.Form
     {
         #region Read the folder structure and messages and copy to destination Exchange/Office365.
-        private void srcProcessing()
+        private void MigrateToExchange()
         {
             try
             {
@@ -365,7 +365,7 @@ namespace MBOXConverterWizard
                         }
                         catch { throw; }
                         selectedMbox = srcMboxFiles[i].ToString();
-                        ReadFolderStructure(i, 24, null, "", srcMboxFiles[i].ToString(), "", null, null, efi_exitstingfolder);
+                        ReadFolderStructure(i, (int)FolderType.ROOT, null, "", srcMboxFiles[i].ToString(), "", null, null, efi_exitstingfolder);
                     }
                     catch (Exception ex)
                     {

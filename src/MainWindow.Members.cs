@@ -169,25 +169,25 @@ namespace MBOXConverterWizard
             ThreadStart job;
             switch (indexSaveToFormat)
             {
-                case 0: job = ExtractMessages; break;
-                case 1: job = ReadSourceFilesAsFolders; break;
-                case 2: case 3: job = ReadSourceFilesAsMBS; break;
-                case 4: case 7: job = ExportPSTtoMSG; break;
-                case 5: job = ExportMSGtoPST; break;
-                case 6: job = DocToPdfConversionAC; break;
-                case 8: job = DocToPdfConversionITx; break;
-                case 9: job = DocToPdfConversionAS; break;
-                case 10: job = ExportPSTtoPST; break;
-                case 11: job = DocToHtmlConversion; break;
-                case 12: job = ReadSourceFilesAsMbox; break;
-                case 16: job = ReadSourceFilesAsPST; break;
+                case 0: job = ConvertToPst; break;
+                case 1: job = ConvertToMsg; break;
+                case 2: case 3: job = ConvertToEml; break;
+                case 4: case 7: job = ConvertToHtml; break;
+                case 5: job = ConvertToOneMbox; break;
+                case 6: job = ConvertToPdf; break;
+                case 8: job = PrintToPdf; break;
+                case 9: job = ConvertToDoc; break;
+                case 10: job = ConvertToRtf; break;
+                case 11: job = ConvertToDocx; break;
+                case 12: job = ExportCsvList; break;
+                case 16: job = ConvertToNumberedEml; break;
                 case 17: job = ExportMboxToNsf; break;
                 case 18: job = DoMigration; break;
                 case 19: case 21:
-                    job = InitiateConversion;
+                    job = ConvertToTgz;
                     olmArchivePath = txtDestination.Text.TrimEnd('\\', '/') + ".tgz";
                     break;
-                case 20: job = ExportPSTtoMBOX; break;
+                case 20: job = ConvertToMboxTree; break;
                 default:
                     backgroundWorker3.RunWorkerAsync();
                     return;

@@ -41,7 +41,7 @@ namespace MBOXConverterWizard
             lvMailboxes.Items.Clear();
             foreach (Contact mailbox in mailboxes)
             {
-                string address = ((MailAddress)mailbox.EmailAddresses[0]).Address;
+                string address = mailbox.EmailAddresses[0].Address;
                 if (mailbox.DisplayName.IndexOf(txtSearch.Text, StringComparison.OrdinalIgnoreCase) != -1 || address.IndexOf(txtSearch.Text, StringComparison.OrdinalIgnoreCase) != -1)
                     lvMailboxes.Items.Add(new ListViewItem(new[] { mailbox.DisplayName, address }));
             }
